@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class GameOverAccount : MonoBehaviour
+{
+    private GameObject btnAgain;
+    private int gold;
+    private UILabel lbGold;
+    private UILabel lbScore;
+
+    private void Awake()
+    {
+        lbGold = transform.FindChild("LbInfoShow/LbGold").GetComponent<UILabel>();
+        lbScore = transform.FindChild("LbInfoShow/LbScore").GetComponent<UILabel>();
+        btnAgain = transform.FindChild("BtnAgain").gameObject;
+        UIEventListener.Get(btnAgain).onClick = btnAgainGame;
+    }
+
+    void btnAgainGame(GameObject btn)
+    {
+        transform.parent.parent.gameObject.SetActive(false);
+        ComponentFactory.Get<SoundManager>().PlayBGSound(false);
+        GameControl.PlayGame();
+    }
+
+    void OnEnable()
+    {
+        gold = Config.GoldByPlaying;
+        GameConfig.Products.GoldCount += gold;
+        int totalS = PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString(), 0) + (int)(RankingControl.Myself.Score);
+        PlayerGameStatusSys.SetInt(GameDataKey.TotalRankingScore.ToString(), totalS);
+        PlayerGameStatusSys.Flush();
+
+        lbScore.text = ((int)RankingControl.Myself.Score).ToString();
+        lbGold.text = gold.ToString();
+    }
+
+    void Update()
+    {
+            
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class Page12ChangeControl : MonoBehaviour
+{
+    private int Index = -1;
+
+    private void Awake()
+    {
+    }
+
+    public void ChangeTab(int index)
+    {
+        this.Index = index;
+        switch (index)
+        {
+            case 1:
+                break;
+
+            case 2:
+                break;
+
+            case 3:
+                break;
+        }
+    }
+
+    public int GetShowTab()
+    {
+        return this.Index;
+    }
+
+    private void OnTabChange(GameObject obj)
+    {
+        string name;
+        if (((name = obj.name) != null) ? name == "Tab1" || name == "Tab2" || name == "Tab3" : false)
+        {
+            switch (name)
+            {
+                case "Tab1":
+                    this.ChangeTab(1);
+                    break;
+
+                case "Tab2":
+                    this.ChangeTab(2);
+                    break;
+
+                case "Tab3":
+                    this.ChangeTab(3);
+                    break;
+            }
+        }
+    }
+}
