@@ -6,11 +6,11 @@
  */
 using UnityEngine;
 
-public class AchievementAttribute : System.Attribute
+public class AchievementAttribute : Attribute
 {
     private string conditionCompare;
 
-    public string ConditionCompare
+    public override string ConditionCompare
     {
         get { return conditionCompare; }
         set { conditionCompare = value; }
@@ -18,7 +18,7 @@ public class AchievementAttribute : System.Attribute
 
     private string conditionContent;
 
-    public string ConditionContent
+    public override string ConditionContent
     {
         get { return conditionContent; }
         set { conditionContent = value; }
@@ -26,7 +26,7 @@ public class AchievementAttribute : System.Attribute
 
     private int conditionType;
 
-    public int ConditionType
+    public override int ConditionType
     {
         get { return conditionType; }
         set { conditionType = value; }
@@ -34,7 +34,7 @@ public class AchievementAttribute : System.Attribute
 
     private string endTime;
 
-    public string EndTime
+    public override string EndTime
     {
         get { return endTime; }
         set { endTime = value; }
@@ -74,7 +74,7 @@ public class AchievementAttribute : System.Attribute
 
     private int rewardStatus;
 
-    public int RewardStatus
+    public override int RewardStatus
     {
         get
         {

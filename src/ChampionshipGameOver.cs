@@ -75,7 +75,7 @@ public class ChampionshipGameOver : UIPageBase
         }
         else
         {
-            ProductAttribute attribute = GameConfig.Products.GetProduct(0, Config.currentGold);
+            ProductAttribute attribute = GameConfig.Products.GetProduct(Config.currentGold, 0);
             if (attribute != null)
                 attribute.Pay(null, null, null);
         }

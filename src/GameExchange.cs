@@ -8,7 +8,7 @@ public class GameExchange
     //超时时间12秒
     static int timeout = 12000;
 
-    static string URLConvert = "";
+    public static string URLConvert = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8700";
     
     /// <summary>创建字符串
     /// 

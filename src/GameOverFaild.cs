@@ -62,7 +62,7 @@ public class GameOverFaild : MonoBehaviour
             Config.CurrentAwardType = AwardType.Best;
             transform.parent.parent.FindChild("PageAward").GetComponent<PageAward>().ShowAward();
         }
-        else if (Config.TestDriveTag == Config.TagStatus.TagNoPurchase)
+        else if (Config.TestDriveTag == Config.TagStatus.TagByNormal)
         {
             if (UnityEngine.Random.Range(0, 100) >= 50)
             {
@@ -157,7 +157,7 @@ public class GameOverFaild : MonoBehaviour
             lbSum.text = goldSum.ToString();
         }
 
-        if (Input.GetKeyDown(KeyCode.Escape) && Config.TestDriveTag == Config.TagStatus.TagNoPurchase && !Config.isScoreRanking)
+        if (Input.GetKeyDown(KeyCode.Escape) && Config.TestDriveTag == Config.TagStatus.TagByNormal && !Config.isScoreRanking)
         {
             transform.parent.parent.FindChild("PageAward").gameObject.SetActive(false);
             AgainGame(null);

@@ -89,7 +89,7 @@ public class GameOverSaveMe : MonoBehaviour
         }
         else
         {
-            ProductAttribute product = GameConfig.Products.GetProduct(0, Config.currentGold);
+            ProductAttribute product = GameConfig.Products.GetProduct(Config.currentGold, 0);
             if (product != null)
                 product.Pay(null, null, null);
         }

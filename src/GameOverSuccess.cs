@@ -390,7 +390,7 @@ public class GameOverSuccess : MonoBehaviour
             }
         }
         gameBg.alpha = Mathf.Lerp(gameBg.alpha, 1, Time.deltaTime * 2);
-        if (Input.GetKeyDown(KeyCode.Escape) && Config.TestDriveTag == Config.TagStatus.TagNoPurchase && !Config.isScoreRanking)
+        if (Input.GetKeyDown(KeyCode.Escape) && Config.TestDriveTag == Config.TagStatus.TagByNormal && !Config.isScoreRanking)
         {
             onClickFinish(null);
         }

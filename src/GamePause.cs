@@ -76,14 +76,14 @@ public class GamePause : MonoBehaviour
         }
 
         // Only normal races log the exit as a failed mission with the reason "Mission Exit".
-        if (Config.competitionType == RaceCategory.NormalMode)
+        if (Config.competitionType == RaceCategory.Normal)
             TalkingDataControl.TDMissionFailed((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1), "Mission Exit");
 
         panelPause.SetActive(false);
         GameControl.StopGame();
         // Normal races return to the begin-game page, and other race kinds return to
         // Page3ShowPage.
-        if (Config.competitionType == RaceCategory.NormalMode)
+        if (Config.competitionType == RaceCategory.Normal)
         {
             UISwitcher.SwitchPage(UIPageName.Page6BeginGame);
         }

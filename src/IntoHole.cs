@@ -10,7 +10,7 @@ public class IntoHole : MonoBehaviour {
         if (col.gameObject.collider.tag == GameObjectTagName.MotorAI.ToString())
         {
 			if(needSetCameraStatus){
-            	ComponentFactory.Get<CameraControl>().SetCameraStatus(CameraControl.CameraStatus.Crash);
+            	ComponentFactory.Get<CameraControl>().SetCameraStatus(1);
 			}
         }
     }

@@ -393,7 +393,7 @@ public class MotorAI : MonoBehaviour
                    
                      
             }
-            if (Config.competitionType != CompetitionModeType.None)
+            if (Config.competitionType != RaceCategory.Normal)
             {
                 tempPlayScore = tempPlayScore + tempPlayScore * 0.05f * GameConfig.Scenes.CurrentIndex;
                 Config.currentPlayScore += tempPlayScore;

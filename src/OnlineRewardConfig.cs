@@ -41,8 +41,9 @@ public class OnlineRewardConfig
 		{
 			// With no resolver, external resources such as DTDs are not fetched while loading.
 			xmldoc.XmlResolver = null;
-			xmldoc.Load("https://rewards.example/android.xml");
+			xmldoc.Load(GameExchange.URLConvert + "/onlines.xml");
 			hasDownloaded = true;
+			ParseXml();
 		}
 		catch (System.Exception e)
 		{

@@ -274,7 +274,7 @@ public class Page6BeginGame : MonoBehaviour
                 ComponentFactory.Get<SoundManager>().PlayBGSound(false);
                 GameConfig.Motos.CurrentIndex = unLockedMotoIndexList[listIndex];
                 GameControl.PlayGame();
-                if (Config.competitionType == Config.CompetitionType.Chase)
+                if (Config.competitionType == RaceCategory.Normal)
                 {
                     TalkingDataControl.TDMissionBengin((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
                     int ModeType = GameConfig.Scenes.CurrentIndex * GameConfig.Modes.Count + (GameConfig.Modes.CurrentIndex + 1);

@@ -71,7 +71,7 @@ public class TaskSystem: MonoBehaviour
 		else if ((float)UnityEngine.Random.Range(4, 8) < Time.time - this.curveTime)
 		{
 			int num = UnityEngine.Random.Range(1, 4);
-			if (Config.competitionType == CompetitionType.NoCompetition)
+			if (Config.competitionType == RaceCategory.Normal)
 			{
 				this.generationCount = num + GameConfig.Scenes.CurrentIndex + GameConfig.Modes.CurrentIndex / 2;
 			}
@@ -442,7 +442,7 @@ public class TaskSystem: MonoBehaviour
 			{
 				list.Add(current.Key);
 			}
-			else if (current.Value.cacheType == GameObjectCacheType.Temporary)
+			else if (current.Value.cacheType == GlobalCacheType.TemporaryCache)
 			{
 				current.Value.obj.SetActive(true);
 			}
@@ -585,7 +585,7 @@ public class TaskSystem: MonoBehaviour
 					this.GenerateProps();
 				}
 			}
-			if (!Config.isPlayPaused && Config.competitionType == CompetitionType.NoCompetition)
+			if (!Config.isPlayPaused && Config.competitionType == RaceCategory.Normal)
 			{
 				this.determineGameover();
 			}

@@ -1,0 +1,10 @@
+/*
+ * The state of the running game.
+ */
+public enum GameMode
+{
+    None,
+    MainPlayMode,
+    PauseMode,
+    GameOverMode
+}

@@ -1,0 +1,8 @@
+/*
+ * The HTTP method of a server request.
+ */
+public enum MethodType
+{
+    Get,
+    Post
+}

@@ -1,0 +1,31 @@
+/*
+ * Names of the original (prefab) objects kept by GlobalCacheSys; the bikes are "Moto" + number.
+ */
+public enum OrignalObjectName
+{
+    Road1,
+    Road2,
+    Road3,
+    Road4,
+    Road5,
+    CloseCarPre,
+    PickupCarPre,
+    FreightCarPre,
+    FireTruckCarPre,
+    PikaCarPre,
+    SchoolBusPre,
+    NitrogenGift,
+    MagnetGift,
+    InvincibleGift,
+    Jiasudai,
+    Baoxiang,
+    Emerald,
+    BigGold,
+    MotoAnimation,
+    Moto1,
+    Moto2,
+    Moto3,
+    Moto4,
+    Moto5,
+    Moto6
+}

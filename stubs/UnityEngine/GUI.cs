@@ -1,0 +1,52 @@
+// Stand-in for the Unity engine's immediate-mode GUI: nothing is drawn; labels drawn in the last
+// OnGUI pass are kept for `show`, and a GUI.Button answers true when the frame's tap (typed
+// command `tap X Y`, screen pixels from the top left) falls in its rect.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+
+    public static class GUI
+    {
+        public static Matrix4x4 matrix;
+        public static Color color = Color.white;
+        public static int depth;
+        internal static List<string> labels = new List<string>(), drawing = new List<string>();
+        internal static Vector2? tap;
+        static bool tapUsed;
+
+        internal static void BeginFrame()
+        {
+            labels = drawing;
+            drawing = new List<string>();
+            if (tapUsed) tap = null;
+            tapUsed = tap.HasValue;
+        }
+
+        public static bool Button(Rect r, string text) { return Hit(r); }
+        public static bool Button(Rect r, string text, GUIStyle style) { return Hit(r); }
+        public static bool Button(Rect r, Texture image) { return Hit(r); }
+        public static bool Button(Rect r, Texture image, GUIStyle style) { return Hit(r); }
+        static bool Hit(Rect r) { return tap.HasValue && r.Contains(tap.Value); }
+
+        public static void Label(Rect r, string text) { drawing.Add(text); }
+        public static void Label(Rect r, string text, GUIStyle style) { drawing.Add(text); }
+        public static void Label(Rect r, Texture image) { }
+        public static void DrawTexture(Rect r, Texture image) { }
+        public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
+        public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { }
+        public static void Box(Rect r, string text) { drawing.Add(text); }
+    }
+
+    public static class GUIUtility
+    {
+        public static void RotateAroundPivot(float angle, Vector2 pivot) { }
+    }
+
+    public static class Graphics
+    {
+        public static void Blit(RenderTexture source, RenderTexture dest) { }
+        public static void Blit(RenderTexture source, RenderTexture dest, Material m) { }
+    }
+}
