@@ -49,22 +49,18 @@ public static class Program
         S("GlobalInit/GameControl/CameraControl", "CameraControl", typeof(CameraControl), typeof(Camera));
         S("GlobalInit/GameControl/PaticleSystem", "Fire1", typeof(PaticleSystem), typeof(ParticleEmitter), typeof(ParticleAnimator));
         S("GlobalInit/GameControl/Fire2", "Fire2", typeof(ParticleEmitter));
-        S("GlobalInit/GameControl/Fire3/jiasu", null);
         S("GlobalInit/GameControl/Fire3", "Fire3");
         S("GlobalInit/GameControl/Guang", "Guang", typeof(GuangControl), typeof(MeshRenderer));
-        S("GlobalInit/GameControl/Invincible/huzhao_01", null);
         S("GlobalInit/GameControl/Invincible", "Invincible", typeof(MeshRenderer));
 
         // The pages and their siblings under UISwitcher.
         S("GlobalInit/UI", null, typeof(UISwitcher));
-        S(UI + "TitleMenuButton/SettingPage", null);
         S(UI + "Public", null, typeof(UIPublic));
         S(UI + "FingerConduct", null, typeof(FingerConduct));
         S(UI + "PageAward", null, typeof(PageAward));
         S(UI + "PagePrivilegePacks", null, typeof(PagePrivilegePacks));
         S(UI + "Page1HomePage", null, typeof(Page1HomePage));
         S(UI + "Page2NewbiePacks", null, typeof(Page2NewbiePacks));
-        S(UI + "Page2NewbiePacks/NewbiePacks/MsgInfo", null);
         S(UI + "Page3ShowPage", null, typeof(Page3ShowPage));
         S(UI + "Page3ShowPage/PageWindowsHint", null, typeof(PageWindowsHint));
         S(UI + "Page3ShowPage/PageRankingView", null, typeof(PageRankingView));
@@ -86,7 +82,6 @@ public static class Program
         S(UI + "Page10BuyMoto", null, typeof(Page10BuyMoto));
         S(UI + "Page11RefitPage", null, typeof(Page11RefitPage));
         S(UI + "Page12LoginAwards", null, typeof(Page12LoginAwards), typeof(Page12ChangeControl), typeof(OnlineRewardPage), typeof(GameExchangePage));
-        S(UI + "Page12LoginAwards/ContentBgSprite/Content2/ScrollViewPanel/UIGrid/Item0", null);
         S(UI + "Page13Achievement", null, typeof(AchievementRewardPage));
         S(UI + "Page13Achievement/ContentBgSprite/ScrollViewPanel/UIGrid/ItemAchieve0", null);
         S(UI + "Page17MainPage", null, typeof(Page17MainPage));
@@ -105,7 +100,6 @@ public static class Program
         S(Champ + "Win3CompetitionSelect", null, typeof(CompetitionSelect));
         S(Champ + "Win4MototJudgment", null, typeof(MotoJudgment));
         S(Champ + "Win5GameCome", null, typeof(GameSelectCome));
-        S(Champ + "Win6ScenesSelect", null);
         S(Champ + "RandomPlayer", null, typeof(BeginChampsGame));
         S(Champ + "TimeWaitRank", null, typeof(TimeWaitRank));
         S(Champ + "TimeWaitRank/RankShow/ScrollViewPanel/UIGrid/ItemRank0", null);
@@ -114,19 +108,17 @@ public static class Program
             S(Champ + "Win9SuccessHint/SpAward/SpriteG" + i, null);
             S(Champ + "Win9SuccessHint/SpAward/Sprite" + i, null);
         }
-        S(Champ + "Win10FailedHint/BtnAgain", null);
 
         // What starts hidden: GlobalInit's children (its Awake switches them on), the race objects
         // (GameControl.PlayGame switches them on), every page (UISwitcher shows one) and the windows
         // and panels their scripts show.
-        Off("GlobalInit/LoadResourcesMoto", "GlobalInit/SoundManager", "GlobalInit/BgSoundSys", "GlobalInit/InputController",
-            "GlobalInit/GameInfo", "GlobalInit/MessageSys", "GlobalInit/Panel", "GlobalInit/GameControl", "GlobalInit/UI");
-        foreach (string n in new[] { "TaskSystem", "MotorGen", "MovableObstacleGen", "StaticObstacleGen", "RoadHandler",
-            "CameraControl", "PaticleSystem", "Fire2", "Fire3", "Fire3/jiasu", "Guang", "Invincible", "Invincible/huzhao_01" })
-            Off("GlobalInit/GameControl/" + n);
+        foreach (Transform t in S("GlobalInit", null).transform)
+            t.gameObject.SetActive(false);
+        foreach (Transform t in S("GlobalInit/GameControl", null).transform)
+            t.gameObject.SetActive(false);
         foreach (UIPageName page in Enum.GetValues(typeof(UIPageName)))
             Off(UI + page);
-        Off(UI + "TitleMenuButton/SettingPage", UI + "Public/Head", UI + "Public/Hint", UI + "FingerConduct", UI + "PageAward",
+        Off("GlobalInit/GameControl/Fire3/jiasu", "GlobalInit/GameControl/Invincible/huzhao_01", UI + "TitleMenuButton/SettingPage", UI + "Public/Head", UI + "Public/Hint", UI + "FingerConduct", UI + "PageAward",
             UI + "PagePrivilegePacks", UI + "Page2NewbiePacks/NewbiePacks/MsgInfo", UI + "Page3ShowPage/PageWindowsHint",
             UI + "Page3ShowPage/GameChampionship", UI + "Page3ShowPage/PageRankingView", UI + "Page3ShowPage/TelNumberPage",
             UI + "Page4SelectScenes/MsgInfo", UI + "Page5ModePage/Content/IsCup/Msg", UI + "Page11RefitPage/MsgInfo",
@@ -190,9 +182,10 @@ public static class Program
         Set(UI + "Page17MainPage", "explosion", explosion);
         Set(UI + "Page17MainPage", "playLines", Art("playLine", 1));
         Set(UI + "Page17MainPage", "playLines2", Art("playLine2", 1));
-        foreach (string n in new[] { "Title:lbTitle", "modeName:lbDescName", "modeDesInfo:lbDescInfo", "Rank/First:lbFirst",
-            "Rank/Second:lbSecond", "Rank/Third:lbThird", "Record:lbRecord" })
-            Set(UI + "Page5ModePage/Content/Mode/ScrollView", n.Split(':')[1], S(UI + "Page5ModePage/Content/" + n.Split(':')[0], null));
+        string[,] modeLabels = { { "lbTitle", "Title" }, { "lbDescName", "modeName" }, { "lbDescInfo", "modeDesInfo" },
+            { "lbFirst", "Rank/First" }, { "lbSecond", "Rank/Second" }, { "lbThird", "Rank/Third" }, { "lbRecord", "Record" } };
+        for (int i = 0; i < modeLabels.GetLength(0); i++)
+            Set(UI + "Page5ModePage/Content/Mode/ScrollView", modeLabels[i, 0], S(UI + "Page5ModePage/Content/" + modeLabels[i, 1], null));
         Set(Over + "success", "panBG", S(Over + "success/hintInfo/boxAward", null));
         Set(Over + "success", "btnFinish", S(Over + "success/hintInfo/btnFinish", null));
         Set(Over + "failed", "btnAgain", S(Over + "failed/hintInfo/AgainGame", null));

@@ -71,9 +71,12 @@ sealed class GameSession : IDisposable
         Type t = TypeOf(type);
         const BindingFlags f = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo field = t.GetField(member, f);
-        if (field != null) field.SetValue(null, value is int && field.FieldType.IsEnum ? Enum.ToObject(field.FieldType, value) : value);
+        if (field != null) field.SetValue(null, value is int && field.FieldType.IsEnum ? System.Enum.ToObject(field.FieldType, value) : value);
         else t.GetProperty(member, f).SetValue(null, value);
     }
+
+    /// <summary>A member of one of the game's enums, as this start knows it.</summary>
+    public object EnumValue(string type, string name) { return System.Enum.Parse(TypeOf(type), name); }
 
     /// <summary>A saved int of the game (PlayerGameStatusSys).</summary>
     public int Saved(string key) { return (int)Call("PlayerGameStatusSys", "GetInt", key, 0); }
