@@ -72,6 +72,8 @@ public class CarAI : MonoBehaviour {
 	Dictionary<int, Texture> car1Textures = new Dictionary<int, Texture>();
 
 	public bool isUsed;
+	//the bike has passed this car (counted once per run of the car)
+	public bool isOverCar;
 	public GameObject explosion;
 	
 	public static float[] carLength = { 4f, 5f, 9f };
@@ -287,6 +289,21 @@ public class CarAI : MonoBehaviour {
 		if (Config.isMotoStarted && this.isUsed) {
 			//check if near enough for scene to be active
 			if (ComponentFactory.Get<MotorAI>().GetCurrentPosition().z - this.transform.position.z <= 30f) {		
+				//an overtake: the bike passes the car; a close pass from the next lane is perfect
+				if (!this.isOverCar && !Config.isPlayPaused
+				    && ComponentFactory.Get<MotorAI>().GetCurrentPosition().z > this.transform.position.z) {
+					this.isOverCar = true;
+					Config.currentPlayOverCar++;
+					Config.OverCarCount++;
+					PlayerGameStatusSys.SetInt(GameDataKey.OverCount.ToString(), Config.OverCarCount);
+					float passX = Mathf.Abs(ComponentFactory.Get<MotorAI>().GetCurrentPosition().x - this.transform.position.x);
+					if (passX >= 1f && passX < 1.5f) {
+						Config.currentProfectOverCar++;
+						Config.PerfectOverCarCount++;
+						PlayerGameStatusSys.SetInt(GameDataKey.PerfectOverCarCount.ToString(), Config.PerfectOverCarCount);
+					}
+					BgSoundSys.audio_mode = 4;
+				}
 				
 				if(this.isTurn || this.turnCompleted) {
 					//拐弯开始

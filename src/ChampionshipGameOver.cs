@@ -94,7 +94,7 @@ public class ChampionshipGameOver : UIPageBase
                 gameFailed.SetActive(true);
             UpdateHead();
         }
-        gameover.SetActive(true);
+        gameover.SetActive(Config.competitionType == RaceCategory.Endless);
         savePage.SetActive(false);
         GameControl.StopGame();
         ComponentFactory.Get<SoundManager>().PlayBGSound(true);
@@ -115,6 +115,7 @@ public class ChampionshipGameOver : UIPageBase
     void OnEnable()
     {
         gameOver.SetActive(false);
+        gameover.SetActive(false);
         gameDateWait.SetActive(false);
         gameSuccess.SetActive(false);
         gameFailed.SetActive(false);

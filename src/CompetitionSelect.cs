@@ -106,7 +106,7 @@ public class CompetitionSelect : MonoBehaviour
                     break;
                 }
             }
-            else if (NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
+            if (isAward && NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
             {
                 for (int j = 0; j < 3; j++)
                 {
@@ -152,11 +152,13 @@ public class CompetitionSelect : MonoBehaviour
                 for (int k = 0; k < 6; k++)
                     imgSuccessAward.transform.GetChild(k).gameObject.SetActive(false);
                 imgSuccessAward.transform.FindChild("SpriteG" + i).gameObject.SetActive(true);
+                GameConfig.Products.GoldCount += Config.gameAwardGold[i];
                 RankingControl.DeletePeopleRaceRanking(GameComeType.Gold);
+                TalkingDataControl.TDReward(Config.gameAwardGold[i], RewardType.WholePeopleReward, PropType.Gold);
                 break;
             }
         }
-        else if (NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
+        if (isAward && NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
         {
             for (int j = 0; j < 3; j++)
             {
@@ -167,7 +169,9 @@ public class CompetitionSelect : MonoBehaviour
                 for (int k = 0; k < 6; k++)
                     imgSuccessAward.transform.GetChild(k).gameObject.SetActive(false);
                 imgSuccessAward.transform.FindChild("Sprite" + j).gameObject.SetActive(true);
+                GameConfig.Products.EmeraldCount += Config.gameAwardEmerald[j];
                 RankingControl.DeletePeopleRaceRanking(GameComeType.Emerald);
+                TalkingDataControl.TDReward(Config.gameAwardEmerald[j], RewardType.WholePeopleReward, PropType.Emerald);
                 break;
             }
         }

@@ -1,7 +1,11 @@
 /*
  * Runs a window that shows one named sub-window inside either a long or a short panel. Awake
  * caches the window and both panels in static fields, so the static showWindows works only after
- * an instance has woken, and it always targets the last one to wake.
+ * an instance has woken, and it always targets the last one to wake. The window opens on
+ * Win6ScenesSelect: its BtnCompetition leads to the championship (Win2Rename until a name is saved,
+ * then Win3CompetitionSelect), and a click on one of its scenes (Scene0, Scene1, ...) starts the
+ * race chosen there on that scene: Endless at once, ElitePK with a new opponent, WholePeople by
+ * the loading check (RandomPlayer).
  */
 using UnityEngine;
 using SrvD = ProtoEnum;
@@ -24,6 +28,9 @@ public class GameChampionship : UIPageBase {
 
         UIEventListener.Get(btnCloseShort).onClick = CloseWinShortBg;
         UIEventListener.Get(btnCloseLong).onClick = CloseWinLongBg;
+        UIEventListener.Get(transform.FindChild("Win6ScenesSelect/BtnCompetition").gameObject).onClick = ShowCompetition;
+        for (int i = 0; i < GameConfig.Scenes.Count; i++)
+            UIEventListener.Get(transform.FindChild("Win6ScenesSelect/Scene" + i).gameObject).onClick = StartScene;
     }
 
     void OnDisable() {
@@ -63,6 +70,29 @@ public class GameChampionship : UIPageBase {
             transform.GetChild(i).gameObject.SetActive(false);
         }
         transform.gameObject.SetActive(false);
+    }
+
+    void ShowCompetition(GameObject btn) {
+        if (string.IsNullOrEmpty(PlayerGameStatusSys.GetString(GameDataKey.PersonName.ToString())))
+            showWindows("Win2Rename", false);
+        else
+            showWindows("Win3CompetitionSelect", true);
+    }
+
+    void StartScene(GameObject btn) {
+        int index = int.Parse(btn.name.Substring("Scene".Length));
+        if (!GameConfig.Scenes[index].Unlocked)
+            return;
+        GameConfig.Scenes.CurrentIndex = index;
+        if (Config.competitionType == RaceCategory.WholePeople) {
+            showWindows("RandomPlayer", false);
+            return;
+        }
+        if (Config.competitionType == RaceCategory.ElitePK)
+            RankingControl.CreatePKPlayer();
+        CloseWinShortBg(null);
+        ComponentFactory.Get<SoundManager>().PlayBGSound(false);
+        GameControl.PlayGame();
     }
 
     void Update() {

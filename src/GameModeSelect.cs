@@ -29,6 +29,9 @@ public class GameModeSelect : MonoBehaviour {
 		cupSprite = transform.parent.parent.FindChild("IsCup/Sprite").GetComponent<UISprite>();
 
         modeLock = transform.parent.parent.FindChild("IsCup/lock").gameObject;
+
+        UIEventListener.Get(transform.parent.parent.FindChild("CenterButton/LeftButton").gameObject).onClick = delegate { modeLeft(); };
+        UIEventListener.Get(transform.parent.parent.FindChild("CenterButton/RightButton").gameObject).onClick = delegate { modeRight(); };
 	}
 
     public static string GetShowUnit()

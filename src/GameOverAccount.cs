@@ -26,11 +26,11 @@ public class GameOverAccount : MonoBehaviour
     {
         gold = Config.GoldByPlaying;
         GameConfig.Products.GoldCount += gold;
-        int totalS = PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString(), 0) + (int)(RankingControl.Myself.Score);
+        int totalS = PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString(), 0) + (int)Config.currentPlayScore;
         PlayerGameStatusSys.SetInt(GameDataKey.TotalRankingScore.ToString(), totalS);
         PlayerGameStatusSys.Flush();
 
-        lbScore.text = ((int)RankingControl.Myself.Score).ToString();
+        lbScore.text = ((int)Config.currentPlayScore).ToString();
         lbGold.text = gold.ToString();
     }
 

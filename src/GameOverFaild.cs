@@ -35,6 +35,7 @@ public class GameOverFaild : MonoBehaviour
 
         gameObject.SetActive(false);
         GameControl.StopGame();
+        Page7GameOver.Show();
         if (!Page7GameOver.Achievement.activeSelf)
         {
             if (isShowMode)
@@ -178,7 +179,7 @@ public class GameOverFaild : MonoBehaviour
     /// </summary>
     void WaitingTime()
     {
-
+        transform.parent.FindChild("TestDrive").gameObject.SetActive(true);
     }
     private void UpgradeMoto(GameObject btn)
     {

@@ -107,6 +107,7 @@ public class GameOverSuccess : MonoBehaviour
             }
         }
 
+        Page7GameOver.Show();
         if (!Page7GameOver.Achievement.activeSelf)
         {
             ComponentFactory.Get<SoundManager>().PlayBGSound(true);

@@ -3,7 +3,8 @@
  * sound, camera and vibration switch images from Config. Each switch reads its own current sprite
  * name to pick the new state, then updates Config and the image, and saves the value through
  * PlayerGameStatusSys. Continue, Restart and the home button all hide the panel. OnDisable
- * restores the time scale and audio, so leaving the panel by any path unpauses the game.
+ * restores the time scale and audio and writes the saved switches, so leaving the panel by any
+ * path unpauses the game and keeps its settings.
  */
 using UnityEngine;
 
@@ -100,6 +101,7 @@ public class GamePause : MonoBehaviour
         // the panel is gone.
         Time.timeScale = 1;
         AudioListener.pause = false;
+        PlayerGameStatusSys.Flush();
     }
 
     private void OnEnable()

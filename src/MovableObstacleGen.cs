@@ -281,6 +281,7 @@ public class MovableObstacleGen : MonoBehaviour
 
         // These flags are reset so that a reused car starts its run like a new one.
         carCompoent.isUsed = true;
+        carCompoent.isOverCar = false;
         carCompoent.turnCompleted = false;
         carCompoent.changeMaterialsFinished = false;
         carCompoent.startToRestore = false;

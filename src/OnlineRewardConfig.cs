@@ -43,7 +43,6 @@ public class OnlineRewardConfig
 			xmldoc.XmlResolver = null;
 			xmldoc.Load(GameExchange.URLConvert + "/onlines.xml");
 			hasDownloaded = true;
-			ParseXml();
 		}
 		catch (System.Exception e)
 		{

@@ -69,6 +69,10 @@ public class OnlineRewardPage : MonoBehaviour
                 this.items[i].transform.FindChild("CountLabel/NitrogenSprite").gameObject.SetActive(true);
                 break;
         }
+        // Status 1 can be claimed; 2 is claimed (button hidden); 0 (unearned) and 3 (expired) show it disabled.
+        this.items[i].transform.FindChild("Button").gameObject.SetActive(ra.RewardStatus != 2);
+        this.items[i].transform.FindChild("Button").GetComponent<UIButton>().isEnabled = ra.RewardStatus == 1;
+        this.items[i].transform.FindChild("Button/Label").GetComponent<UILabel>().text = Localization.Get((ra.RewardStatus == 1) ? "Available" : "Unavailable");
     }
 
     private bool getNetworkisNoReachable()
@@ -131,7 +135,7 @@ public class OnlineRewardPage : MonoBehaviour
 
     private void NumPromptInit()
     {
-        int onlineRewardNum = (OnlineRewardConfig.getInstance(false) == null) ? 0 : OnlineRewardConfig.getInstance(false).getOnlineRewardNum();
+        int onlineRewardNum = RewardNumPrompt.getOnlneRewardNum();
         if (onlineRewardNum > 0)
         {
             this.onlineNumPrompt.SetActive(true);
@@ -229,6 +233,7 @@ public class OnlineRewardPage : MonoBehaviour
             }
             else if (OnlineRewardConfig.RewardLength == 0)
             {
+                this.isNetworkControl = true;
                 this.label.GetComponent<UILabel>().text = "暂无在线活动";
             }
         }
@@ -315,6 +320,10 @@ public class OnlineRewardPage : MonoBehaviour
             {
                 this.isNetworkControl = false;
                 OnlineRewardConfig.getInstance(false);
+            }
+            if (OnlineRewardConfig.hasDownloaded)
+            {
+                OnlineRewardConfig.ParseXml();
             }
             if (Config.RewardDataConfig._isOnlineXmlParseCompleted)
             {

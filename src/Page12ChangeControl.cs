@@ -6,11 +6,16 @@ public class Page12ChangeControl : MonoBehaviour
 
     private void Awake()
     {
+        UIEventListener.Get(transform.FindChild("Tab1").gameObject).onClick = OnTabChange;
+        UIEventListener.Get(transform.FindChild("Tab2").gameObject).onClick = OnTabChange;
+        UIEventListener.Get(transform.FindChild("Tab3").gameObject).onClick = OnTabChange;
     }
 
     public void ChangeTab(int index)
     {
         this.Index = index;
+        for (int i = 1; i <= 3; i++)
+            transform.FindChild("ContentBgSprite/Content" + i).gameObject.SetActive(i == index);
         switch (index)
         {
             case 1:

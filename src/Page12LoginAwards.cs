@@ -56,6 +56,7 @@ public class Page12LoginAwards : MonoBehaviour {
         day7 = this.transform.FindChild("ContentBgSprite/Content1/LoginAwards/Center/SevenDay").gameObject;
         day7.transform.FindChild("Price").GetComponent<UILabel>().text = "x" + Config.GoldList[6].ToString();
         buyButton = this.transform.FindChild("ContentBgSprite/Content1/LoginAwards/ReceiveButton").gameObject;
+        UIEventListener.Get(buyButton).onClick = UIActive;
         msg = this.transform.FindChild("ContentBgSprite/Content1/LoginAwards/Msg").gameObject;
         Finger = this.transform.parent.FindChild("FingerConduct").gameObject;
         CombeLoginTimesCount = PlayerGameStatusSys.GetInt(GameDataKey.CombeLoginTimes.ToString());

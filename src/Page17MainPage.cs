@@ -649,6 +649,12 @@ public class Page17MainPage : UIPageBase
                 }
                 isPropAlive[propIndex] = true;
             }
+            else if ((propCount[propIndex] == 0) && !Config.isCrash)
+            {
+                Time.timeScale = 0f;
+                AudioListener.pause = true;
+                this.ShowPropSuit(type);
+            }
         }
     }
 

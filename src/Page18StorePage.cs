@@ -4,7 +4,12 @@ using UnityEngine;
 public class Page18StorePage : MonoBehaviour {
 	private bool awardFlag;
 
-	private void Awake() { }
+	private void Awake() {
+		UIEventListener.Get(transform.FindChild("FirstBuy").gameObject).onClick = ShowFirstBuy;
+		foreach (ProductType type in new[] { ProductType.EMERALD, ProductType.Product5, ProductType.Product6, ProductType.Product7 }) {
+			UIEventListener.Get(transform.FindChild("Products/" + type).gameObject).onClick = UIBuy;
+		}
+	}
 
 	private void OnDisable() {
 		transform.parent.FindChild("PageAward").gameObject.SetActive(false);

@@ -181,6 +181,7 @@ public class Page4SelectScenes : MonoBehaviour
 
     void UISceneActive(GameObject scene)
     {
+        currorSelectSceneIndex = Array.IndexOf(viewList, scene);
         if (!GameConfig.Scenes[currorSelectSceneIndex].Unlocked && (currorSelectSceneIndex != 0))
         {
             acceptTime = Time.time;
@@ -222,6 +223,7 @@ public class Page4SelectScenes : MonoBehaviour
 
     void UnLocked(GameObject button)
     {
+        currorSelectSceneIndex = Array.IndexOf(viewList, button.transform.parent.gameObject);
         if (GameConfig.Scenes[currorSelectSceneIndex - 1].Unlocked)
         {
             

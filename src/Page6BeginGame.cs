@@ -64,6 +64,7 @@ public class Page6BeginGame : MonoBehaviour
         bool isPrivilegePacks = PlayerGameStatusSys.GetBool(GameDataKey.IsPrivilegePacks.ToString(), true);
         if (rd < 30 && isPrivilegePacks && Config.channelId != ChannelID.CT && !Finger.GetComponent<FingerConduct>().CheckConductIsShow(7))
         {
+            pagePrivilegePacks.GetComponent<PagePrivilegePacks>().ShowPropSuit(PropType.Missile);
         }
 
         unLockedMotoIndexList.Clear();
@@ -339,6 +340,7 @@ public class Page6BeginGame : MonoBehaviour
                 break;
             #endregion
             case "BuyPrivilegePacks":
+                pagePrivilegePacks.GetComponent<PagePrivilegePacks>().ShowPropSuit(PropType.Missile);
                 break;
             default:
                 break;

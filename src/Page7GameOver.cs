@@ -92,6 +92,11 @@ public class Page7GameOver : UIPageBase
                 break;
         }
         this.panel.SetActive(true);
+        if (Config.finishStatus != 0)
+        {
+            GameOverScoreRanking.SetScoreRanking();
+        }
+        transform.FindChild("ScoreRanking").gameObject.SetActive(Config.isScoreRanking);
     }
 
     /// <summary>

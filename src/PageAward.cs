@@ -13,6 +13,9 @@ public class PageAward : UIPageBase
         UIEventListener.Get(transform.FindChild("FirstAward/CloseButton").gameObject).onClick = onClickCloseButton;
         UIEventListener.Get(transform.FindChild("TipMessage/CloseButton").gameObject).onClick = OnTipMsgClose;
         UIEventListener.Get(transform.FindChild("TipMessage/RefitButton").gameObject).onClick = OnRefitClose;
+        UIEventListener.Get(transform.FindChild("FirstAward/priceList/Pro1/Product7").gameObject).onClick = onPropBuyButton;
+        UIEventListener.Get(transform.FindChild("FirstAward/priceList/Pro2/Product6").gameObject).onClick = onPropBuyButton;
+        UIEventListener.Get(transform.FindChild("FirstAward/priceList/Pro3/Product5").gameObject).onClick = onPropBuyButton;
     
     }
     private void AwardRefresh()
@@ -425,8 +428,9 @@ public class PageAward : UIPageBase
             {
                 obj = transform.FindChild("FirstAward").gameObject;
             }
+            LoadAward();
             if (!flag)
-            { }
+            { gameObject.SetActive(true); }
         }
 
     }

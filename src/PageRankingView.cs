@@ -74,7 +74,7 @@ public class PageRankingView : UIPageBase
 				PlayerInfo info = myRankingData[i];
 
 				items[i].transform.FindChild("Number").gameObject.SetActive(false);
-				items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (myRankingNum - listCount + i).ToString();
+				items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (myRankingNum - myWorldRankingIndex + i).ToString();
 
 				items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = info.Name;
 				items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)info.Score).ToString();
@@ -183,7 +183,7 @@ public class PageRankingView : UIPageBase
 	
 	private void OnClickMyWorldRankingButton(GameObject button)
 	{
-		if (!isWorldRankingShowed)
+		if (isWorldRankingShowed)
 		{
 			ButtonBgChange(tab1, tab2);
 			GetMyWorldRankingData();
@@ -213,6 +213,8 @@ public class PageRankingView : UIPageBase
 		transform.FindChild("ProgressSprite").gameObject.SetActive(true);
 		transform.FindChild("Body/ScrollView").gameObject.SetActive(false);
 		rankingConfig = RankingAttributeConfig.GetInstance();
+		// My ranking reads the server time (NetService.TimeNow), which a network check fetches.
+		NetService.IsNetReachable(null);
 	}
 	
 	private void ScrollViewConfig(float height)

@@ -17,6 +17,7 @@ public static class Program
     const string Over = UI + "Page7GameOver/";
     const string Champ = UI + "Page3ShowPage/GameChampionship/";
     const string CompOver = UI + "ChampionshipGameOver/";
+    const string Login = UI + "Page12LoginAwards/ContentBgSprite/";
 
     public static void Main(string[] args)
     {
@@ -81,7 +82,8 @@ public static class Program
         S(Over + "ScoreRanking", null, typeof(GameOverScoreRanking));
         S(UI + "Page10BuyMoto", null, typeof(Page10BuyMoto));
         S(UI + "Page11RefitPage", null, typeof(Page11RefitPage));
-        S(UI + "Page12LoginAwards", null, typeof(Page12LoginAwards), typeof(Page12ChangeControl), typeof(OnlineRewardPage), typeof(GameExchangePage));
+        S(UI + "Page12LoginAwards", null,
+            typeof(Page12LoginAwards), typeof(Page12ChangeControl), typeof(OnlineRewardPage), typeof(GameExchangePage));
         S(UI + "Page13Achievement", null, typeof(AchievementRewardPage));
         S(UI + "Page13Achievement/ContentBgSprite/ScrollViewPanel/UIGrid/ItemAchieve0", null);
         S(UI + "Page17MainPage", null, typeof(Page17MainPage));
@@ -103,6 +105,7 @@ public static class Program
         S(Champ + "RandomPlayer", null, typeof(BeginChampsGame));
         S(Champ + "TimeWaitRank", null, typeof(TimeWaitRank));
         S(Champ + "TimeWaitRank/RankShow/ScrollViewPanel/UIGrid/ItemRank0", null);
+        S(Champ + "Win10FailedHint/BtnAgain", null);
         for (int i = 0; i < 3; i++)
         {
             S(Champ + "Win9SuccessHint/SpAward/SpriteG" + i, null);
@@ -118,35 +121,42 @@ public static class Program
             t.gameObject.SetActive(false);
         foreach (UIPageName page in Enum.GetValues(typeof(UIPageName)))
             Off(UI + page);
-        Off("GlobalInit/GameControl/Fire3/jiasu", "GlobalInit/GameControl/Invincible/huzhao_01", UI + "TitleMenuButton/SettingPage", UI + "Public/Head", UI + "Public/Hint", UI + "FingerConduct", UI + "PageAward",
-            UI + "PagePrivilegePacks", UI + "Page2NewbiePacks/NewbiePacks/MsgInfo", UI + "Page3ShowPage/PageWindowsHint",
+        Off("GlobalInit/GameControl/Fire3/jiasu", "GlobalInit/GameControl/Invincible/huzhao_01", UI + "TitleMenuButton/SettingPage",
+            UI + "Public/Head", UI + "Public/Hint", UI + "FingerConduct", UI + "PageAward", UI + "PagePrivilegePacks",
+            UI + "Page2NewbiePacks/NewbiePacks/MsgInfo", UI + "Page3ShowPage/PageWindowsHint",
             UI + "Page3ShowPage/GameChampionship", UI + "Page3ShowPage/PageRankingView", UI + "Page3ShowPage/TelNumberPage",
             UI + "Page4SelectScenes/MsgInfo", UI + "Page5ModePage/Content/IsCup/Msg", UI + "Page11RefitPage/MsgInfo",
-            UI + "Page12LoginAwards/ContentBgSprite/Content1/LoginAwards/Msg", UI + "Page12LoginAwards/ContentBgSprite/Content2/MsgPanel/Msg",
-            UI + "Page12LoginAwards/ContentBgSprite/Content2/ScrollViewPanel/UIGrid/Item0", UI + "Page12LoginAwards/ContentBgSprite/Content3/Msg",
-            UI + "Page12LoginAwards/ContentBgSprite/Content3/FailedMsg", UI + "Page13Achievement/ContentBgSprite/MsgPanel/Msg",
-            UI + "Page17MainPage/GamePause", UI + "Page17MainPage/PropSuit",
+            Login + "Content1/LoginAwards/Msg", Login + "Content2/MsgPanel/Msg", Login + "Content2/ScrollViewPanel/UIGrid/Item0",
+            Login + "Content3/Msg", Login + "Content3/FailedMsg", UI + "Page13Achievement/ContentBgSprite/MsgPanel/Msg",
+            UI + "Page17MainPage/GamePause", UI + "Page17MainPage/PropSuit", UI + "Page17MainPage/MainInfo/PanelProp/PropButton1/Progress",
+            UI + "Page17MainPage/MainInfo/PanelProp/PropButton2/Progress", UI + "Page17MainPage/MainInfo/PanelProp/PropButton3/Progress",
+            UI + "Page17MainPage/MainInfo/PlayHint/PerfectOverCar",
             Over + "success", Over + "success/hintInfo/boxAward", Over + "success/hintInfo/btnFinish", Over + "failed",
+            Over + "success/hintInfo/boxAward/box1", Over + "success/hintInfo/boxAward/box2", Over + "success/hintInfo/boxAward/box3",
             Over + "again", Over + "TestDrive", Over + "ScoreRanking", Over + "Achievement",
-            CompOver + "GameOver/Gameover", CompOver + "GameOver/CompWait", CompOver + "GameOver/CompSuccess", CompOver + "GameOver/CompFailed");
+            CompOver + "GameOver/Gameover", CompOver + "GameOver/CompWait", CompOver + "GameOver/CompSuccess",
+            CompOver + "GameOver/CompFailed");
 
         // The prefabs the game loads: root tag and game components; their parts that scripts use.
         GameObject explosion = Engine.Prefab("Effects/Explosion", null, typeof(Detonator));
         for (int i = 1; i <= 6; i++)
         {
-            GameObject moto = Engine.Prefab(string.Format("Moto_V2/moto{0:00}", i), "MotorAI", typeof(PropsControl), typeof(Rigidbody), typeof(BoxCollider));
+            GameObject moto = Engine.Prefab(string.Format("Moto_V2/moto{0:00}", i), "MotorAI",
+                typeof(PropsControl), typeof(Rigidbody), typeof(BoxCollider));
             moto.GetComponent<Rigidbody>().useGravity = false;
-            Part(moto, "shadow", null);
-            Part(moto, "guang", null);
-            Part(moto, "rotateMagnet", null).SetActive(false);
-            Part(moto, "Collider1", null);
+            Part(moto, "shadow");
+            Part(moto, "guang");
+            Part(moto, "rotateMagnet").SetActive(false);
+            Part(moto, "Collider1");
         }
         foreach (string car in new[] { "ClosedCar", "PickUpCar", "FreightCar", "FireTruck", "PikaCar", "SchoolBus" })
         {
-            GameObject g = Engine.Prefab("CarObject/" + car, "car", typeof(CarAI), typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer));
+            GameObject g = Engine.Prefab("CarObject/" + car, "car",
+                typeof(CarAI), typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer));
             g.GetComponent<Rigidbody>().useGravity = false;
             Set(g, "explosion", explosion);
-            foreach (string lights in new[] { "car1Light", "car2Light", "car3Light", "car4FireTruckLight", "car5PikaLight", "car6SchoolBusLight" })
+            foreach (string lights in new[] { "car1Light", "car2Light", "car3Light",
+                "car4FireTruckLight", "car5PikaLight", "car6SchoolBusLight" })
                 Set(g, lights, Array.ConvertAll(Art(lights, 2), t => (Texture)t));
         }
         foreach (string prop in new[] { "danqi", "xitieshi", "dunpai", "jiasudai", "baoxiang", "baoshi" })
@@ -155,7 +165,8 @@ public static class Program
         GameObject missile = Trigger(Engine.Prefab("Props/PropsGIft/TianLei", "Daodan", typeof(Daodan), typeof(Rigidbody), typeof(BoxCollider)));
         missile.GetComponent<Rigidbody>().useGravity = false;
         Set(missile, "explosion", explosion);
-        GameObject gold = Trigger(Engine.Prefab("Props/Gold", "gold", typeof(GoldTrigger), typeof(Lodestone), typeof(DestoryGold), typeof(BoxCollider), typeof(MeshRenderer)));
+        GameObject gold = Trigger(Engine.Prefab("Props/Gold", "gold",
+            typeof(GoldTrigger), typeof(Lodestone), typeof(DestoryGold), typeof(BoxCollider), typeof(MeshRenderer)));
         gold.GetComponent<Lodestone>().enabled = false;
         // Road segments: each tells RoadHandler its number (1..n) when the bike enters it.
         Road("ROAD1_XueShan", "a", "b", "c", "d", "e");
@@ -163,7 +174,8 @@ public static class Program
         Road("ROAD3_Park", "Parklake", "Parkprecipice", "ParkTunnel", "Parkice", "ParkGrass");
         Road("ROAD4_MoRi", "A", "B", "C", "D", "E");
         Road("ROAD5_Gold", "a", "b");
-        foreach (string n in new[] { "ready", "go", "becareful", "tap", "tapWord", "turn", "info_control", "info_touch", "info_touch_icon", "speedup", "newrecord" })
+        foreach (string n in new[] { "ready", "go", "becareful", "tap", "tapWord", "turn",
+            "info_control", "info_touch", "info_touch_icon", "speedup", "newrecord" })
             Engine.Prefab("GUI/" + n, null, typeof(GUITexture));
 
         // What the scene's inspector held.
@@ -185,16 +197,19 @@ public static class Program
         string[,] modeLabels = { { "lbTitle", "Title" }, { "lbDescName", "modeName" }, { "lbDescInfo", "modeDesInfo" },
             { "lbFirst", "Rank/First" }, { "lbSecond", "Rank/Second" }, { "lbThird", "Rank/Third" }, { "lbRecord", "Record" } };
         for (int i = 0; i < modeLabels.GetLength(0); i++)
-            Set(UI + "Page5ModePage/Content/Mode/ScrollView", modeLabels[i, 0], S(UI + "Page5ModePage/Content/" + modeLabels[i, 1], null));
-        Set(Over + "success", "panBG", S(Over + "success/hintInfo/boxAward", null));
-        Set(Over + "success", "btnFinish", S(Over + "success/hintInfo/btnFinish", null));
-        Set(Over + "failed", "btnAgain", S(Over + "failed/hintInfo/AgainGame", null));
-        Set(Over + "failed", "lbHint", S(Over + "failed/hintInfo/lbInfoShow/Label", null));
-        Set(Over + "failed", "lbCount", S(Over + "failed/hintBg/lbInfoShow/goldCount", null));
-        Set(Over + "failed", "lbSum", S(Over + "failed/hintBg/lbInfoShow/goldSum", null));
-        Set(Over + "failed", "lbAward", S(Over + "failed/hintBg/lbInfoShow/goldAward", null));
-        Set(Over + "again/hintInfo/btnSaveMe", "btnSaveMe", S(Over + "again/hintInfo/btnSaveMe", null));
-        Set(Over + "again/hintInfo/btnSaveMe", "btnSkip", S(Over + "again/btnSkip", null));
+            Set(UI + "Page5ModePage/Content/Mode/ScrollView", modeLabels[i, 0], UI + "Page5ModePage/Content/" + modeLabels[i, 1]);
+        Set(Over + "success", "panBG", Over + "success/hintInfo/boxAward");
+        Set(Over + "success", "btnFinish", Over + "success/hintInfo/btnFinish");
+        Set(Over + "failed", "btnAgain", Over + "failed/hintInfo/AgainGame");
+        Set(Over + "failed", "lbHint", Over + "failed/hintInfo/lbInfoShow/Label");
+        Set(Over + "failed", "lbCount", Over + "failed/hintBg/lbInfoShow/goldCount");
+        Set(Over + "failed", "lbSum", Over + "failed/hintBg/lbInfoShow/goldSum");
+        Set(Over + "failed", "lbAward", Over + "failed/hintBg/lbInfoShow/goldAward");
+        Set(Over + "again/hintInfo/btnSaveMe", "btnSaveMe", Over + "again/hintInfo/btnSaveMe");
+        Set(Over + "again/hintInfo/btnSaveMe", "btnSkip", Over + "again/btnSkip");
+        // The login award days' ticks start empty (Page12LoginAwards fills them).
+        foreach (string day in new[] { "OneDay", "TwoDay", "ThreeDay", "FourDay", "FiveDay", "SixDay", "SevenDay" })
+            S(Login + "Content1/LoginAwards/Center/" + day + "/OK", null, typeof(UISprite)).GetComponent<UISprite>().fillAmount = 0f;
 
         S("GlobalInit", null).SetActive(true);
     }
@@ -210,10 +225,9 @@ public static class Program
             S(path, null).SetActive(false);
     }
 
-    static GameObject Part(GameObject prefab, string path, string tag, params Type[] components)
+    static GameObject Part(GameObject prefab, string path, params Type[] components)
     {
         GameObject g = prefab.transform.Find(path).gameObject;
-        if (tag != null) g.tag = tag;
         foreach (Type t in components) g.AddComponent(t);
         return g;
     }
@@ -229,10 +243,9 @@ public static class Program
         GameObject road = Engine.Prefab("Roads_V2/" + name, "road");
         for (int i = 0; i < segments.Length; i++)
         {
-            GameObject segment = Part(road, segments[i], null, typeof(MoveRoad), typeof(BoxCollider));
+            GameObject segment = Trigger(Part(road, segments[i], typeof(MoveRoad), typeof(BoxCollider)));
             segment.GetComponent<MoveRoad>().index = i + 1;
-            BoxCollider box = Trigger(segment).GetComponent<BoxCollider>();
-            box.size = new Vector3(20f, 10f, 640f);
+            segment.GetComponent<BoxCollider>().size = new Vector3(20f, 10f, 640f);
         }
     }
 
@@ -244,8 +257,9 @@ public static class Program
         return art;
     }
 
-    // Sets a field the scene's inspector held on the component of the object that declares it; a
-    // GameObject given for a component field gives its component of that type.
+    // Sets a field the scene's inspector held on the component of the object that declares it. A
+    // string value is the path of a scene object; an object given for a component field gives its
+    // component of that type.
     static void Set(string path, string field, object value)
     {
         Set(S(path, null), field, value);
@@ -253,6 +267,7 @@ public static class Program
 
     static void Set(GameObject g, string field, object value)
     {
+        if (value is string) value = S((string)value, null);
         foreach (Component c in g.GetComponents<MonoBehaviour>())
         {
             System.Reflection.FieldInfo f = c.GetType().GetField(field);

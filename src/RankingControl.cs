@@ -51,9 +51,6 @@ public class RankingControl
         int plusTarget = random.Next(70000, 130000); // 加分目标
         listPeopleRaceRanking[(int)raceType] = GetRandomNames(count);
         PlayerGameStatusSys.Set(GameDataKey.PeopleRaceRankingTime.ToString() + raceType.ToString(), NetService.TimeNow);
-        // 得到本次比赛数据
-        PlayerGameStatusSys.Set(GameDataKey.PeopleRaceRanking.ToString() + raceType.ToString(), listPeopleRaceRanking[(int)raceType]);
-        PlayerGameStatusSys.Flush();
         // 计算得分
         string key = GameDataKey.CompetitionGoldStartTime.ToString();
         if (raceType == GameComeType.Emerald) key = GameDataKey.CompetitionJewelStartTime.ToString();
@@ -91,6 +88,9 @@ public class RankingControl
         listPeopleRaceRanking[(int)raceType][listPeopleRaceRanking[(int)raceType].Count - 1].IsMyself = true;
         listPeopleRaceRanking[(int)raceType][listPeopleRaceRanking[(int)raceType].Count - 1].Score = 0f;
         listPeopleRaceRanking[(int)raceType].Sort();
+        // 得到本次比赛数据
+        PlayerGameStatusSys.Set(GameDataKey.PeopleRaceRanking.ToString() + raceType.ToString(), listPeopleRaceRanking[(int)raceType]);
+        PlayerGameStatusSys.Flush();
         return listPeopleRaceRanking[(int)raceType];
     }
     /// <summary>

@@ -39,7 +39,7 @@ public class Rename : MonoBehaviour
             else
             {
                 FilterText.InitFilter();
-                if ((FilterText.FilterData(name) != "*") && this.CheckName(name))
+                if ((FilterText.FilterData(name) == name) && this.CheckName(name))
                 {
                     PlayerGameStatusSys.SetString(GameDataKey.PersonName.ToString(), name);
                     PlayerGameStatusSys.SetInt(GameDataKey.PersonIndex.ToString(), this.icoIndex);
@@ -74,7 +74,7 @@ public class Rename : MonoBehaviour
         {
             return false;
         }
-        Regex regex = new Regex(@"[\u4e00-\u9fa5a-zA-Z0-9_]{2,12}");
+        Regex regex = new Regex(@"^[\u4e00-\u9fa5a-zA-Z0-9_]{2,12}$");
         return regex.IsMatch(name);
     }
 

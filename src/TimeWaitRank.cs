@@ -38,6 +38,7 @@ public class TimeWaitRank : MonoBehaviour
 
 	private void GameStart(GameObject obj)
 	{
+		base.transform.parent.gameObject.SetActive(false);
 		ComponentFactory.Get<SoundManager>().PlayBGSound(false);
 		GameControl.PlayGame();
 	}

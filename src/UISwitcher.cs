@@ -1,8 +1,9 @@
 /*
  * Sits on the parent of all pages and shows one page at a time. SwitchPage hides the page shown
  * and shows the child named after the page; with record the page left is kept, and the title
- * menu's back button (child TitleMenuButton/Back) returns to it once. The one-time newbie pack,
- * the race and its result pages are never kept, so back never returns into a finished race.
+ * menu's back button (child TitleMenuButton/Back) returns to it once and marks the guide's
+ * TitleMenuBack step done. The one-time newbie pack, the race and its result pages are never
+ * kept, so back never returns into a finished race.
  * GameOverDelay shows the race's result page after a delay: Page7GameOver for a normal race,
  * ChampionshipGameOver for the others. The first page shown is Page1HomePage. Update hands each
  * press of Escape to the hooked pages (UIPageBase).
@@ -53,6 +54,9 @@ public class UISwitcher : MonoBehaviour
 
     void onClickBack(GameObject btn)
     {
+        FingerConduct finger = transform.FindChild("FingerConduct").GetComponent<FingerConduct>();
+        if (finger.CheckConductIsShow((int)FingerConductType.TitleMenuBack))
+            finger.CloseConduct((int)FingerConductType.TitleMenuBack);
         if (backPage != null)
         {
             UIPageName page = backPage.Value;

@@ -97,7 +97,8 @@ namespace UnityEngine
 
         internal static void Activate(GameObject root)
         {
-            foreach (GameObject g in Subtree(root))
+            // Only what this switch turns on: a child an OnEnable switched on has had its own.
+            foreach (GameObject g in Subtree(root).Where(g => g.activeInHierarchy).ToList())
                 foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
                     if (g.activeInHierarchy) Wake(b);
         }
@@ -109,7 +110,18 @@ namespace UnityEngine
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            if (b.enabled && b.go.activeInHierarchy) Call(b, "OnEnable");
+            if (b.enabled && b.go.activeInHierarchy && !b.onEnabled)
+            {
+                b.onEnabled = true;
+                Call(b, "OnEnable");
+            }
+        }
+
+        internal static void Disable(Behaviour b)
+        {
+            if (!b.onEnabled) return;
+            b.onEnabled = false;
+            Call(b, "OnDisable");
         }
 
         internal static void AddInvoke(MonoBehaviour m, string method, float time, float repeat)
@@ -174,7 +186,7 @@ namespace UnityEngine
                 List<GameObject> tree = Subtree(g);
                 foreach (GameObject o in tree)
                     foreach (Behaviour b in o.components.OfType<Behaviour>().ToList())
-                        if (b.enabled && b.awoken && o.activeInHierarchy) Call(b, "OnDisable");
+                        Disable(b);
                 foreach (GameObject o in tree)
                     foreach (Behaviour b in o.components.OfType<Behaviour>().ToList())
                         if (b.awoken) Call(b, "OnDestroy");
@@ -194,7 +206,7 @@ namespace UnityEngine
                 Behaviour b = comp as Behaviour;
                 if (b != null && b.awoken)
                 {
-                    if (b.enabled && b.go.activeInHierarchy) Call(b, "OnDisable");
+                    Disable(b);
                     Call(b, "OnDestroy");
                 }
                 comp.go.components.Remove(comp);

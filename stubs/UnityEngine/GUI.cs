@@ -13,15 +13,16 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static int depth;
         internal static List<string> labels = new List<string>(), drawing = new List<string>();
-        internal static Vector2? tap;
+        static Vector2? tapAt;
         static bool tapUsed;
+        internal static Vector2? tap { get { return tapAt; } set { tapAt = value; tapUsed = false; } }
 
         internal static void BeginFrame()
         {
             labels = drawing;
             drawing = new List<string>();
-            if (tapUsed) tap = null;
-            tapUsed = tap.HasValue;
+            if (tapUsed) tapAt = null;
+            tapUsed = tapAt.HasValue;
         }
 
         public static bool Button(Rect r, string text) { return Hit(r); }

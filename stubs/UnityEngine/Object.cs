@@ -118,7 +118,7 @@ namespace UnityEngine
             else
             {
                 foreach (GameObject g in before) foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
-                        if (b.enabled && b.awoken) Engine.Call(b, "OnDisable");
+                        Engine.Disable(b);
                 foreach (GameObject g in before) foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>())
                         m.StopAllCoroutines();
             }
@@ -261,7 +261,8 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         bool _enabled = true;
-        internal bool awoken, started;
+        // onEnabled: OnEnable has run and OnDisable not since, so neither runs twice in a row.
+        internal bool awoken, started, onEnabled;
         public bool enabled
         {
             get { return _enabled; }
@@ -270,7 +271,7 @@ namespace UnityEngine
                 if (_enabled == value) return;
                 _enabled = value;
                 if (go == null || !go.activeInHierarchy || !awoken) return;
-                Engine.Call(this, value ? "OnEnable" : "OnDisable");
+                if (value) Engine.Wake(this); else Engine.Disable(this);
             }
         }
         internal bool enabledRaw { set { _enabled = value; } }

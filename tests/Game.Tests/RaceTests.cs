@@ -1,0 +1,421 @@
+// The race, from Page6's start button to its result screens, through the start's scene and the
+// typed commands: start, ride, traffic, gold, pickups and props, crash, goal and time-out, pause,
+// the result screens with their records; then the rules they rest on. A "steer" that lines the
+// bike up with a car or a coin moves the bike sideways directly (the player's tilt, made exact).
+using System;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+public class RaceTests
+{
+    const string Over = "GlobalInit/UI/Page7GameOver/";
+
+    // Title, newbie pack, menu, shop (first bike), first scene, mode page: ready to pick the race.
+    static GameSession ToModes()
+    {
+        GameSession s = new GameSession();
+        s.Do("click Page1HomePage/ButtonStart", "click Page2NewbiePacks/NewbiePacks/Accepted", "wait 3",
+            "click Page3ShowPage/ButtonPlay", "click Page10BuyMoto/Bottom/BuyButton", "click Page10BuyMoto/Bottom/BuyButton",
+            "wait 0.1", "click SelectScene/Grid/Scene1", "wait 0.5");
+        return s;
+    }
+
+    // Mode page, pre-race page, Start; mode is the index in the first scene, test the short test mode.
+    static GameSession Race(int mode = 0, bool test = false, GameSession s = null)
+    {
+        s = s ?? ToModes();
+        s.Do("click Page5ModePage/Bottom/goonGame", "wait 0.1");
+        M(s.Get("GameConfig", "Modes"), "CurrentIndex", mode);
+        s.Set("Config", "isTestMode", test);
+        s.Do("click Page6BeginGame/Bottom/StartGame");
+        return s;
+    }
+
+    // A member (property or field) of a session object, set first when a value is given.
+    static object M(object o, string name, object value = null)
+    {
+        const BindingFlags f = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        PropertyInfo p = o.GetType().GetProperty(name, f);
+        FieldInfo fi = p == null ? o.GetType().GetField(name, f) : null;
+        if (value != null) { if (p != null) p.SetValue(o, value); else fi.SetValue(o, value); }
+        return p != null ? p.GetValue(o) : fi.GetValue(o);
+    }
+
+    static object At(object o, params object[] index)
+    {
+        return o.GetType().GetProperties().First(p => p.Name == "Item" && p.GetIndexParameters().Length == index.Length).GetValue(o, index);
+    }
+
+    static object Record(GameSession s, int mode) { return At(s.Get("GameConfig", "SceneMode"), 0, mode); }
+    static object Bike(GameSession s) { return s.Call("UnityEngine.GameObject", "FindGameObjectWithTag", "MotorAI"); }
+    static object[] Tagged(GameSession s, string tag) { return ((Array)s.Call("UnityEngine.GameObject", "FindGameObjectsWithTag", tag)).Cast<object>().ToArray(); }
+    static object Car(object go) { return go.GetType().GetMethod("GetComponent", new[] { typeof(string) }).Invoke(go, new object[] { "CarAI" }); }
+    static float Pos(object go, string axis) { return (float)M(M(M(go, "transform"), "position"), axis); }
+    static float Num(GameSession s, string type, string member) { return Convert.ToSingle(s.Get(type, member)); }
+    static int Int(GameSession s, string member) { return (int)s.Get("Config", member); }
+
+    // Moves an object sideways (and along the road when z is given).
+    static void Place(object go, float x, float? z = null)
+    {
+        object t = M(go, "transform"), p = M(t, "position");
+        M(t, "position", Activator.CreateInstance(p.GetType(), x, Pos(go, "y"), z ?? Pos(go, "z")));
+    }
+
+    // The nearest coin, or car still on the road, ahead of the bike, waiting for one to come.
+    static object Ahead(GameSession s, string tag)
+    {
+        for (int i = 0; i < 40; i++)
+        {
+            object o = Tagged(s, tag).Where(g => Pos(g, "z") > Pos(Bike(s), "z") + 2 && (tag != "car" || (bool)M(Car(g), "enabled") && (bool)M(Car(g), "isUsed")))
+                .OrderBy(g => Pos(g, "z")).FirstOrDefault();
+            if (o != null) return o;
+            s.Do("wait 0.5");
+        }
+        throw new Exception("nothing tagged " + tag + " ahead");
+    }
+
+    static void CrashIntoACar(GameSession s)
+    {
+        object car = Ahead(s, "car");
+        Place(Bike(s), Pos(car, "x"), Pos(car, "z") - 3);
+        string dbg = "car " + Pos(car, "x") + "," + Pos(car, "z") + " bike " + Pos(Bike(s), "x") + "," + Pos(Bike(s), "z") + " " + M(Bike(s), "name") + " mode " + s.Get("Config", "CurrentMode");
+        s.Do("wait 0.5");
+        dbg += " after bike " + Pos(Bike(s), "x") + "," + Pos(Bike(s), "z") + " car " + Pos(car, "x") + "," + Pos(car, "z");
+        Assert.True((bool)s.Get("Config", "isCrash"), dbg);
+    }
+
+    static string Text(GameSession s, string path)
+    {
+        string line = s.Show(path).Split('\n')[0];
+        int a = line.IndexOf('"');
+        return a < 0 ? null : line.Substring(a + 1, line.IndexOf('"', a + 1) - a - 1);
+    }
+
+    static bool Shown(GameSession s, string path) { return !s.Show(path).StartsWith("no active object"); }
+
+    [Fact]
+    public void StartSpawnsTheBikeAndRoadShowsTheRacePageAndRidesAfterTheCountdown()
+    {
+        using (GameSession s = Race())
+        {
+            string screen = s.Show();
+            Assert.Contains("Page17MainPage", screen);
+            Assert.Contains("moto01(Clone)", screen);
+            Assert.Contains("ROAD1_XueShan(Clone)", screen);
+            Assert.Contains("ready(Clone)", s.Show("GlobalInit/MessageSys"));
+            s.Do("wait 1.5");
+            Assert.Equal(0f, Num(s, "Config", "currentPlayDistance"));
+            s.Do("wait 1.5");
+            Assert.True((bool)s.Get("Config", "isMotoStarted"));
+            Assert.True(Pos(Bike(s), "z") > 20);
+            Assert.EndsWith("/800", Text(s, "PanelInfo/LabelValue"));
+            Assert.NotEqual("0/800", Text(s, "PanelInfo/LabelValue"));
+        }
+    }
+
+    [Fact]
+    public void TouchAcceleratesReleaseBrakesTheAxisSteersAndThePageShowsTheRide()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 2.5", "click PropButton1");
+            int cruise = int.Parse(Text(s, "SpeedandScore/LabelSpeed"));
+            s.Do("hold touch", "wait 1");
+            int fast = int.Parse(Text(s, "SpeedandScore/LabelSpeed"));
+            Assert.True(fast > cruise);
+            s.Do("release touch", "hold W", "wait 0.5", "release W", "wait 1.5");
+            Assert.True(int.Parse(Text(s, "SpeedandScore/LabelSpeed")) < fast);
+            s.Do("axis Horizontal 0.5", "wait 0.3", "axis Horizontal 0");
+            Assert.True(Pos(Bike(s), "x") > 0.5f);
+            Assert.True(int.Parse(Text(s, "SpeedandScore/LabelScore")) > 0);
+            Assert.Contains("GUI \"KM\"", s.Show("Page17MainPage"));
+            s.Do("click Page17MainPage/MainInfo/Switchover");
+            Assert.Equal(true, s.Get("Config", "isJoystick"));
+            Assert.Contains("[btn_operation_h]", s.Show("MainInfo/Switchover"));
+        }
+    }
+
+    [Fact]
+    public void TrafficComesAheadChangesLanesIsFreedBehindAndPassedCarsAreOvertakes()
+    {
+        using (GameSession s = Race(6))
+        {
+            s.Do("wait 2.5", "click PropButton1");
+            Ahead(s, "car");
+            bool turned = false;
+            for (int i = 0; i < 40 && !turned; i++)
+            {
+                turned = Tagged(s, "car").Any(g => Math.Abs(Pos(g, "x")) % 2 > 0.2f && Math.Abs(Pos(g, "x")) % 2 < 1.8f);
+                s.Do(i == 25 ? "click PropButton1" : "wait 0.5");
+            }
+            Assert.True(turned);
+            int over = Int(s, "currentPlayOverCar");
+            Assert.True(over > 0);
+            Assert.Equal(over, s.Saved("OverCount"));
+            Assert.Equal(over + "/20", Text(s, "PanelInfo/LabelValue"));
+            Assert.Contains(Tagged(s, "car"), g => !(bool)M(Car(g), "isUsed"));
+        }
+    }
+
+    [Fact]
+    public void AnOvertakeCountsOncePerCarAndACloseOneFromTheNextLaneIsPerfect()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 2.5", "click PropButton1");
+            object car = Ahead(s, "car");
+            int over = Int(s, "currentPlayOverCar");
+            for (int i = 0; i < 2; i++)
+            {
+                Place(Bike(s), Pos(car, "x") + 1.2f, Pos(car, "z") - 1);
+                s.Do("wait 0.2");
+                Assert.Equal(over + 1, Int(s, "currentPlayOverCar"));
+                Assert.Equal(1, Int(s, "currentProfectOverCar"));
+            }
+            car = Ahead(s, "car");
+            Place(Bike(s), Pos(car, "x") + 2, Pos(car, "z") - 1);
+            s.Do("wait 0.2");
+            Assert.Equal(over + 2, Int(s, "currentPlayOverCar"));
+            Assert.Equal(1, Int(s, "currentProfectOverCar"));
+            Assert.Equal(over + 2, s.Saved("OverCount"));
+            Assert.Equal(1, s.Saved("PerfectOverCarCount"));
+        }
+    }
+
+    [Fact]
+    public void GoldModeCoinsAreCollectedAndWinWithTheGoldTallyAndTheBikeBonus()
+    {
+        GameSession s = ToModes();
+        M(At(s.Get("GameConfig", "Motos"), 3), "Unlocked", true);
+        M(s.Get("GameConfig", "Motos"), "CurrentIndex", 3);
+        using (s = Race(4, true, s))
+        {
+            s.Do("wait 2.5");
+            Place(Bike(s), Pos(Ahead(s, "gold"), "x"));
+            s.Do("wait 6");
+            int played = Int(s, "GoldByPlaying");
+            Assert.True(played >= 10);
+            Assert.Equal(played, s.Saved("GoldByCollect"));
+            Assert.Equal(1, Int(s, "finishStatus"));
+            Assert.True((bool)M(Record(s, 5), "IsUnlocked"));
+            s.Do("wait 5");
+            int[] box = ((int[][])M(At(s.Get("GameConfig", "Modes"), 4), "GoldBox"))[Int(s, "currentCupType")];
+            int sum = played + 100 + (played + 100) * 10 / 100 + box.Sum();
+            Assert.Equal(sum.ToString(), Text(s, "success/hintBg/lbInfoShow/goldSum"));
+            Assert.Equal("+10%", Text(s, "lbInfoShow/goldSkill"));
+            Assert.Equal(18000 + sum, s.Saved("Gold"));
+            Assert.Equal(sum, s.Saved("GoldByGameOver"));
+        }
+    }
+
+    [Fact]
+    public void PropButtonsSpendASavedPropRunForTheirTimeAndAMissileBlowsUpACar()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 2.5", "click PropButton1");
+            Assert.Equal(4, s.Saved("Invincible"));
+            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Assert.Equal("4", Text(s, "PropButton1/PropCount/Label"));
+            s.Do("click PropButton3");
+            Assert.Equal(2, s.Saved("Nitrogen"));
+            Assert.Equal(true, s.Get("InputController", "isN2o"));
+            s.Do("wait 10.5");
+            Assert.Equal(false, s.Get("InputController", "isN2o"));
+            s.Do("wait 2");
+            Assert.Equal(false, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Place(Bike(s), Pos(Ahead(s, "car"), "x"));
+            s.Do("click PropButton2", "wait 1");
+            Assert.Equal(4, s.Saved("Missile"));
+            Assert.Equal(1, s.Saved("UseMissileCar"));
+        }
+    }
+
+    [Fact]
+    public void AnEmptyPropOffersItsSuitAndPickupsOnTheRoadGiveTheirEffect()
+    {
+        using (GameSession s = Race())
+        {
+            s.Call("PlayerGameStatusSys", "SetInt", "Invincible", 0);
+            s.Do("wait 2.5", "click PropButton1");
+            Assert.Contains("Title \"Shield Suit\"", s.Show("Page17MainPage/PropSuit"));
+            Assert.Equal(0f, Num(s, "UnityEngine.Time", "timeScale"));
+            s.Do("click PropSuit/CloseButton");
+            Assert.False(Shown(s, "Page17MainPage/PropSuit"));
+            Assert.Equal(1f, Num(s, "UnityEngine.Time", "timeScale"));
+            foreach (string pickup in new[] { "baoshi", "dunpai", "danqi", "xitieshi" })
+            {
+                object t = M(Bike(s), "transform"), at = M(t, "position");
+                at = Activator.CreateInstance(at.GetType(), Pos(Bike(s), "x"), 0f, Pos(Bike(s), "z") + 6);
+                s.Call("UnityEngine.Object", "Instantiate", s.Call("UnityEngine.Resources", "Load", "Props/PropsGIft/" + pickup), at, M(t, "rotation"));
+                s.Do("wait 0.5");
+            }
+            Assert.Equal(1, s.Saved("Emerald"));
+            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Assert.Equal(true, s.Get("InputController", "isN2o"));
+            Assert.Contains("rotateMagnet", s.Show("moto01(Clone)"));
+            Assert.Equal(new[] { 0, 5, 3 }, new[] { s.Saved("Invincible"), s.Saved("Missile"), s.Saved("Nitrogen") });
+        }
+    }
+
+    [Fact]
+    public void ACrashOffersSaveMeWhichPaysGoldAtRisingCappedPricesAndRidesOnFromThere()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 2.5");
+            CrashIntoACar(s);
+            float at = Num(s, "Config", "accidentOccurPosition");
+            s.Do("wait 2.1");
+            Assert.Equal(0, Int(s, "finishStatus"));
+            Assert.Contains("lbzh \"×1000\"", s.Show(Over + "again"));
+            s.Do("click again/hintInfo/btnSaveMe", "wait 3.5");
+            Assert.Equal(17000, s.Saved("Gold"));
+            Assert.Equal(1, s.Saved("SaveMeCount"));
+            Assert.Equal(3000, Int(s, "currentGold"));
+            Assert.True(Shown(s, "Page17MainPage"));
+            Assert.True(Num(s, "Config", "currentPlayDistance") > at);
+            s.Set("Config", "currentGold", 9000);
+            CrashIntoACar(s);
+            s.Do("wait 2.1", "click again/hintInfo/btnSaveMe", "wait 0.1");
+            Assert.Equal(8000, s.Saved("Gold"));
+            Assert.Equal(10000, Int(s, "currentGold"));
+            CrashIntoACar(s);
+            Assert.Contains("Purchase Failed", s.Do("wait 2.1", "click again/hintInfo/btnSaveMe", "wait 0.1"));
+            Assert.Equal(8000, s.Saved("Gold"));
+            s.Do("click again/btnSkip", "wait 0.1");
+            Assert.True(Shown(s, Over + "failed"));
+            s.Do("click failed/hintInfo/UpgradeMoto", "wait 0.1");
+            Assert.True(Shown(s, "Page11RefitPage"));
+        }
+    }
+
+    [Fact]
+    public void TheGoalWinsWithItsCupRecordNextModeAndAchievementAndFinishGoesOn()
+    {
+        using (GameSession s = Race(0, true))
+        {
+            s.Call("PlayerGameStatusSys", "SetInt", "UseInvincibleCount", 4);
+            s.Do("wait 2.5", "click PropButton1");
+            int[] cups = new int[4];
+            for (int i = 0; i < 4; i++)
+            {
+                s.Do(i < 3 ? "wait 1.5" : "wait 1");
+                cups[i] = Int(s, "currentCupType");
+            }
+            Assert.Equal(new[] { 4, 3, 2, 1 }, cups);
+            s.Do("wait 7");
+            Assert.Equal(1, Int(s, "finishStatus"));
+            Assert.True(Shown(s, Over + "success/hintInfo/boxAward/box3"));
+            Assert.Equal(Shown(s, Over + "ScoreRanking"), (bool)s.Get("Config", "isScoreRanking"));
+            Assert.Equal(0, (int)M(Record(s, 0), "Ranking"));
+            Assert.True((int)M(Record(s, 0), "Score") >= 200);
+            Assert.True((bool)M(Record(s, 1), "IsUnlocked"));
+            s.Do("click success/hintInfo/btnFinish", "wait 0.1");
+            Assert.Contains("Label \"[Shield Up]\"", s.Show(Over + "Achievement"));
+            Assert.Equal(1, (int)M(s.Get("GameConfig", "Modes"), "CurrentIndex"));
+            s.Do("click Achievement/BtnGet", "wait 0.1");
+            Assert.True(Shown(s, "Page13Achievement"));
+        }
+    }
+
+    [Fact]
+    public void ATimeOutFailsWithItsHintAndATestDriveOfferRidesTheTestBikeToItsOffer()
+    {
+        using (GameSession s = Race(5))
+        {
+            s.Set("Config", "currentLevelPlayCount", 1);
+            for (int i = 0; i < 20 && !Shown(s, Over + "TestDrive"); i++)
+            {
+                if (i > 0) s.Do("click failed/hintInfo/AgainGame", "wait 0.1", "click Page6BeginGame/Bottom/StartGame");
+                M(At(s.Get("GameConfig", "Modes"), 5), "TimeLimit", 2);
+                s.Do("wait 7");
+                Assert.Equal(-1, Int(s, "finishStatus"));
+                Assert.StartsWith("Only ", Text(s, "failed/hintInfo/lbInfoShow/Label"));
+                Assert.Equal(4, (int)M(Record(s, 5), "Ranking"));
+            }
+            s.Do("click TestDrive/DriveMoto/TestDriveBtn", "wait 0.1");
+            Assert.Contains("moto05(Clone)", s.Show());
+            s.Do("wait 7");
+            Assert.True(Shown(s, "PageAward"));
+            Assert.Equal(s.EnumValue("Config+TagStatus", "TagByPurchase"), s.Get("Config", "TestDriveTag"));
+            Assert.Equal(1, s.Saved("TestDrive"));
+        }
+    }
+
+    [Fact]
+    public void PauseFreezesTheRaceKeepsItsSwitchesAndContinuesRestartsOrGoesHome()
+    {
+        string dir;
+        using (GameSession s = Race())
+        {
+            dir = s.SaveDir;
+            s.Do("wait 3", "click Page17MainPage/MainInfo/PauseButton");
+            float d = Num(s, "Config", "currentPlayDistance");
+            s.Do("wait 1", "click GamePause/PauseSetting/sound", "click GamePause/PauseSetting/perspective", "click GamePause/PauseSetting/shock");
+            Assert.Equal(d, Num(s, "Config", "currentPlayDistance"));
+            Assert.Contains("sound [btn_seting_off]", s.Show("Page17MainPage/GamePause"));
+            s.Do("click GamePause/PauseInfo/btnContinue", "wait 0.5");
+            Assert.True(Num(s, "Config", "currentPlayDistance") > d);
+            s.Do("key Escape");
+            Assert.True(Shown(s, "Page17MainPage/GamePause"));
+            s.Do("click GamePause/PauseInfo/btnRestart", "wait 0.1");
+            Assert.Equal(0f, Num(s, "Config", "currentPlayDistance"));
+            s.Do("wait 3", "key Escape", "click GamePause/PauseSetting/selectHome", "wait 0.1");
+            Assert.True(Shown(s, "Page6BeginGame"));
+            Assert.DoesNotContain("TaskSystem", s.Show("GlobalInit/GameControl"));
+        }
+        using (GameSession s = new GameSession(dir))
+        {
+            Assert.Equal(new object[] { false, true, false }, new[] { s.Get("Config", "isPlaySound"), s.Get("Config", "isCameraHorizontal"), s.Get("Config", "isShake") });
+        }
+    }
+
+    [Fact]
+    public void FinishStatusIsWinForTheGoalLossPastTheTimeLimitAndSaveMeOtherwise()
+    {
+        using (GameSession s = new GameSession())
+        {
+            object modes = s.Get("GameConfig", "Modes");
+            M(modes, "CurrentIndex", 5);
+            s.Call("Config", "Reset");
+            s.Set("Config", "currentPlayTime", 30f);
+            Assert.Equal(0, (int)s.Call("GameControl", "isSuccess"));
+            s.Set("Config", "currentPlayDistance", 1500f);
+            Assert.Equal(1, (int)s.Call("GameControl", "isSuccess"));
+            s.Set("Config", "currentPlayTime", 61f);
+            Assert.Equal(-1, (int)s.Call("GameControl", "isSuccess"));
+            M(modes, "CurrentIndex", 0);
+            s.Set("Config", "currentPlayDistance", 799f);
+            Assert.Equal(0, (int)s.Call("GameControl", "isSuccess"));
+            s.Set("Config", "currentPlayDistance", 800f);
+            Assert.Equal(1, (int)s.Call("GameControl", "isSuccess"));
+        }
+    }
+
+    [Fact]
+    public void TheRecordKeepsTheBestScoreOrTimeForABetterOrEqualCupAndACupOpensTheNextMode()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 2.5");
+            CrashIntoACar(s);
+            s.Do("wait 2.1");
+            foreach (int[] run in new[] { new[] { 500, 2, 500 }, new[] { 400, 2, 500 }, new[] { 900, 3, 500 }, new[] { 300, 1, 500 } })
+            {
+                s.Call("Page7GameOver", "SaveRanking", run[0], run[1], false);
+                Assert.Equal(run[2], (int)M(Record(s, 0), "Score"));
+            }
+            Assert.Equal(1, (int)M(Record(s, 0), "Ranking"));
+            M(s.Get("GameConfig", "Modes"), "CurrentIndex", 2);
+            Assert.False((bool)M(Record(s, 3), "IsUnlocked"));
+            foreach (int[] run in new[] { new[] { 70, 3, 70 }, new[] { 80, 3, 70 }, new[] { 50, 2, 50 } })
+            {
+                s.Call("Page7GameOver", "SaveRanking", run[0], run[1], true);
+                Assert.Equal(run[2], (int)M(Record(s, 2), "Score"));
+            }
+            Assert.True((bool)M(Record(s, 3), "IsUnlocked"));
+        }
+    }
+}
