@@ -164,6 +164,8 @@ public static class Program
         Trigger(Engine.Prefab("Props/PropsGIft/biggold", "gold", typeof(GoldTrigger), typeof(BoxCollider), typeof(MeshRenderer)));
         GameObject missile = Trigger(Engine.Prefab("Props/PropsGIft/TianLei", "Daodan", typeof(Daodan), typeof(Rigidbody), typeof(BoxCollider)));
         missile.GetComponent<Rigidbody>().useGravity = false;
+        // A missile flies up to 3.4 m a step: its trigger is long enough not to skip a car.
+        missile.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 4f);
         Set(missile, "explosion", explosion);
         GameObject gold = Trigger(Engine.Prefab("Props/Gold", "gold",
             typeof(GoldTrigger), typeof(Lodestone), typeof(DestoryGold), typeof(BoxCollider), typeof(MeshRenderer)));

@@ -110,13 +110,14 @@ public class AchievementTests
             s.Do("click Page1HomePage/ButtonStart", "wait 1");
             s.Call("PlayerGameStatusSys", "SetFloat", "GameTotalDistance", 4900f);
             s.Call("PlayerGameStatusSys", "SetInt", "UseNitrogenCount", 5);
+            s.Set("UnityEngine.Random", "seed", 7);
             // A race on the first scene's first mode, ended by a crash; its result adds the
             // distance ridden to the saved total.
             s.Do("click NewbiePacks/Accepted", "wait 3", "click Page3ShowPage/ButtonPlay", "wait 1",
                 "click Page10BuyMoto/Bottom/BuyButton", "wait 1", "click Page10BuyMoto/Bottom/BuyButton", "wait 1",
                 "click Grid/Scene1", "wait 1", "click Page5ModePage/Bottom/goonGame", "wait 1",
                 "click Page6BeginGame/Bottom/StartGame", "wait 30", "click Page7GameOver/again/btnSkip", "wait 3");
-            Assert.True(s.Get("PlayerGameStatusSys", "GetFloat") == null || true);
+            Assert.True((float)s.Call("PlayerGameStatusSys", "GetFloat", "GameTotalDistance", 0f) > 5000f);
             s.Do("click Page7GameOver/failed/hintInfo/AgainGame", "wait 0.1");
             Assert.Contains("Achievement\n    Label \"[Long Ride]\"", s.Show("Page7GameOver"));
             s.Do("click Page7GameOver/Achievement/BtnGet", "wait 0.1");

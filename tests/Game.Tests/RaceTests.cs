@@ -22,12 +22,14 @@ public class RaceTests
     }
 
     // Mode page, pre-race page, Start; mode is the index in the first scene, test the short test mode.
+    // No pickups come by themselves (they would change the ride).
     static GameSession Race(int mode = 0, bool test = false, GameSession s = null)
     {
         s = s ?? ToModes();
         s.Do("click Page5ModePage/Bottom/goonGame", "wait 0.1");
         M(s.Get("GameConfig", "Modes"), "CurrentIndex", mode);
         s.Set("Config", "isTestMode", test);
+        s.Set("Config", "intervalProps", 1000f);
         s.Do("click Page6BeginGame/Bottom/StartGame");
         return s;
     }
@@ -72,17 +74,15 @@ public class RaceTests
             if (o != null) return o;
             s.Do("wait 0.5");
         }
-        throw new Exception("nothing tagged " + tag + " ahead");
+        throw new Exception("nothing tagged " + tag + " ahead " + Pos(Bike(s), "z") + " " + s.Get("Config", "CurrentMode") + " started " + s.Get("Config", "isMotoStarted") + " crash " + s.Get("Config", "isCrash") + " cars " + string.Join(";", Tagged(s, tag).Select(g => Pos(g, "x") + "," + Pos(g, "z") + "," + M(Car(g), "enabled") + "," + M(Car(g), "isUsed"))));
     }
 
     static void CrashIntoACar(GameSession s)
     {
         object car = Ahead(s, "car");
         Place(Bike(s), Pos(car, "x"), Pos(car, "z") - 3);
-        string dbg = "car " + Pos(car, "x") + "," + Pos(car, "z") + " bike " + Pos(Bike(s), "x") + "," + Pos(Bike(s), "z") + " " + M(Bike(s), "name") + " mode " + s.Get("Config", "CurrentMode");
         s.Do("wait 0.5");
-        dbg += " after bike " + Pos(Bike(s), "x") + "," + Pos(Bike(s), "z") + " car " + Pos(car, "x") + "," + Pos(car, "z");
-        Assert.True((bool)s.Get("Config", "isCrash"), dbg);
+        Assert.True((bool)s.Get("Config", "isCrash"));
     }
 
     static string Text(GameSession s, string path)
@@ -141,15 +141,16 @@ public class RaceTests
     {
         using (GameSession s = Race(6))
         {
-            s.Do("wait 2.5", "click PropButton1");
-            Ahead(s, "car");
+            s.Do("wait 2.5");
+            Place(Bike(s), 4);
             bool turned = false;
             for (int i = 0; i < 40 && !turned; i++)
             {
                 turned = Tagged(s, "car").Any(g => Math.Abs(Pos(g, "x")) % 2 > 0.2f && Math.Abs(Pos(g, "x")) % 2 < 1.8f);
-                s.Do(i == 25 ? "click PropButton1" : "wait 0.5");
+                s.Do("wait 0.5");
             }
             Assert.True(turned);
+            s.Do("wait 8", "click Page17MainPage/MainInfo/PauseButton", "wait 0.1");
             int over = Int(s, "currentPlayOverCar");
             Assert.True(over > 0);
             Assert.Equal(over, s.Saved("OverCount"));
@@ -201,7 +202,7 @@ public class RaceTests
             Assert.True((bool)M(Record(s, 5), "IsUnlocked"));
             s.Do("wait 5");
             int[] box = ((int[][])M(At(s.Get("GameConfig", "Modes"), 4), "GoldBox"))[Int(s, "currentCupType")];
-            int sum = played + 100 + (played + 100) * 10 / 100 + box.Sum();
+            int tally = int.Parse(Text(s, "lbInfoShow/goldCount")), sum = tally + 100 + (tally + 100) * 10 / 100 + box.Sum();
             Assert.Equal(sum.ToString(), Text(s, "success/hintBg/lbInfoShow/goldSum"));
             Assert.Equal("+10%", Text(s, "lbInfoShow/goldSkill"));
             Assert.Equal(18000 + sum, s.Saved("Gold"));
@@ -218,17 +219,18 @@ public class RaceTests
             Assert.Equal(4, s.Saved("Invincible"));
             Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
             Assert.Equal("4", Text(s, "PropButton1/PropCount/Label"));
+            Place(Bike(s), Pos(Ahead(s, "car"), "x"));
+            s.Do("wait 0.1", "click PropButton2", "wait 1");
+            Assert.Equal(4, s.Saved("Missile"));
+            Assert.Equal(1, s.Saved("UseMissileCar"));
             s.Do("click PropButton3");
             Assert.Equal(2, s.Saved("Nitrogen"));
             Assert.Equal(true, s.Get("InputController", "isN2o"));
-            s.Do("wait 10.5");
+            s.Do("wait 10.2");
             Assert.Equal(false, s.Get("InputController", "isN2o"));
+            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
             s.Do("wait 2");
             Assert.Equal(false, s.Get("StaticObstacleGen", "isInvincibleActive"));
-            Place(Bike(s), Pos(Ahead(s, "car"), "x"));
-            s.Do("click PropButton2", "wait 1");
-            Assert.Equal(4, s.Saved("Missile"));
-            Assert.Equal(1, s.Saved("UseMissileCar"));
         }
     }
 
@@ -256,6 +258,9 @@ public class RaceTests
             Assert.Equal(true, s.Get("InputController", "isN2o"));
             Assert.Contains("rotateMagnet", s.Show("moto01(Clone)"));
             Assert.Equal(new[] { 0, 5, 3 }, new[] { s.Saved("Invincible"), s.Saved("Missile"), s.Saved("Nitrogen") });
+            s.Set("Config", "intervalProps", 0.5f);
+            s.Do("wait 1");
+            Assert.Matches(@"\n(danqi|xitieshi|dunpai|jiasudai|baoxiang)\(Clone\)", s.Show());
         }
     }
 
