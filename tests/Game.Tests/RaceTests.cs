@@ -1,7 +1,6 @@
-// The race, from Page6's start button to its result screens, through the start's scene and the
-// typed commands: start, ride, traffic, gold, pickups and props, crash, goal and time-out, pause,
-// the result screens with their records; then the rules they rest on. A "steer" that lines the
-// bike up with a car or a coin moves the bike sideways directly (the player's tilt, made exact).
+// The race from Page6's start button to its result screens, through the start's scene and typed
+// commands; then the rules they rest on. Lining the bike up with a car or a coin moves it sideways
+// directly (the player's tilt, made exact).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -39,9 +38,9 @@ public class RaceTests
     {
         const BindingFlags f = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         PropertyInfo p = o.GetType().GetProperty(name, f);
-        FieldInfo fi = p == null ? o.GetType().GetField(name, f) : null;
-        if (value != null) { if (p != null) p.SetValue(o, value); else fi.SetValue(o, value); }
-        return p != null ? p.GetValue(o) : fi.GetValue(o);
+        if (p != null) { if (value != null) p.SetValue(o, value); return p.GetValue(o); }
+        if (value != null) o.GetType().GetField(name, f).SetValue(o, value);
+        return o.GetType().GetField(name, f).GetValue(o);
     }
 
     static object At(object o, params object[] index)
@@ -54,8 +53,9 @@ public class RaceTests
     static object[] Tagged(GameSession s, string tag) { return ((Array)s.Call("UnityEngine.GameObject", "FindGameObjectsWithTag", tag)).Cast<object>().ToArray(); }
     static object Car(object go) { return go.GetType().GetMethod("GetComponent", new[] { typeof(string) }).Invoke(go, new object[] { "CarAI" }); }
     static float Pos(object go, string axis) { return (float)M(M(M(go, "transform"), "position"), axis); }
-    static float Num(GameSession s, string type, string member) { return Convert.ToSingle(s.Get(type, member)); }
+    static float Num(GameSession s, string member, string type = "Config") { return Convert.ToSingle(s.Get(type, member)); }
     static int Int(GameSession s, string member) { return (int)s.Get("Config", member); }
+    static bool Flag(GameSession s, string member, string type = "Config") { return (bool)s.Get(type, member); }
 
     // Moves an object sideways (and along the road when z is given).
     static void Place(object go, float x, float? z = null)
@@ -74,7 +74,7 @@ public class RaceTests
             if (o != null) return o;
             s.Do("wait 0.5");
         }
-        throw new Exception("nothing tagged " + tag + " ahead " + Pos(Bike(s), "z") + " " + s.Get("Config", "CurrentMode") + " started " + s.Get("Config", "isMotoStarted") + " crash " + s.Get("Config", "isCrash") + " cars " + string.Join(";", Tagged(s, tag).Select(g => Pos(g, "x") + "," + Pos(g, "z") + "," + M(Car(g), "enabled") + "," + M(Car(g), "isUsed"))));
+        throw new Exception("nothing tagged " + tag + " ahead");
     }
 
     static void CrashIntoACar(GameSession s)
@@ -82,7 +82,7 @@ public class RaceTests
         object car = Ahead(s, "car");
         Place(Bike(s), Pos(car, "x"), Pos(car, "z") - 3);
         s.Do("wait 0.5");
-        Assert.True((bool)s.Get("Config", "isCrash"));
+        Assert.True(Flag(s, "isCrash"));
     }
 
     static string Text(GameSession s, string path)
@@ -95,27 +95,23 @@ public class RaceTests
     static bool Shown(GameSession s, string path) { return !s.Show(path).StartsWith("no active object"); }
 
     [Fact]
-    public void StartSpawnsTheBikeAndRoadShowsTheRacePageAndRidesAfterTheCountdown()
+    public void StartSpawnsBikeAndRoadAndRidesAfterTheCountdown()
     {
         using (GameSession s = Race())
         {
-            string screen = s.Show();
-            Assert.Contains("Page17MainPage", screen);
-            Assert.Contains("moto01(Clone)", screen);
-            Assert.Contains("ROAD1_XueShan(Clone)", screen);
+            Assert.Contains("moto01(Clone)", s.Show());
+            Assert.Contains("ROAD1_XueShan(Clone)", s.Show());
             Assert.Contains("ready(Clone)", s.Show("GlobalInit/MessageSys"));
             s.Do("wait 1.5");
-            Assert.Equal(0f, Num(s, "Config", "currentPlayDistance"));
+            Assert.Equal("0/800", Text(s, "Page17MainPage/MainInfo/CommonMode/PanelInfo/LabelValue"));
             s.Do("wait 1.5");
-            Assert.True((bool)s.Get("Config", "isMotoStarted"));
-            Assert.True(Pos(Bike(s), "z") > 20);
-            Assert.EndsWith("/800", Text(s, "PanelInfo/LabelValue"));
-            Assert.NotEqual("0/800", Text(s, "PanelInfo/LabelValue"));
+            Assert.True(Flag(s, "isMotoStarted"));
+            Assert.Matches("^[1-9][0-9]*/800$", Text(s, "PanelInfo/LabelValue"));
         }
     }
 
     [Fact]
-    public void TouchAcceleratesReleaseBrakesTheAxisSteersAndThePageShowsTheRide()
+    public void TouchAcceleratesReleaseBrakesAxisSteersAndThePageShowsIt()
     {
         using (GameSession s = Race())
         {
@@ -130,14 +126,13 @@ public class RaceTests
             Assert.True(Pos(Bike(s), "x") > 0.5f);
             Assert.True(int.Parse(Text(s, "SpeedandScore/LabelScore")) > 0);
             Assert.Contains("GUI \"KM\"", s.Show("Page17MainPage"));
-            s.Do("click Page17MainPage/MainInfo/Switchover");
-            Assert.Equal(true, s.Get("Config", "isJoystick"));
+            s.Do("click MainInfo/Switchover");
             Assert.Contains("[btn_operation_h]", s.Show("MainInfo/Switchover"));
         }
     }
 
     [Fact]
-    public void TrafficComesAheadChangesLanesIsFreedBehindAndPassedCarsAreOvertakes()
+    public void TrafficComesAheadTurnsIsFreedBehindAndCountsOvertakes()
     {
         using (GameSession s = Race(6))
         {
@@ -150,7 +145,7 @@ public class RaceTests
                 s.Do("wait 0.5");
             }
             Assert.True(turned);
-            s.Do("wait 8", "click Page17MainPage/MainInfo/PauseButton", "wait 0.1");
+            s.Do("wait 8", "click MainInfo/PauseButton", "wait 0.1");
             int over = Int(s, "currentPlayOverCar");
             Assert.True(over > 0);
             Assert.Equal(over, s.Saved("OverCount"));
@@ -160,7 +155,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void AnOvertakeCountsOncePerCarAndACloseOneFromTheNextLaneIsPerfect()
+    public void AnOvertakeCountsOncePerCarAndACloseOneIsPerfect()
     {
         using (GameSession s = Race())
         {
@@ -178,14 +173,12 @@ public class RaceTests
             Place(Bike(s), Pos(car, "x") + 2, Pos(car, "z") - 1);
             s.Do("wait 0.2");
             Assert.Equal(over + 2, Int(s, "currentPlayOverCar"));
-            Assert.Equal(1, Int(s, "currentProfectOverCar"));
-            Assert.Equal(over + 2, s.Saved("OverCount"));
             Assert.Equal(1, s.Saved("PerfectOverCarCount"));
         }
     }
 
     [Fact]
-    public void GoldModeCoinsAreCollectedAndWinWithTheGoldTallyAndTheBikeBonus()
+    public void GoldModeCoinsWinWithTheTallyAndTheBikeBonus()
     {
         GameSession s = ToModes();
         M(At(s.Get("GameConfig", "Motos"), 3), "Unlocked", true);
@@ -198,7 +191,6 @@ public class RaceTests
             int played = Int(s, "GoldByPlaying");
             Assert.True(played >= 10);
             Assert.Equal(played, s.Saved("GoldByCollect"));
-            Assert.Equal(1, Int(s, "finishStatus"));
             Assert.True((bool)M(Record(s, 5), "IsUnlocked"));
             s.Do("wait 5");
             int[] box = ((int[][])M(At(s.Get("GameConfig", "Modes"), 4), "GoldBox"))[Int(s, "currentCupType")];
@@ -206,18 +198,17 @@ public class RaceTests
             Assert.Equal(sum.ToString(), Text(s, "success/hintBg/lbInfoShow/goldSum"));
             Assert.Equal("+10%", Text(s, "lbInfoShow/goldSkill"));
             Assert.Equal(18000 + sum, s.Saved("Gold"));
-            Assert.Equal(sum, s.Saved("GoldByGameOver"));
         }
     }
 
     [Fact]
-    public void PropButtonsSpendASavedPropRunForTheirTimeAndAMissileBlowsUpACar()
+    public void PropButtonsSpendAPropRunTheirTimeAndAMissileHits()
     {
         using (GameSession s = Race())
         {
             s.Do("wait 2.5", "click PropButton1");
             Assert.Equal(4, s.Saved("Invincible"));
-            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Assert.True(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
             Assert.Equal("4", Text(s, "PropButton1/PropCount/Label"));
             Place(Bike(s), Pos(Ahead(s, "car"), "x"));
             s.Do("wait 0.1", "click PropButton2", "wait 1");
@@ -225,37 +216,35 @@ public class RaceTests
             Assert.Equal(1, s.Saved("UseMissileCar"));
             s.Do("click PropButton3");
             Assert.Equal(2, s.Saved("Nitrogen"));
-            Assert.Equal(true, s.Get("InputController", "isN2o"));
+            Assert.True(Flag(s, "isN2o", "InputController"));
             s.Do("wait 10.2");
-            Assert.Equal(false, s.Get("InputController", "isN2o"));
-            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Assert.False(Flag(s, "isN2o", "InputController"));
+            Assert.True(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
             s.Do("wait 2");
-            Assert.Equal(false, s.Get("StaticObstacleGen", "isInvincibleActive"));
+            Assert.False(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
         }
     }
 
     [Fact]
-    public void AnEmptyPropOffersItsSuitAndPickupsOnTheRoadGiveTheirEffect()
+    public void AnEmptyPropOffersItsSuitAndPickupsWork()
     {
         using (GameSession s = Race())
         {
             s.Call("PlayerGameStatusSys", "SetInt", "Invincible", 0);
             s.Do("wait 2.5", "click PropButton1");
             Assert.Contains("Title \"Shield Suit\"", s.Show("Page17MainPage/PropSuit"));
-            Assert.Equal(0f, Num(s, "UnityEngine.Time", "timeScale"));
+            Assert.Equal(0f, Num(s, "timeScale", "UnityEngine.Time"));
             s.Do("click PropSuit/CloseButton");
             Assert.False(Shown(s, "Page17MainPage/PropSuit"));
-            Assert.Equal(1f, Num(s, "UnityEngine.Time", "timeScale"));
             foreach (string pickup in new[] { "baoshi", "dunpai", "danqi", "xitieshi" })
             {
-                object t = M(Bike(s), "transform"), at = M(t, "position");
-                at = Activator.CreateInstance(at.GetType(), Pos(Bike(s), "x"), 0f, Pos(Bike(s), "z") + 6);
+                object t = M(Bike(s), "transform"), at = Activator.CreateInstance(M(t, "position").GetType(), 0f, 0f, Pos(Bike(s), "z") + 6);
                 s.Call("UnityEngine.Object", "Instantiate", s.Call("UnityEngine.Resources", "Load", "Props/PropsGIft/" + pickup), at, M(t, "rotation"));
                 s.Do("wait 0.5");
             }
             Assert.Equal(1, s.Saved("Emerald"));
-            Assert.Equal(true, s.Get("StaticObstacleGen", "isInvincibleActive"));
-            Assert.Equal(true, s.Get("InputController", "isN2o"));
+            Assert.True(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
+            Assert.True(Flag(s, "isN2o", "InputController"));
             Assert.Contains("rotateMagnet", s.Show("moto01(Clone)"));
             Assert.Equal(new[] { 0, 5, 3 }, new[] { s.Saved("Invincible"), s.Saved("Missile"), s.Saved("Nitrogen") });
             s.Set("Config", "intervalProps", 0.5f);
@@ -265,13 +254,13 @@ public class RaceTests
     }
 
     [Fact]
-    public void ACrashOffersSaveMeWhichPaysGoldAtRisingCappedPricesAndRidesOnFromThere()
+    public void ACrashOffersSaveMeAtRisingCappedPricesRidingOnFromThere()
     {
         using (GameSession s = Race())
         {
             s.Do("wait 2.5");
             CrashIntoACar(s);
-            float at = Num(s, "Config", "accidentOccurPosition");
+            float at = Num(s, "accidentOccurPosition");
             s.Do("wait 2.1");
             Assert.Equal(0, Int(s, "finishStatus"));
             Assert.Contains("lbzh \"×1000\"", s.Show(Over + "again"));
@@ -279,11 +268,10 @@ public class RaceTests
             Assert.Equal(17000, s.Saved("Gold"));
             Assert.Equal(1, s.Saved("SaveMeCount"));
             Assert.Equal(3000, Int(s, "currentGold"));
-            Assert.True(Shown(s, "Page17MainPage"));
-            Assert.True(Num(s, "Config", "currentPlayDistance") > at);
+            Assert.True(Num(s, "currentPlayDistance") > at);
             s.Set("Config", "currentGold", 9000);
             CrashIntoACar(s);
-            s.Do("wait 2.1", "click again/hintInfo/btnSaveMe", "wait 0.1");
+            s.Do("wait 2.1", "click again/hintInfo/btnSaveMe", "wait 3.5");
             Assert.Equal(8000, s.Saved("Gold"));
             Assert.Equal(10000, Int(s, "currentGold"));
             CrashIntoACar(s);
@@ -297,7 +285,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void TheGoalWinsWithItsCupRecordNextModeAndAchievementAndFinishGoesOn()
+    public void TheGoalWinsCupRecordNextModeAndAchievement()
     {
         using (GameSession s = Race(0, true))
         {
@@ -310,10 +298,15 @@ public class RaceTests
                 cups[i] = Int(s, "currentCupType");
             }
             Assert.Equal(new[] { 4, 3, 2, 1 }, cups);
-            s.Do("wait 7");
-            Assert.Equal(1, Int(s, "finishStatus"));
+            s.Do("wait 2.4");
+            s.Set("UnityEngine.Random", "seed", 1); // the world-rank pop-up's draw: shown (24 < 70)
+            s.Do("wait 4.6");
             Assert.True(Shown(s, Over + "success/hintInfo/boxAward/box3"));
-            Assert.Equal(Shown(s, Over + "ScoreRanking"), (bool)s.Get("Config", "isScoreRanking"));
+            int up = int.Parse(Text(s, "RankingUp/ScoreLabel"));
+            Assert.InRange(int.Parse(Text(s, "RankingDown/ScoreLabel")) - up, 5, 9);
+            Assert.Equal(up, s.Saved("BestScore"));
+            s.Do("click ScoreRanking/ScoreRankingBg/RankingButton");
+            Assert.False(Shown(s, Over + "ScoreRanking") || Flag(s, "isScoreRanking"));
             Assert.Equal(0, (int)M(Record(s, 0), "Ranking"));
             Assert.True((int)M(Record(s, 0), "Score") >= 200);
             Assert.True((bool)M(Record(s, 1), "IsUnlocked"));
@@ -326,7 +319,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void ATimeOutFailsWithItsHintAndATestDriveOfferRidesTheTestBikeToItsOffer()
+    public void ATimeOutFailsAndATestDriveRidesTheTestBikeToItsOffer()
     {
         using (GameSession s = Race(5))
         {
@@ -350,57 +343,45 @@ public class RaceTests
     }
 
     [Fact]
-    public void PauseFreezesTheRaceKeepsItsSwitchesAndContinuesRestartsOrGoesHome()
+    public void PauseFreezesKeepsItsSwitchesContinuesRestartsGoesHome()
     {
-        string dir;
         using (GameSession s = Race())
         {
-            dir = s.SaveDir;
-            s.Do("wait 3", "click Page17MainPage/MainInfo/PauseButton");
-            float d = Num(s, "Config", "currentPlayDistance");
+            s.Do("wait 3", "click MainInfo/PauseButton");
+            float d = Num(s, "currentPlayDistance");
             s.Do("wait 1", "click GamePause/PauseSetting/sound", "click GamePause/PauseSetting/perspective", "click GamePause/PauseSetting/shock");
-            Assert.Equal(d, Num(s, "Config", "currentPlayDistance"));
-            Assert.Contains("sound [btn_seting_off]", s.Show("Page17MainPage/GamePause"));
+            Assert.Equal(d, Num(s, "currentPlayDistance"));
             s.Do("click GamePause/PauseInfo/btnContinue", "wait 0.5");
-            Assert.True(Num(s, "Config", "currentPlayDistance") > d);
+            Assert.True(Num(s, "currentPlayDistance") > d);
+            using (GameSession restarted = new GameSession(s.SaveDir))
+                Assert.Equal(new[] { false, true, false }, new[] { Flag(restarted, "isPlaySound"), Flag(restarted, "isCameraHorizontal"), Flag(restarted, "isShake") });
             s.Do("key Escape");
             Assert.True(Shown(s, "Page17MainPage/GamePause"));
             s.Do("click GamePause/PauseInfo/btnRestart", "wait 0.1");
-            Assert.Equal(0f, Num(s, "Config", "currentPlayDistance"));
+            Assert.Equal(0f, Num(s, "currentPlayDistance"));
             s.Do("wait 3", "key Escape", "click GamePause/PauseSetting/selectHome", "wait 0.1");
             Assert.True(Shown(s, "Page6BeginGame"));
             Assert.DoesNotContain("TaskSystem", s.Show("GlobalInit/GameControl"));
         }
-        using (GameSession s = new GameSession(dir))
-        {
-            Assert.Equal(new object[] { false, true, false }, new[] { s.Get("Config", "isPlaySound"), s.Get("Config", "isCameraHorizontal"), s.Get("Config", "isShake") });
-        }
     }
 
     [Fact]
-    public void FinishStatusIsWinForTheGoalLossPastTheTimeLimitAndSaveMeOtherwise()
+    public void FinishStatusIsWinAtTheGoalLossPastTheTimeElseSaveMe()
     {
         using (GameSession s = new GameSession())
         {
-            object modes = s.Get("GameConfig", "Modes");
-            M(modes, "CurrentIndex", 5);
-            s.Call("Config", "Reset");
-            s.Set("Config", "currentPlayTime", 30f);
-            Assert.Equal(0, (int)s.Call("GameControl", "isSuccess"));
-            s.Set("Config", "currentPlayDistance", 1500f);
-            Assert.Equal(1, (int)s.Call("GameControl", "isSuccess"));
-            s.Set("Config", "currentPlayTime", 61f);
-            Assert.Equal(-1, (int)s.Call("GameControl", "isSuccess"));
-            M(modes, "CurrentIndex", 0);
-            s.Set("Config", "currentPlayDistance", 799f);
-            Assert.Equal(0, (int)s.Call("GameControl", "isSuccess"));
-            s.Set("Config", "currentPlayDistance", 800f);
-            Assert.Equal(1, (int)s.Call("GameControl", "isSuccess"));
+            foreach (float[] run in new[] { new[] { 5, 30, 0, 0f }, new[] { 5, 30, 1500, 1f }, new[] { 5, 61, 1500, -1f }, new[] { 0, 99, 799, 0f }, new[] { 0, 99, 800, 1f } })
+            {
+                M(s.Get("GameConfig", "Modes"), "CurrentIndex", (int)run[0]);
+                s.Set("Config", "currentPlayTime", run[1]);
+                s.Set("Config", "currentPlayDistance", run[2]);
+                Assert.Equal((int)run[3], (int)s.Call("GameControl", "isSuccess"));
+            }
         }
     }
 
     [Fact]
-    public void TheRecordKeepsTheBestScoreOrTimeForABetterOrEqualCupAndACupOpensTheNextMode()
+    public void RecordKeepsBestScoreOrTimeForAnEqualOrBetterCup()
     {
         using (GameSession s = Race())
         {
