@@ -120,13 +120,15 @@ namespace UnityEngine
 
     public static class Application
     {
+        // The folder exists as on a device; it is made once, not on every saved value read.
+        static string madePath;
         public static string persistentDataPath
         {
             get
             {
                 string p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(p)) p = Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
-                Directory.CreateDirectory(p);
+                if (p != madePath) { Directory.CreateDirectory(p); madePath = p; }
                 return p;
             }
         }
