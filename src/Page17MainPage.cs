@@ -274,6 +274,7 @@ public class Page17MainPage : UIPageBase
     private void OnDisable()
     {
         unhookBackKey();
+        this.HideFinger();
         base.CancelInvoke();
         Facade.Instance.CloseBanner();
     }
@@ -792,6 +793,11 @@ public class Page17MainPage : UIPageBase
 
     private void Update()
     {
+        if (InputController.isAcceleration && (this.lastFingerIndex == 0))
+        {
+            this.CloseFinger(PropType.None);
+            this.checkLastFinger();
+        }
 		if(Config.CurrentMode == GameMode.MainPlayMode)
 		{
 			speedandscore.transform.FindChild("LabelSpeed").GetComponent<UILabel>().text

@@ -1,7 +1,8 @@
 /*
  * The menu after the title. Its buttons (children) lead on: ButtonPlay to Page10BuyMoto,
- * ButtonLoginAwards to Page12LoginAwards and ButtonStore to Page18StorePage (pages UISwitcher
- * switches); ButtonChampionship, ButtonRanking and ButtonTel open the windows GameChampionship,
+ * ButtonLoginAwards to Page12LoginAwards, ButtonStore to Page18StorePage and ButtonAchievement to
+ * Page13Achievement (pages UISwitcher switches), the achievements' claimable count shown beside it
+ * in its child Prompt (UILabel child Label), as the login-award tab shows its count; ButtonChampionship, ButtonRanking and ButtonTel open the windows GameChampionship,
  * PageRankingView and TelNumberPage, children that close themselves (and hide with this page when
  * a race starts). ShowTip puts a text in the child PageWindowsHint (its UILabel child Label), the
  * hint window that closes itself. isComptionAgain, set when a championship result asks to go
@@ -28,6 +29,7 @@ public class Page3ShowPage : MonoBehaviour
         UIEventListener.Get(transform.FindChild("ButtonPlay").gameObject).onClick = onClickButtonPlay;
         UIEventListener.Get(transform.FindChild("ButtonLoginAwards").gameObject).onClick = onClickButtonLoginAwards;
         UIEventListener.Get(transform.FindChild("ButtonStore").gameObject).onClick = onClickButtonStore;
+        UIEventListener.Get(transform.FindChild("ButtonAchievement").gameObject).onClick = onClickButtonAchievement;
         UIEventListener.Get(transform.FindChild("ButtonChampionship").gameObject).onClick = onClickButtonChampionship;
         UIEventListener.Get(transform.FindChild("ButtonRanking").gameObject).onClick = onClickButtonRanking;
         UIEventListener.Get(transform.FindChild("ButtonTel").gameObject).onClick = onClickButtonTel;
@@ -37,6 +39,9 @@ public class Page3ShowPage : MonoBehaviour
     {
         if (isComptionAgain)
             championship.SetActive(true);
+        int num = RewardNumPrompt.getAchievementRewardNum();
+        transform.FindChild("ButtonAchievement/Prompt").gameObject.SetActive(num != 0);
+        transform.FindChild("ButtonAchievement/Prompt/Label").GetComponent<UILabel>().text = num.ToString();
     }
 
     public static void ShowTip(string tip)
@@ -58,6 +63,11 @@ public class Page3ShowPage : MonoBehaviour
     void onClickButtonStore(GameObject btn)
     {
         UISwitcher.SwitchPage(UIPageName.Page18StorePage);
+    }
+
+    void onClickButtonAchievement(GameObject btn)
+    {
+        UISwitcher.SwitchPage(UIPageName.Page13Achievement);
     }
 
     void onClickButtonChampionship(GameObject btn)

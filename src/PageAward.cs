@@ -81,6 +81,7 @@ public class PageAward : UIPageBase
                 obj.transform.FindChild("Info").gameObject.SetActive(false);
                 obj.transform.FindChild("SuitBG2").gameObject.SetActive(false);
                 obj.transform.FindChild("Prop").gameObject.SetActive(true);
+                obj.transform.FindChild("PropCount").gameObject.SetActive(true);
 
             }
             obj.transform.FindChild("priceList").gameObject.SetActive(false);

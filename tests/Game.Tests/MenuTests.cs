@@ -91,6 +91,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void BackReturnsThroughThePagesVisitedAndTheMenuOpensAchievementsWithTheClaimableCount()
+    {
+        using (GameSession s = new GameSession())
+        {
+            ToScenes(s);
+            s.Do("click TitleMenuButton/Back");
+            Assert.Contains("Page10BuyMoto", Pages(s));
+            s.Do("click TitleMenuButton/Back");
+            Assert.Contains("Page3ShowPage", Pages(s));
+            s.Call("PlayerGameStatusSys", "SetFloat", "GameTotalDistance", 6000f);
+            s.Do("click Page3ShowPage/ButtonPlay", "click TitleMenuButton/Back");
+            Assert.Contains("Label \"1\"", s.Show("Page3ShowPage/ButtonAchievement/Prompt"));
+            s.Do("click Page3ShowPage/ButtonAchievement", "wait 0.1");
+            Assert.Contains("Page13Achievement", Pages(s));
+            s.Do("click TitleMenuButton/Back");
+            Assert.Contains("Page3ShowPage", Pages(s));
+        }
+    }
+
+    [Fact]
     public void BikeShopBrowsesBuysWithGoldAsksForCoinsOrEmeraldsWhenShortAndGoesOn()
     {
         using (GameSession s = new GameSession())
@@ -261,9 +281,13 @@ public class MenuTests
         using (GameSession s = new GameSession())
         {
             ToMenu(s);
-            s.Set("Config", "CurrentAwardType", s.EnumValue("AwardType", "Good"));
             object go = s.Call("UnityEngine.Engine", "SceneObject", "GlobalInit/UI/PageAward", null, new Type[0]);
+            s.Set("Config", "CurrentAwardType", s.EnumValue("AwardType", "Super"));
             ((dynamic)go).GetComponent("PageAward").ShowAward();
+            Assert.DoesNotContain("PropCount", s.Show("GlobalInit/UI/PageAward"));
+            s.Set("Config", "CurrentAwardType", s.EnumValue("AwardType", "Good"));
+            ((dynamic)go).GetComponent("PageAward").ShowAward();
+            Assert.Contains("NitrogenCount \"x", s.Show("GlobalInit/UI/PageAward"));
             string offer = s.Show("GlobalInit/UI/PageAward");
             Assert.True(offer.Contains("Title \"Starter Pack\"") && offer.Contains("NowPrice \"Now 6\""), offer);
             Assert.Contains("PAY002 not paid", s.Do("click PageAward/Award/BuyButton", "wait 0.1"));

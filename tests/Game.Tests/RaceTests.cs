@@ -343,6 +343,24 @@ public class RaceTests
     }
 
     [Fact]
+    public void BackLeavesTheRaceAloneAndTheGuideMovesOnOnceThePlayerAccelerates()
+    {
+        using (GameSession s = Race(5))
+        {
+            M(At(s.Get("GameConfig", "Modes"), 5), "TimeLimit", 5);
+            s.Do("wait 5.5");
+            Assert.True(Shown(s, "FingerConduct/PlayGame"));
+            s.Do("click TitleMenuButton/Back", "hold W", "wait 1");
+            Assert.True(Shown(s, "Page17MainPage") && !Shown(s, "Page6BeginGame"));
+            Assert.False(Shown(s, "FingerConduct"));
+            s.Do("release W", "wait 5", "click TitleMenuButton/Back");
+            Assert.True(Shown(s, Over + "failed") && !Shown(s, "FingerConduct"));
+            s.Do("click failed/hintInfo/AgainGame", "wait 0.1", "click Page6BeginGame/Bottom/StartGame", "wait 5.5");
+            Assert.True(Shown(s, "FingerConduct/Invincible"));
+        }
+    }
+
+    [Fact]
     public void PauseFreezesKeepsItsSwitchesContinuesRestartsGoesHome()
     {
         using (GameSession s = Race())
