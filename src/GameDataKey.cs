@@ -9,7 +9,6 @@ public enum GameDataKey
     Invincible,
     Missile,
     Nitrogen,
-    Lodestone,
     CurrentMotoIndex,
     AwardValue,
     AchievementsStatus,

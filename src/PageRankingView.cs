@@ -213,8 +213,6 @@ public class PageRankingView : UIPageBase
 		transform.FindChild("ProgressSprite").gameObject.SetActive(true);
 		transform.FindChild("Body/ScrollView").gameObject.SetActive(false);
 		rankingConfig = RankingAttributeConfig.GetInstance();
-		// My ranking reads the server time (NetService.TimeNow), which a network check fetches.
-		NetService.IsNetReachable(null);
 	}
 	
 	private void ScrollViewConfig(float height)

@@ -1,6 +1,6 @@
 /*
  * The player's saved values, by key. They are kept in memory, read once from one file under
- * Application.persistentDataPath (again when that folder changes) and written back on Flush,
+ * Application.persistentDataPath and written back on Flush,
  * the whole text encrypted with StringEncryption. Each value is kept as text with a type tag
  * (b bool, i int, f float, s string, d DateTime, p PlayerInfo, a array or list of tagged items),
  * so arrays come back with the same item types; the file holds one "key=value" line a key.
@@ -17,13 +17,12 @@ public static class PlayerGameStatusSys
 {
     private const string fileName = "PlayerGameStatus.dat";
     private static Dictionary<string, string> values;
-    private static string folder;
 
     private static Dictionary<string, string> Values
     {
         get
         {
-            if (values == null || folder != Application.persistentDataPath)
+            if (values == null)
                 Load();
             return values;
         }
@@ -32,8 +31,7 @@ public static class PlayerGameStatusSys
     private static void Load()
     {
         values = new Dictionary<string, string>();
-        folder = Application.persistentDataPath;
-        string path = Path.Combine(folder, fileName);
+        string path = Path.Combine(Application.persistentDataPath, fileName);
         if (!File.Exists(path))
             return;
         string text = StringEncryption.Decrypt(File.ReadAllText(path));
@@ -52,8 +50,7 @@ public static class PlayerGameStatusSys
         StringBuilder text = new StringBuilder();
         foreach (KeyValuePair<string, string> pair in Values)
             text.Append(Uri.EscapeDataString(pair.Key)).Append('=').Append(Uri.EscapeDataString(pair.Value)).Append('\n');
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, fileName), StringEncryption.Encrypt(text.ToString()));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, fileName), StringEncryption.Encrypt(text.ToString()));
     }
 
     public static bool HasKey(string key)

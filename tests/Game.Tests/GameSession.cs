@@ -14,7 +14,7 @@ sealed class GameSession : IDisposable
         protected override Assembly Load(AssemblyName name)
         {
             string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-            return name.Name == "Game" || name.Name == "Stubs" || name.Name == "LitJson" ? LoadFromAssemblyPath(path) : null;
+            return name.Name == "Game" || name.Name == "Stubs" ? LoadFromAssemblyPath(path) : null;
         }
     }
 
@@ -29,6 +29,13 @@ sealed class GameSession : IDisposable
         game = context.LoadFromAssemblyName(new AssemblyName("Game"));
         stubs = context.LoadFromAssemblyName(new AssemblyName("Stubs"));
         Capture(() => { Call("Program", "Boot"); Call("UnityEngine.Engine", "Frame"); });
+    }
+
+    /// <summary>From the title page to the menu, the newbie pack taken.</summary>
+    public GameSession ToMenu()
+    {
+        Do("click Page1HomePage/ButtonStart", "click Page2NewbiePacks/NewbiePacks/Accepted", "wait 3");
+        return this;
     }
 
     Type TypeOf(string name) { return game.GetType(name) ?? stubs.GetType(name); }

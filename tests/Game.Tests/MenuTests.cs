@@ -10,15 +10,10 @@ public class MenuTests
         ModeLeft = "click Page5ModePage/Content/CenterButton/LeftButton", Receive = "click Content1/LoginAwards/ReceiveButton",
         Upgrade = "click ChooseRefitButton/RightRefitButton", TopLevel = "click ChooseRefitButton/LeftRefitButton";
 
-    static void ToMenu(GameSession s)
-    {
-        s.Do("click Page1HomePage/ButtonStart", "click Page2NewbiePacks/NewbiePacks/Accepted", "wait 3");
-    }
-
     // Menu, shop (first bike, free), scenes.
     static void ToScenes(GameSession s)
     {
-        ToMenu(s);
+        s.ToMenu();
         s.Do("click Page3ShowPage/ButtonPlay", Buy, Buy, "wait 0.1");
     }
 
@@ -60,7 +55,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             foreach (string[] b in new[] { new[] { "ButtonPlay", "Page10BuyMoto" }, new[] { "ButtonLoginAwards", "Page12LoginAwards" },
                 new[] { "ButtonStore", "Page18StorePage" } })
             {
@@ -115,7 +110,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             s.Do("click Page3ShowPage/ButtonPlay", Buy, Right, "wait 1");
             Assert.Contains("Price \"3000\"", s.Show("Page10BuyMoto/Property"));
             s.Do(Buy);
@@ -224,7 +219,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             s.Do("click Page3ShowPage/ButtonLoginAwards", "wait 0.1");
             Assert.Contains("Page12Receive", s.Show("GlobalInit/UI/FingerConduct"));
             s.Do(Receive, "wait 1.5");
@@ -250,7 +245,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             s.Call("PlayerGameStatusSys", "SetString", "IsTodayAward", DateTime.Today.AddDays(lastClaim).ToString());
             s.Call("PlayerGameStatusSys", "SetInt", "CombeLoginTimes", 1);
             s.Do("click Page3ShowPage/ButtonLoginAwards", Receive, "wait 1.5");
@@ -264,7 +259,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             s.Do("click Page3ShowPage/ButtonStore");
             Assert.Contains("PAY007 not paid", s.Do("click Page18StorePage/Products/Product6", "wait 0.1"));
             s.Do("click Page18StorePage/FirstBuy");
@@ -280,7 +275,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             object go = s.Call("UnityEngine.Engine", "SceneObject", "GlobalInit/UI/PageAward", null, new Type[0]);
             s.Set("Config", "CurrentAwardType", s.EnumValue("AwardType", "Super"));
             ((dynamic)go).GetComponent("PageAward").ShowAward();
@@ -301,7 +296,7 @@ public class MenuTests
         string saveDir;
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             s.Do("click Page3ShowPage/ButtonPlay");
             Assert.Contains("Page10Buy", s.Show("GlobalInit/UI/FingerConduct"));
             s.Do(Buy);
@@ -329,7 +324,7 @@ public class MenuTests
     {
         using (GameSession s = new GameSession())
         {
-            ToMenu(s);
+            s.ToMenu();
             dynamic products = s.Get("GameConfig", "Products");
             Assert.Equal("2000 Gold", products.GetProduct(20000).Name);
             Assert.Equal("15000 Gold", products.GetProduct(30000).Name);
@@ -363,7 +358,7 @@ public class MenuTests
         using (GameSession s = new GameSession())
         {
             s.Set("Billing", "Paid", true);
-            ToMenu(s);
+            s.ToMenu();
             s.Do("click Page3ShowPage/ButtonStore", "click Page18StorePage/Products/Product6", "wait 0.1");
             Assert.Equal(new[] { 26000, 8000 }, new[] { s.Saved("Gold"), s.Saved("GoldByPurchase") });
             Assert.Equal(6f, s.Call("PlayerGameStatusSys", "GetFloat", "PurchaseTotalPrice", 0f));

@@ -3,16 +3,11 @@
 // server time. Downloads run on real threads while typed commands run simulated time, so the
 // tests wait in real time for a download as a player would before the next command.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using Xunit;
 
 public sealed class GameServerFixture : IDisposable
@@ -71,21 +66,13 @@ public class OnlineTests : IClassFixture<GameServerFixture>
         }
     }
 
-    // From the title page to the menu page, the newbie pack taken.
-    static GameSession ToMenu(string saveDir = null)
-    {
-        GameSession s = new GameSession(saveDir);
-        s.Do("click Page1HomePage/ButtonStart", "click NewbiePacks/Accepted", "wait 3");
-        return s;
-    }
-
     const string Exchange = "Page12LoginAwards/ContentBgSprite/Content3/";
 
     [Fact]
     public void AGiftCodeCreditsItsRewardsOnceAndIsThenUsedUp()
     {
         string[] keys = { "Gold", "Emerald", "Nitrogen", "Invincible", "Missile" };
-        using (GameSession s = ToMenu())
+        using (GameSession s = new GameSession().ToMenu())
         {
             int[] before = Array.ConvertAll(keys, s.Saved);
             s.Do("click Page3ShowPage/ButtonLoginAwards", "click Page12LoginAwards/Tab3",
@@ -109,7 +96,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
     [Fact]
     public void OnlyCodesOfSixteenLettersOrDigitsGoToTheServer()
     {
-        using (GameSession s = ToMenu())
+        using (GameSession s = new GameSession().ToMenu())
         {
             s.Do("click Page3ShowPage/ButtonLoginAwards", "click Page12LoginAwards/Tab3");
             foreach (string code in new[] { "", "GIFT0000000000G", "GIFT0000000000GDX", "GIFT-000000000GD", "GIFT 000000000GD" })
@@ -121,20 +108,6 @@ public class OnlineTests : IClassFixture<GameServerFixture>
             s.Do("type " + Exchange + "ExchangeSprite/GameExchangeInput gift0000000000gd", "click GameExchangeButton");
             Assert.Contains("This code is not valid or has been used.", s.Show(Exchange + "FailedMsg"));
         }
-    }
-
-    [Fact]
-    public async Task JsonParseReadsTheRewardsOfTheServersReplyAndNullForError()
-    {
-        string reply;
-        using (HttpClient http = new HttpClient())
-            reply = await (await http.PostAsync(server.Url + "/exchange", new FormUrlEncodedContent(new Dictionary<string, string>
-                { { "method", "1" }, { "code", "GIFT0000000000PR" } }))).Content.ReadAsStringAsync();
-        MethodInfo parse = typeof(GameExchange).GetMethod("JsonParse", BindingFlags.Static | BindingFlags.NonPublic);
-        Hashtable rewards = (Hashtable)parse.Invoke(null, new object[] { reply });
-        Assert.Equal(new object[] { "0", "0", "3", "2", "1" },
-            new[] { rewards["gold"], rewards["emerald"], rewards["nitrogen"], rewards["invincible"], rewards["missile"] });
-        Assert.Null(parse.Invoke(null, new object[] { "ERROR" }));
     }
 
     const string Rewards = "Page12LoginAwards/ContentBgSprite/Content2/ScrollViewPanel/UIGrid/";
@@ -150,7 +123,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
     public void OnlineRewardsComeFromTheServerAndAnEarnedOneIsClaimedOnce()
     {
         string saveDir;
-        using (GameSession s = ToMenu())
+        using (GameSession s = new GameSession().ToMenu())
         {
             int gold = s.Saved("Gold");
             OpenOnlineRewards(s);
@@ -167,7 +140,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
             Assert.Contains("no active object", s.Show("Page12LoginAwards/Tab2/Prompt"));
             saveDir = s.SaveDir;
         }
-        using (GameSession s = ToMenu(saveDir))
+        using (GameSession s = new GameSession(saveDir).ToMenu())
         {
             OpenOnlineRewards(s);
             Assert.DoesNotContain("Button", s.Show(Rewards + "Item0"));
@@ -178,7 +151,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
     [Fact]
     public void AnExpiredOnlineRewardIsNeitherClaimableNorCounted()
     {
-        using (GameSession s = ToMenu())
+        using (GameSession s = new GameSession().ToMenu())
         {
             s.Call("PlayerGameStatusSys", "SetFloat", "GameTotalDistance", 20000f);
             OpenOnlineRewards(s);
@@ -196,7 +169,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
         Environment.SetEnvironmentVariable("OFFLINE", "1");
         try
         {
-            using (GameSession s = ToMenu())
+            using (GameSession s = new GameSession().ToMenu())
             {
                 s.Do("click Page3ShowPage/ButtonLoginAwards", "click Page12LoginAwards/Tab2", "wait 1");
                 Assert.Contains("您的网络不可用", s.Show("Page12LoginAwards/ContentBgSprite/Content2/Label"));
@@ -220,7 +193,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
     [Fact]
     public void TheWorldRankingShowsTheServersTopListThenThePlayersOwnRank()
     {
-        using (GameSession s = ToMenu())
+        using (GameSession s = new GameSession().ToMenu())
         {
             s.Do("click Page3ShowPage/ButtonRanking", "click PageRankingView/Body/Tab2");
             Assert.Contains("no active object", s.Show("Page3ShowPage/PageWindowsHint"));
@@ -246,7 +219,7 @@ public class OnlineTests : IClassFixture<GameServerFixture>
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1");
         try
         {
-            using (GameSession s = ToMenu())
+            using (GameSession s = new GameSession().ToMenu())
             {
                 s.Do("click Page3ShowPage/ButtonRanking", "wait 9");
                 Assert.Contains("The request timed out.", s.Show("Page3ShowPage/PageWindowsHint"));

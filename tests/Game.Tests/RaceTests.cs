@@ -134,7 +134,9 @@ public class RaceTests
     [Fact]
     public void TrafficComesAheadTurnsIsFreedBehindAndCountsOvertakes()
     {
-        using (GameSession s = Race(6))
+        GameSession s = ToModes();
+        M(At(s.Get("GameConfig", "Modes"), 6), "InitFinishCondation", 1000); // no goal reached by chance
+        using (s = Race(6, false, s))
         {
             s.Do("wait 2.5");
             Place(Bike(s), 4);
@@ -149,7 +151,7 @@ public class RaceTests
             int over = Int(s, "currentPlayOverCar");
             Assert.True(over > 0);
             Assert.Equal(over, s.Saved("OverCount"));
-            Assert.Equal(over + "/20", Text(s, "PanelInfo/LabelValue"));
+            Assert.Equal(over + "/1000", Text(s, "PanelInfo/LabelValue"));
             Assert.Contains(Tagged(s, "car"), g => !(bool)M(Car(g), "isUsed"));
         }
     }

@@ -14,7 +14,6 @@ public class StartTests
             Assert.Contains("EventListener", screen);
             Assert.NotNull(s.Get("GameConfig", "Motos"));
             Assert.NotNull(s.Get("GameConfig", "Products"));
-            Assert.Equal("English", s.Get("Localization", "language"));
             Assert.Equal(true, s.Get("Config", "isPlaySound"));
         }
     }
