@@ -321,6 +321,20 @@ public class RaceTests
     }
 
     [Fact]
+    public void ShareOnTheSuccessPageGivesEmeraldsTheFirstTimeThenGold()
+    {
+        using (GameSession s = Race(0, true))
+        {
+            s.Do("wait 2.5", "click PropButton1", "wait 13");
+            int emerald = s.Saved("Emerald"), gold = s.Saved("Gold");
+            Assert.Contains("ShaerToSNS.ShareWeChat", s.Do("click success/hintInfo/BtnShare"));
+            Assert.Equal(emerald + 3, s.Saved("Emerald"));
+            s.Do("click success/hintInfo/BtnShare");
+            Assert.Equal(gold + 300, s.Saved("Gold"));
+        }
+    }
+
+    [Fact]
     public void ATimeOutFailsAndATestDriveRidesTheTestBikeToItsOffer()
     {
         using (GameSession s = Race(5))
