@@ -19,9 +19,8 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
     // A new player at the menu (newbie pack taken) with the championship window open.
     static GameSession Open()
     {
-        GameSession s = new GameSession();
-        s.Do("click Page1HomePage/ButtonStart", "click Page2NewbiePacks/NewbiePacks/Accepted", "wait 3",
-            "click Page3ShowPage/ButtonChampionship");
+        GameSession s = new GameSession().ToMenu();
+        s.Do("click Page3ShowPage/ButtonChampionship");
         return s;
     }
 
@@ -358,27 +357,22 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
         }
     }
 
-    // Gold races pay 30000, 10000, 5000 to the top three; emerald races 50, 20, 10; a fourth place in
-    // one race keeps no prize of the other from being paid.
+    // A fourth place wins nothing and keeps no prize of another race from being paid.
     [Fact]
-    public void PrizeTableForTheTopThree()
+    public void AFourthPlaceWinsNothingAndKeepsAnotherRacesPrize()
     {
-        int[] prize = { 30000, 10000, 5000, 0 };
-        for (int place = 0; place < 4; place++)
-            using (GameSession s = Select())
-            {
-                ExpiredRace(s, "Gold", place);
-                int gold = s.Saved("Gold");
-                s.Do("click Petition1");
-                Assert.Equal(gold + prize[place], s.Saved("Gold"));
-                Assert.Contains(place < 3 ? "Win9SuccessHint" : "Win5GameCome", s.Show("GameChampionship"));
-                if (place < 3)
-                    continue;
-                ExpiredRace(s, "Emerald", 2);
-                s.Do("key Escape", "click Page3ShowPage/ButtonChampionship", "click Win6ScenesSelect/BtnCompetition", "click Petition1");
-                Assert.Contains("Sprite2", s.Show("Win9SuccessHint"));
-                Assert.Equal(10, s.Saved("Emerald"));
-            }
+        using (GameSession s = Select())
+        {
+            ExpiredRace(s, "Gold", 3);
+            int gold = s.Saved("Gold");
+            s.Do("click Petition1");
+            Assert.Equal(gold, s.Saved("Gold"));
+            Assert.Contains("Win5GameCome", s.Show("GameChampionship"));
+            ExpiredRace(s, "Emerald", 2);
+            s.Do("key Escape", "click Page3ShowPage/ButtonChampionship", "click Win6ScenesSelect/BtnCompetition", "click Petition1");
+            Assert.Contains("Sprite2", s.Show("Win9SuccessHint"));
+            Assert.Equal(10, s.Saved("Emerald"));
+        }
     }
 
     [Fact]

@@ -13,18 +13,19 @@ public class RaceTests
     // Title, newbie pack, menu, shop (first bike), first scene, mode page: ready to pick the race.
     static GameSession ToModes()
     {
-        GameSession s = new GameSession();
-        s.Do("click Page1HomePage/ButtonStart", "click Page2NewbiePacks/NewbiePacks/Accepted", "wait 3",
-            "click Page3ShowPage/ButtonPlay", "click Page10BuyMoto/Bottom/BuyButton", "click Page10BuyMoto/Bottom/BuyButton",
+        GameSession s = new GameSession().ToMenu();
+        s.Do("click Page3ShowPage/ButtonPlay", "click Page10BuyMoto/Bottom/BuyButton", "click Page10BuyMoto/Bottom/BuyButton",
             "wait 0.1", "click SelectScene/Grid/Scene1", "wait 0.5");
         return s;
     }
 
     // Mode page, pre-race page, Start; mode is the index in the first scene, test the short test mode.
-    // No pickups come by themselves (they would change the ride).
+    // No pickups come by themselves (they would change the ride), and the traffic is the same in
+    // every run (a fixed seed).
     static GameSession Race(int mode = 0, bool test = false, GameSession s = null)
     {
         s = s ?? ToModes();
+        s.Set("UnityEngine.Random", "seed", 1);
         s.Do("click Page5ModePage/Bottom/goonGame", "wait 0.1");
         M(s.Get("GameConfig", "Modes"), "CurrentIndex", mode);
         s.Set("Config", "isTestMode", test);
@@ -366,10 +367,10 @@ public class RaceTests
             M(At(s.Get("GameConfig", "Modes"), 5), "TimeLimit", 5);
             s.Do("wait 5.5");
             Assert.True(Shown(s, "FingerConduct/PlayGame"));
-            s.Do("click TitleMenuButton/Back", "hold W", "wait 1");
+            s.Do("click TitleMenuButton/Back", "hold W", "wait 0.2", "release W");
             Assert.True(Shown(s, "Page17MainPage") && !Shown(s, "Page6BeginGame"));
             Assert.False(Shown(s, "FingerConduct"));
-            s.Do("release W", "wait 5", "click TitleMenuButton/Back");
+            s.Do("wait 5", "click TitleMenuButton/Back");
             Assert.True(Shown(s, Over + "failed") && !Shown(s, "FingerConduct"));
             s.Do("click failed/hintInfo/AgainGame", "wait 0.1", "click Page6BeginGame/Bottom/StartGame", "wait 5.5");
             Assert.True(Shown(s, "FingerConduct/Invincible"));
