@@ -154,6 +154,8 @@ public class GameOverSuccess : MonoBehaviour
         int allCount = ranking + 1;
 
         UIEventListener.Get(btnFinish).onClick = onClickFinish;
+        panBG.SetActive(false);
+        btnFinish.SetActive(false);
         StartCoroutine(showInfo());
         box1.GetComponent<Animator>().StartPlayback();
         box2.GetComponent<Animator>().StartPlayback();

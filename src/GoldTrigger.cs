@@ -52,7 +52,7 @@ public class GoldTrigger : MonoBehaviour
 
             // A big coin adds 4 here and 1 below, 5 in all. A saved GoldByCollect of 10 becomes
             // 15, and GoldByPlaying also grows by 5.
-            if (gameObject.transform.name.Equals("biggold"))
+            if (gameObject.transform.name.StartsWith("biggold"))
             {
                 goldSum = goldSum + 4;
                 Config.GoldByPlaying += 4;

@@ -137,6 +137,7 @@ public class Page7GameOver : UIPageBase
     }
     public static void SaveRanking(int modeData, int ranking, bool isThan)
     {
+        NewRecord.SetActive(false);
         if (GameConfig.SceneMode.Current.Ranking >= ranking)
         {
             GameConfig.SceneMode.Current.Ranking = ranking;

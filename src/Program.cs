@@ -6,7 +6,7 @@
  * placeholder. Boot builds it all under the root GlobalInit, whose children start inactive, and
  * switches GlobalInit on: its Awake loads the config and saved settings and then switches its
  * children on, in the order listed here. Main then hands over to the engine's frame loop, which
- * reads typed commands from standard input.
+ * reads typed commands from standard input, and saves the game when it ends, as Unity does at quit.
  */
 using System;
 using UnityEngine;
@@ -23,6 +23,7 @@ public static class Program
     {
         Boot();
         Engine.Run(Console.In);
+        PlayerGameStatusSys.Flush();
     }
 
     public static void Boot()
@@ -133,7 +134,7 @@ public static class Program
             UI + "Page17MainPage/MainInfo/PlayHint/PerfectOverCar",
             Over + "success", Over + "success/hintInfo/boxAward", Over + "success/hintInfo/btnFinish", Over + "failed",
             Over + "success/hintInfo/boxAward/box1", Over + "success/hintInfo/boxAward/box2", Over + "success/hintInfo/boxAward/box3",
-            Over + "again", Over + "TestDrive", Over + "ScoreRanking", Over + "Achievement",
+            Over + "success/hintBg/infoRightBg", Over + "again", Over + "TestDrive", Over + "ScoreRanking", Over + "Achievement",
             CompOver + "GameOver/Gameover", CompOver + "GameOver/CompWait", CompOver + "GameOver/CompSuccess",
             CompOver + "GameOver/CompFailed");
 
@@ -176,9 +177,10 @@ public static class Program
         Road("ROAD3_Park", "Parklake", "Parkprecipice", "ParkTunnel", "Parkice", "ParkGrass");
         Road("ROAD4_MoRi", "A", "B", "C", "D", "E");
         Road("ROAD5_Gold", "a", "b");
+        // The messages' art: each loops its animation until MessageSys ends it when its time is up.
         foreach (string n in new[] { "ready", "go", "becareful", "tap", "tapWord", "turn",
             "info_control", "info_touch", "info_touch_icon", "speedup", "newrecord" })
-            Engine.Prefab("GUI/" + n, null, typeof(GUITexture));
+            Engine.Prefab("GUI/" + n, null, typeof(GUITexture), typeof(Animation)).animation.wrapMode = WrapMode.Loop;
 
         // What the scene's inspector held.
         Set("GlobalInit/MessageSys", "becarefulGUI", Resources.Load("GUI/becareful"));

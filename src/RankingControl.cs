@@ -172,7 +172,7 @@ public class RankingControl
         if (raceType == GameComeType.Emerald) key = GameDataKey.CompetitionJewelStartTime.ToString();
         DateTime startTime = PlayerGameStatusSys.Get<DateTime>(key, DateTime.MinValue);
         TimeSpan timeSpanStart = time - startTime;
-        if (timeSpanStart.TotalMinutes >= 2)
+        if ((NetService.TimeNow - startTime).TotalMinutes >= 2)
         {
             int score = (int)(Math.Sin(Math.PI / 2 * (timeSpanStart.TotalHours / totalRaceHours)) * 200000);
             TimeSpan timeSpanEnd = NetService.TimeNow - startTime;
@@ -323,7 +323,7 @@ public class RankingControl
     {
         if (worldRankingList.Count != 0)
         {
-            return playerNumber - (int)((playerNumber / worldRankingList[0].Score) * Myself.Score * 10) - worldRankingNumOffset;
+            return playerNumber - (int)((playerNumber / worldRankingList[0].Score) * PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString()) * 10) - worldRankingNumOffset;
         }
         return 0;
     }

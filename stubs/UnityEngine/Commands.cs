@@ -81,7 +81,8 @@ namespace UnityEngine
                 return;
             }
             UIEventListener listener = g.components.OfType<UIEventListener>().FirstOrDefault();
-            if (listener != null && listener.onClick != null) listener.onClick(g);
+            if (listener != null && listener.onClick != null)
+                try { listener.onClick(g); } catch (Exception e) { LogException(e); }
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
 
