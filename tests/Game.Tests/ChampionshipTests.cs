@@ -4,6 +4,8 @@
 // WebRequest.DefaultWebProxy, set again for each test (the offline case points it at a closed port).
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Threading;
@@ -11,8 +13,11 @@ using Xunit;
 
 public class ChampionshipTests : IClassFixture<GameServerFixture>
 {
+    readonly string url;
+
     public ChampionshipTests(GameServerFixture server)
     {
+        url = server.Url;
         WebRequest.DefaultWebProxy = new WebProxy(server.Url);
     }
 
@@ -180,6 +185,57 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
             Assert.Contains("Win5GameCome", s.Show("GameChampionship"));
             Assert.Equal(gold + 30000, s.Saved("Gold"));
             Assert.Equal(emerald + 20, s.Saved("Emerald"));
+        }
+    }
+
+    [Fact]
+    public void MyRankingTabAfterOpenRaceShowsThePlaceOfTheSavedScore()
+    {
+        using (GameSession s = Select())
+        {
+            s.Call("PlayerGameStatusSys", "SetInt", "TotalRankingScore", 500);
+            s.Do("click Petition1", "click GameChampionship/PanelLong/btnClose", "click Page3ShowPage/ButtonRanking");
+            for (int i = 0; i < 100 && !s.Show("PageRankingView").Contains("ScrollView"); i++)
+            {
+                Thread.Sleep(50);
+                s.Do("wait 0.5");
+            }
+            Assert.DoesNotContain("Error", s.Do("click PageRankingView/Body/Tab2"));
+            float top = ((dynamic)s.Call("RankingAttributeConfig", "GetInstance")).GetWorldRankingData()[0].Score;
+            string mine = s.Show("PageRankingView/Body/ScrollView/UIGrid/Item24");
+            Assert.Contains("NumberLabel \"" + (35248 - (int)(35248 / top * 500 * 10)) + "\"", mine);
+            Assert.Contains("Racer_1", mine);
+        }
+    }
+
+    [Fact]
+    public void ARenameAndAPaidPKEntrySurviveQuitAndRestart()
+    {
+        string save = Directory.CreateTempSubdirectory("save").FullName;
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\"")
+            { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.Environment["PERSISTENT_DATA_PATH"] = save;
+        start.Environment["http_proxy"] = url;
+        using (Process game = Process.Start(start))
+        {
+            game.StandardInput.WriteLine("click Page1HomePage/ButtonStart\nclick Page2NewbiePacks/NewbiePacks/Accepted\nwait 3\n" +
+                "click Page3ShowPage/ButtonChampionship\nclick Win6ScenesSelect/BtnCompetition\ntype Win2Rename/InputName Racer_1\nclick Win2Rename/BtnOk");
+            // Once the network check answered, Elite PK buys the second bike and opens the entry.
+            string line = "";
+            for (int i = 0; i < 100 && !line.EndsWith("/Win5GameCome"); i++)
+            {
+                Thread.Sleep(50);
+                game.StandardInput.WriteLine("wait 0.1\nclick Petition2\nclick Win4MototJudgment/BtnYes\nshow Win5GameCome");
+                while (!(line = game.StandardOutput.ReadLine()).Contains("Win5GameCome")) { }
+            }
+            game.StandardInput.WriteLine("click ElitePK/GoldCome/BtnGoldCome\nquit");
+            game.StandardOutput.ReadToEnd();
+            game.WaitForExit();
+        }
+        using (GameSession s = new GameSession(save))
+        {
+            Assert.Equal("Racer_1", s.Call("PlayerGameStatusSys", "GetString", "PersonName", null));
+            Assert.Equal(true, s.Call("PlayerGameStatusSys", "GetBool", "IsJoinPkGold", false));
         }
     }
 
@@ -355,6 +411,22 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
                 Assert.Equal(start.AddHours(minutes / 60 / 12 * 12), SavedTime(s, "CompetitionGoldStartTime"));
             }
             Assert.Equal(18000 - 2 * 3000, s.Saved("Gold"));
+        }
+    }
+
+    [Fact]
+    public void AnOpenRaceBoardMadeInTheFirstMinutesOfTheHourMovesOnLater()
+    {
+        using (GameSession s = Open())
+        {
+            DateTime made = new DateTime(2026, 3, 1, 10, 0, 30);
+            s.Set("Config", "competitionType", 1);
+            Clock(s, made);
+            s.Call("GameChampionship", "showWindows", "Win5GameCome", true);
+            s.Do("click WholePeople/GoldCome/BtnGoldCome");
+            Clock(s, made.AddHours(2));
+            IList list = (IList)s.Call("RankingControl", "GetPeopleRaceRanking", s.EnumValue("GameComeType", "Gold"));
+            Assert.True(((dynamic)list[0]).Score > 0f);
         }
     }
 

@@ -103,6 +103,8 @@ public class RaceTests
             Assert.Contains("ROAD1_XueShan(Clone)", s.Show());
             Assert.Contains("ready(Clone)", s.Show("GlobalInit/MessageSys"));
             s.Do("wait 1.5");
+            Assert.Contains("go(Clone)", s.Show("GlobalInit/MessageSys"));
+            Assert.DoesNotContain("ready(Clone)", s.Show("GlobalInit/MessageSys"));
             Assert.Equal("0/800", Text(s, "Page17MainPage/MainInfo/CommonMode/PanelInfo/LabelValue"));
             s.Do("wait 1.5");
             Assert.True(Flag(s, "isMotoStarted"));
@@ -198,6 +200,21 @@ public class RaceTests
             Assert.Equal(sum.ToString(), Text(s, "success/hintBg/lbInfoShow/goldSum"));
             Assert.Equal("+10%", Text(s, "lbInfoShow/goldSkill"));
             Assert.Equal(18000 + sum, s.Saved("Gold"));
+        }
+    }
+
+    [Fact]
+    public void ABigCoinAddsFive()
+    {
+        using (GameSession s = Race())
+        {
+            s.Do("wait 3.5", "click PropButton1", "wait 12");
+            object coin = Tagged(s, "gold").First(g => (string)M(g, "name") == "biggold(Clone)");
+            int collected = s.Saved("GoldByCollect"), played = Int(s, "GoldByPlaying");
+            Place(coin, Pos(Bike(s), "x"), Pos(Bike(s), "z") + 2);
+            s.Do("wait 0.1");
+            Assert.Equal(collected + 5, s.Saved("GoldByCollect"));
+            Assert.Equal(played + 5, Int(s, "GoldByPlaying"));
         }
     }
 
@@ -319,6 +336,23 @@ public class RaceTests
     }
 
     [Fact]
+    public void ASecondWinShowsFinishOnlyAfterTheBoxes()
+    {
+        GameSession s = Race(0, true);
+        s.Do("wait 2.5", "click PropButton1", "wait 13", "click success/hintInfo/btnFinish", "wait 0.1");
+        using (s = Race(0, true, s))
+        {
+            s.Do("wait 2.5", "click PropButton1");
+            for (int i = 0; i < 200 && !Shown(s, Over + "success"); i++)
+                s.Do("wait 0.1");
+            Assert.False(Shown(s, Over + "success/hintInfo/btnFinish"));
+            s.Do("wait 3");
+            Assert.True(Shown(s, Over + "success/hintInfo/boxAward/box3"));
+            Assert.True(Shown(s, Over + "success/hintInfo/btnFinish"));
+        }
+    }
+
+    [Fact]
     public void ATimeOutFailsAndATestDriveRidesTheTestBikeToItsOffer()
     {
         using (GameSession s = Race(5))
@@ -381,17 +415,20 @@ public class RaceTests
     }
 
     [Fact]
-    public void RecordKeepsBestScoreOrTimeForAnEqualOrBetterCup()
+    public void RecordKeepsBestScoreOrTimeForAnEqualOrBetterCupAndTheBadgeShowsOnlyANewOne()
     {
         using (GameSession s = Race())
         {
             s.Do("wait 2.5");
             CrashIntoACar(s);
             s.Do("wait 2.1");
-            foreach (int[] run in new[] { new[] { 500, 2, 500 }, new[] { 400, 2, 500 }, new[] { 900, 3, 500 }, new[] { 300, 1, 500 } })
+            object badge = s.Get("Page7GameOver", "NewRecord");
+            Assert.False((bool)M(badge, "activeSelf"));
+            foreach (int[] run in new[] { new[] { 500, 2, 500, 1 }, new[] { 900, 3, 500, 0 }, new[] { 400, 2, 500, 0 }, new[] { 300, 1, 500, 0 } })
             {
                 s.Call("Page7GameOver", "SaveRanking", run[0], run[1], false);
                 Assert.Equal(run[2], (int)M(Record(s, 0), "Score"));
+                Assert.Equal(run[3] == 1, (bool)M(badge, "activeSelf"));
             }
             Assert.Equal(1, (int)M(Record(s, 0), "Ranking"));
             M(s.Get("GameConfig", "Modes"), "CurrentIndex", 2);
