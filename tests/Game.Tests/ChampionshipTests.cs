@@ -67,7 +67,8 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
         return (DateTime)sys.GetMethod("Get").MakeGenericMethod(typeof(DateTime)).Invoke(null, new object[] { key, DateTime.MinValue });
     }
 
-    // A saved people race of the given currency that began 13 hours ago, the player at place (0-based).
+    // A saved people race of the given currency that began 13 hours ago and was last refreshed as it
+    // ended, the player at place (0-based).
     static void ExpiredRace(GameSession s, string currency, int place)
     {
         IList list = (IList)s.Call("RankingControl", "CreatePeopleRaceRanking", 20, s.EnumValue("GameComeType", currency));
@@ -77,7 +78,7 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
         ((dynamic)list).Sort();
         string start = currency == "Gold" ? "CompetitionGoldStartTime" : "CompetitionJewelStartTime";
         Save(s, start, Now(s).AddHours(-13));
-        Save(s, "PeopleRaceRankingTime" + currency, Now(s).AddHours(-13));
+        Save(s, "PeopleRaceRankingTime" + currency, Now(s).AddHours(-1));
         Save(s, "PeopleRaceRanking" + currency, list);
     }
 
