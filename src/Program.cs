@@ -30,99 +30,98 @@ public static class Program
     {
         // The scene: path, tag, components. LoadResourcesMoto comes first: its Start sets the bike
         // list the pages read in Awake, and no page that reads it shows before the first frame.
-        S("GlobalInit", null, typeof(GlobalInit));
-        S("GlobalInit/LoadResourcesMoto", null, typeof(LoadResourcesMoto));
-        S("GlobalInit/SoundManager", null, typeof(SoundManager));
-        S("GlobalInit/BgSoundSys", null, typeof(BgSoundSys));
-        S("GlobalInit/BgSoundSys/goldSource", null, typeof(AudioSource));
-        S("GlobalInit/BgSoundSys/letterSource", null, typeof(AudioSource));
-        S("GlobalInit/BgSoundSys/overCarSource", null, typeof(AudioSource));
-        S("GlobalInit/BgSoundSys/GameOver", null, typeof(AudioSource));
-        S("GlobalInit/InputController", null, typeof(InputController));
-        S("GlobalInit/GameInfo", null, typeof(GameInfo));
-        S("GlobalInit/MessageSys", null, typeof(MessageSys));
-        S("GlobalInit/Panel", null, typeof(Panel));
-        S("GlobalInit/GameControl", null, typeof(GameControl));
-        S("GlobalInit/GameControl/TaskSystem", null, typeof(TaskSystem));
-        S("GlobalInit/GameControl/MotorGen", null, typeof(MotorGen));
-        S("GlobalInit/GameControl/MovableObstacleGen", null, typeof(MovableObstacleGen));
-        S("GlobalInit/GameControl/StaticObstacleGen", null, typeof(StaticObstacleGen));
-        S("GlobalInit/GameControl/RoadHandler", null, typeof(RoadHandler));
-        S("GlobalInit/GameControl/CameraControl", "CameraControl", typeof(CameraControl), typeof(Camera));
-        S("GlobalInit/GameControl/PaticleSystem", "Fire1", typeof(PaticleSystem), typeof(ParticleEmitter), typeof(ParticleAnimator));
-        S("GlobalInit/GameControl/Fire2", "Fire2", typeof(ParticleEmitter));
-        S("GlobalInit/GameControl/Fire3", "Fire3");
-        S("GlobalInit/GameControl/Guang", "Guang", typeof(GuangControl), typeof(MeshRenderer));
-        S("GlobalInit/GameControl/Invincible", "Invincible", typeof(MeshRenderer));
+        SceneObject("GlobalInit", null, typeof(GlobalInit));
+        SceneObject("GlobalInit/LoadResourcesMoto", null, typeof(LoadResourcesMoto));
+        SceneObject("GlobalInit/SoundManager", null, typeof(SoundManager));
+        SceneObject("GlobalInit/BgSoundSys", null, typeof(BgSoundSys));
+        SceneObject("GlobalInit/BgSoundSys/goldSource", null, typeof(AudioSource));
+        SceneObject("GlobalInit/BgSoundSys/letterSource", null, typeof(AudioSource));
+        SceneObject("GlobalInit/BgSoundSys/overCarSource", null, typeof(AudioSource));
+        SceneObject("GlobalInit/BgSoundSys/GameOver", null, typeof(AudioSource));
+        SceneObject("GlobalInit/InputController", null, typeof(InputController));
+        SceneObject("GlobalInit/GameInfo", null, typeof(GameInfo));
+        SceneObject("GlobalInit/MessageSys", null, typeof(MessageSys));
+        SceneObject("GlobalInit/Panel", null, typeof(Panel));
+        SceneObject("GlobalInit/GameControl", null, typeof(GameControl));
+        SceneObject("GlobalInit/GameControl/TaskSystem", null, typeof(TaskSystem));
+        SceneObject("GlobalInit/GameControl/MotorGen", null, typeof(MotorGen));
+        SceneObject("GlobalInit/GameControl/MovableObstacleGen", null, typeof(MovableObstacleGen));
+        SceneObject("GlobalInit/GameControl/StaticObstacleGen", null, typeof(StaticObstacleGen));
+        SceneObject("GlobalInit/GameControl/RoadHandler", null, typeof(RoadHandler));
+        SceneObject("GlobalInit/GameControl/CameraControl", "CameraControl", typeof(CameraControl), typeof(Camera));
+        SceneObject("GlobalInit/GameControl/PaticleSystem", "Fire1", typeof(PaticleSystem), typeof(ParticleEmitter), typeof(ParticleAnimator));
+        SceneObject("GlobalInit/GameControl/Fire2", "Fire2", typeof(ParticleEmitter));
+        SceneObject("GlobalInit/GameControl/Fire3", "Fire3");
+        SceneObject("GlobalInit/GameControl/Guang", "Guang", typeof(GuangControl), typeof(MeshRenderer));
+        SceneObject("GlobalInit/GameControl/Invincible", "Invincible", typeof(MeshRenderer));
 
         // The pages and their siblings under UISwitcher.
-        S("GlobalInit/UI", null, typeof(UISwitcher));
-        S(UI + "Public", null, typeof(UIPublic));
-        S(UI + "FingerConduct", null, typeof(FingerConduct));
-        S(UI + "PageAward", null, typeof(PageAward));
-        S(UI + "PagePrivilegePacks", null, typeof(PagePrivilegePacks));
-        S(UI + "Page1HomePage", null, typeof(Page1HomePage));
-        S(UI + "Page2NewbiePacks", null, typeof(Page2NewbiePacks));
-        S(UI + "Page3ShowPage", null, typeof(Page3ShowPage));
-        S(UI + "Page3ShowPage/PageWindowsHint", null, typeof(PageWindowsHint));
-        S(UI + "Page3ShowPage/PageRankingView", null, typeof(PageRankingView));
-        S(UI + "Page3ShowPage/TelNumberPage", null, typeof(TelNumberPage));
-        S(UI + "Page4SelectScenes", null, typeof(Page4SelectScenes));
-        S(UI + "Page4SelectScenes/SelectScene/Grid", null, typeof(UIWrapContent), typeof(UICenterOnChild));
-        S(UI + "Page5ModePage", null, typeof(Page5ModePage));
-        S(UI + "Page5ModePage/Content/Mode/ScrollView", null, typeof(GameModeSelect));
-        S(UI + "Page5ModePage/Content/Mode/ScrollView/Grid", null, typeof(UIWrapContent), typeof(UICenterOnChild));
+        SceneObject("GlobalInit/UI", null, typeof(UISwitcher));
+        SceneObject(UI + "Public", null, typeof(UIPublic));
+        SceneObject(UI + "FingerConduct", null, typeof(FingerConduct));
+        SceneObject(UI + "PageAward", null, typeof(PageAward));
+        SceneObject(UI + "PagePrivilegePacks", null, typeof(PagePrivilegePacks));
+        SceneObject(UI + "Page1HomePage", null, typeof(Page1HomePage));
+        SceneObject(UI + "Page2NewbiePacks", null, typeof(Page2NewbiePacks));
+        SceneObject(UI + "Page3ShowPage", null, typeof(Page3ShowPage));
+        SceneObject(UI + "Page3ShowPage/PageWindowsHint", null, typeof(PageWindowsHint));
+        SceneObject(UI + "Page3ShowPage/PageRankingView", null, typeof(PageRankingView));
+        SceneObject(UI + "Page3ShowPage/TelNumberPage", null, typeof(TelNumberPage));
+        SceneObject(UI + "Page4SelectScenes", null, typeof(Page4SelectScenes));
+        SceneObject(UI + "Page4SelectScenes/SelectScene/Grid", null, typeof(UIWrapContent), typeof(UICenterOnChild));
+        SceneObject(UI + "Page5ModePage", null, typeof(Page5ModePage));
+        SceneObject(UI + "Page5ModePage/Content/Mode/ScrollView", null, typeof(GameModeSelect));
+        SceneObject(UI + "Page5ModePage/Content/Mode/ScrollView/Grid", null, typeof(UIWrapContent), typeof(UICenterOnChild));
         for (int i = 0; i < 8; i++)
-            S(UI + "Page5ModePage/Content/Mode/ScrollView/Grid/Sprite" + i, null, typeof(UIDragScrollView));
-        S(UI + "Page6BeginGame", null, typeof(Page6BeginGame));
-        S(UI + "Page7GameOver", null, typeof(Page7GameOver));
-        S(Over + "success", null, typeof(GameOverSuccess));
-        S(Over + "failed", null, typeof(GameOverFaild));
-        S(Over + "again/hintInfo/btnSaveMe", null, typeof(GameOverSaveMe));
-        S(Over + "TestDrive", null, typeof(GameOverTestDrive));
-        S(Over + "ScoreRanking", null, typeof(GameOverScoreRanking));
-        S(UI + "Page10BuyMoto", null, typeof(Page10BuyMoto));
-        S(UI + "Page11RefitPage", null, typeof(Page11RefitPage));
-        S(UI + "Page12LoginAwards", null,
+            SceneObject(UI + "Page5ModePage/Content/Mode/ScrollView/Grid/Sprite" + i, null, typeof(UIDragScrollView));
+        SceneObject(UI + "Page6BeginGame", null, typeof(Page6BeginGame));
+        SceneObject(UI + "Page7GameOver", null, typeof(Page7GameOver));
+        SceneObject(Over + "success", null, typeof(GameOverSuccess));
+        SceneObject(Over + "failed", null, typeof(GameOverFaild));
+        SceneObject(Over + "again/hintInfo/btnSaveMe", null, typeof(GameOverSaveMe));
+        SceneObject(Over + "TestDrive", null, typeof(GameOverTestDrive));
+        SceneObject(Over + "ScoreRanking", null, typeof(GameOverScoreRanking));
+        SceneObject(UI + "Page10BuyMoto", null, typeof(Page10BuyMoto));
+        SceneObject(UI + "Page11RefitPage", null, typeof(Page11RefitPage));
+        SceneObject(UI + "Page12LoginAwards", null,
             typeof(Page12LoginAwards), typeof(Page12ChangeControl), typeof(OnlineRewardPage), typeof(GameExchangePage));
-        S(UI + "Page13Achievement", null, typeof(AchievementRewardPage));
-        S(UI + "Page13Achievement/ContentBgSprite/ScrollViewPanel/UIGrid/ItemAchieve0", null);
-        S(UI + "Page17MainPage", null, typeof(Page17MainPage));
-        S(UI + "Page17MainPage/GamePause", null, typeof(GamePause));
-        S(UI + "Page18StorePage", null, typeof(Page18StorePage));
-        S(UI + "ChampionshipGameOver", null, typeof(ChampionshipGameOver));
-        S(CompOver + "GameOver/Gameover", null, typeof(GameOverAccount));
-        S(CompOver + "GameOver/CompWait", null, typeof(ChampionGameWaitTime));
-        S(CompOver + "GameOver/CompWait/RankShow/UIGrid/ItemRank0", null);
-        S(CompOver + "GameOver/CompSuccess", null, typeof(ChampionGameSuccess));
-        S(CompOver + "GameOver/CompFailed", null, typeof(ChampionGameFailed));
+        SceneObject(UI + "Page13Achievement", null, typeof(AchievementRewardPage));
+        SceneObject(UI + "Page13Achievement/ContentBgSprite/ScrollViewPanel/UIGrid/ItemAchieve0", null);
+        SceneObject(UI + "Page17MainPage", null, typeof(Page17MainPage));
+        SceneObject(UI + "Page17MainPage/GamePause", null, typeof(GamePause));
+        SceneObject(UI + "Page18StorePage", null, typeof(Page18StorePage));
+        SceneObject(UI + "ChampionshipGameOver", null, typeof(ChampionshipGameOver));
+        SceneObject(CompOver + "GameOver/Gameover", null, typeof(GameOverAccount));
+        SceneObject(CompOver + "GameOver/CompWait", null, typeof(ChampionGameWaitTime));
+        SceneObject(CompOver + "GameOver/CompWait/RankShow/UIGrid/ItemRank0", null);
+        SceneObject(CompOver + "GameOver/CompSuccess", null, typeof(ChampionGameSuccess));
+        SceneObject(CompOver + "GameOver/CompFailed", null, typeof(ChampionGameFailed));
 
         // The championship windows (GameChampionship.showWindows names them).
-        S(Champ.TrimEnd('/'), null, typeof(GameChampionship));
-        S(Champ + "Win2Rename", null, typeof(Rename));
-        S(Champ + "Win3CompetitionSelect", null, typeof(CompetitionSelect));
-        S(Champ + "Win4MototJudgment", null, typeof(MotoJudgment));
-        S(Champ + "Win5GameCome", null, typeof(GameSelectCome));
-        S(Champ + "RandomPlayer", null, typeof(BeginChampsGame));
-        S(Champ + "TimeWaitRank", null, typeof(TimeWaitRank));
-        S(Champ + "TimeWaitRank/RankShow/ScrollViewPanel/UIGrid/ItemRank0", null);
-        S(Champ + "Win10FailedHint/BtnAgain", null);
+        SceneObject(Champ.TrimEnd('/'), null, typeof(GameChampionship));
+        SceneObject(Champ + "Win2Rename", null, typeof(Rename));
+        SceneObject(Champ + "Win3CompetitionSelect", null, typeof(CompetitionSelect));
+        SceneObject(Champ + "Win4MototJudgment", null, typeof(MotoJudgment));
+        SceneObject(Champ + "Win5GameCome", null, typeof(GameSelectCome));
+        SceneObject(Champ + "RandomPlayer", null, typeof(BeginChampsGame));
+        SceneObject(Champ + "TimeWaitRank", null, typeof(TimeWaitRank));
+        SceneObject(Champ + "TimeWaitRank/RankShow/ScrollViewPanel/UIGrid/ItemRank0", null);
         for (int i = 0; i < 3; i++)
         {
-            S(Champ + "Win9SuccessHint/SpAward/SpriteG" + i, null);
-            S(Champ + "Win9SuccessHint/SpAward/Sprite" + i, null);
+            SceneObject(Champ + "Win9SuccessHint/SpAward/SpriteG" + i, null);
+            SceneObject(Champ + "Win9SuccessHint/SpAward/Sprite" + i, null);
         }
 
         // What starts hidden: GlobalInit's children (its Awake switches them on), the race objects
         // (GameControl.PlayGame switches them on), every page (UISwitcher shows one) and the windows
         // and panels their scripts show.
-        foreach (Transform t in S("GlobalInit", null).transform)
+        foreach (Transform t in SceneObject("GlobalInit", null).transform)
             t.gameObject.SetActive(false);
-        foreach (Transform t in S("GlobalInit/GameControl", null).transform)
+        foreach (Transform t in SceneObject("GlobalInit/GameControl", null).transform)
             t.gameObject.SetActive(false);
         foreach (UIPageName page in Enum.GetValues(typeof(UIPageName)))
-            Off(UI + page);
-        Off("GlobalInit/GameControl/Fire3/jiasu", "GlobalInit/GameControl/Invincible/huzhao_01", UI + "TitleMenuButton/SettingPage",
+            StartHidden(UI + page);
+        StartHidden("GlobalInit/GameControl/Fire3/jiasu", "GlobalInit/GameControl/Invincible/huzhao_01", UI + "TitleMenuButton/SettingPage",
             UI + "Public/Head", UI + "Public/Hint", UI + "FingerConduct", UI + "PageAward", UI + "PagePrivilegePacks",
             UI + "Page2NewbiePacks/NewbiePacks/MsgInfo", UI + "Page3ShowPage/PageWindowsHint",
             UI + "Page3ShowPage/GameChampionship", UI + "Page3ShowPage/PageRankingView", UI + "Page3ShowPage/TelNumberPage",
@@ -145,20 +144,20 @@ public static class Program
             GameObject moto = Engine.Prefab(string.Format("Moto_V2/moto{0:00}", i), "MotorAI",
                 typeof(PropsControl), typeof(Rigidbody), typeof(BoxCollider));
             moto.GetComponent<Rigidbody>().useGravity = false;
-            Part(moto, "shadow");
-            Part(moto, "guang");
-            Part(moto, "rotateMagnet").SetActive(false);
-            Part(moto, "Collider1");
+            PrefabPart(moto, "shadow");
+            PrefabPart(moto, "guang");
+            PrefabPart(moto, "rotateMagnet").SetActive(false);
+            PrefabPart(moto, "Collider1");
         }
         foreach (string car in new[] { "ClosedCar", "PickUpCar", "FreightCar", "FireTruck", "PikaCar", "SchoolBus" })
         {
             GameObject g = Engine.Prefab("CarObject/" + car, "car",
                 typeof(CarAI), typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer));
             g.GetComponent<Rigidbody>().useGravity = false;
-            Set(g, "explosion", explosion);
+            SetField(g, "explosion", explosion);
             foreach (string lights in new[] { "car1Light", "car2Light", "car3Light",
                 "car4FireTruckLight", "car5PikaLight", "car6SchoolBusLight" })
-                Set(g, lights, Array.ConvertAll(Art(lights, 2), t => (Texture)t));
+                SetField(g, lights, Array.ConvertAll(Textures(lights, 2), t => (Texture)t));
         }
         foreach (string prop in new[] { "danqi", "xitieshi", "dunpai", "jiasudai", "baoxiang", "baoshi" })
             Trigger(Engine.Prefab("Props/PropsGIft/" + prop, null, typeof(BoxCollider)));
@@ -167,7 +166,7 @@ public static class Program
         missile.GetComponent<Rigidbody>().useGravity = false;
         // A missile flies up to 3.4 m a step: its trigger is long enough not to skip a car.
         missile.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 4f);
-        Set(missile, "explosion", explosion);
+        SetField(missile, "explosion", explosion);
         GameObject gold = Trigger(Engine.Prefab("Props/Gold", "gold",
             typeof(GoldTrigger), typeof(Lodestone), typeof(DestoryGold), typeof(BoxCollider), typeof(MeshRenderer)));
         gold.GetComponent<Lodestone>().enabled = false;
@@ -183,53 +182,53 @@ public static class Program
             Engine.Prefab("GUI/" + n, null, typeof(GUITexture), typeof(Animation)).animation.wrapMode = WrapMode.Loop;
 
         // What the scene's inspector held.
-        Set("GlobalInit/MessageSys", "becarefulGUI", Resources.Load("GUI/becareful"));
-        Set("GlobalInit/MessageSys", "readyGUI", Resources.Load("GUI/ready"));
-        Set("GlobalInit/MessageSys", "goGUI", Resources.Load("GUI/go"));
-        Set("GlobalInit/MessageSys", "tapGUI", Resources.Load("GUI/tap"));
-        Set("GlobalInit/MessageSys", "tapWordGUI", Resources.Load("GUI/tapWord"));
-        Set("GlobalInit/MessageSys", "turnGUI", Resources.Load("GUI/turn"));
+        SetField("GlobalInit/MessageSys", "becarefulGUI", Resources.Load("GUI/becareful"));
+        SetField("GlobalInit/MessageSys", "readyGUI", Resources.Load("GUI/ready"));
+        SetField("GlobalInit/MessageSys", "goGUI", Resources.Load("GUI/go"));
+        SetField("GlobalInit/MessageSys", "tapGUI", Resources.Load("GUI/tap"));
+        SetField("GlobalInit/MessageSys", "tapWordGUI", Resources.Load("GUI/tapWord"));
+        SetField("GlobalInit/MessageSys", "turnGUI", Resources.Load("GUI/turn"));
         foreach (string n in new[] { "ready", "go", "becareful", "info_control", "info_touch", "info_touch_icon", "speedup", "newrecord" })
-            Set("GlobalInit/GameInfo", n, Resources.Load("GUI/" + n));
-        Set("GlobalInit/Panel", "bg_panel", Art("bg_panel", 1)[0]);
-        Set("GlobalInit/Panel", "finger", Art("finger", 1)[0]);
-        Set("GlobalInit/Panel", "gears", Art("gear", 6));
-        Set("GlobalInit/GameControl/StaticObstacleGen", "goldPre", gold);
-        Set(UI + "Page17MainPage", "explosion", explosion);
-        Set(UI + "Page17MainPage", "playLines", Art("playLine", 1));
-        Set(UI + "Page17MainPage", "playLines2", Art("playLine2", 1));
+            SetField("GlobalInit/GameInfo", n, Resources.Load("GUI/" + n));
+        SetField("GlobalInit/Panel", "bg_panel", Textures("bg_panel", 1)[0]);
+        SetField("GlobalInit/Panel", "finger", Textures("finger", 1)[0]);
+        SetField("GlobalInit/Panel", "gears", Textures("gear", 6));
+        SetField("GlobalInit/GameControl/StaticObstacleGen", "goldPre", gold);
+        SetField(UI + "Page17MainPage", "explosion", explosion);
+        SetField(UI + "Page17MainPage", "playLines", Textures("playLine", 1));
+        SetField(UI + "Page17MainPage", "playLines2", Textures("playLine2", 1));
         string[,] modeLabels = { { "lbTitle", "Title" }, { "lbDescName", "modeName" }, { "lbDescInfo", "modeDesInfo" },
             { "lbFirst", "Rank/First" }, { "lbSecond", "Rank/Second" }, { "lbThird", "Rank/Third" }, { "lbRecord", "Record" } };
         for (int i = 0; i < modeLabels.GetLength(0); i++)
-            Set(UI + "Page5ModePage/Content/Mode/ScrollView", modeLabels[i, 0], UI + "Page5ModePage/Content/" + modeLabels[i, 1]);
-        Set(Over + "success", "panBG", Over + "success/hintInfo/boxAward");
-        Set(Over + "success", "btnFinish", Over + "success/hintInfo/btnFinish");
-        Set(Over + "failed", "btnAgain", Over + "failed/hintInfo/AgainGame");
-        Set(Over + "failed", "lbHint", Over + "failed/hintInfo/lbInfoShow/Label");
-        Set(Over + "failed", "lbCount", Over + "failed/hintBg/lbInfoShow/goldCount");
-        Set(Over + "failed", "lbSum", Over + "failed/hintBg/lbInfoShow/goldSum");
-        Set(Over + "failed", "lbAward", Over + "failed/hintBg/lbInfoShow/goldAward");
-        Set(Over + "again/hintInfo/btnSaveMe", "btnSaveMe", Over + "again/hintInfo/btnSaveMe");
-        Set(Over + "again/hintInfo/btnSaveMe", "btnSkip", Over + "again/btnSkip");
+            SetField(UI + "Page5ModePage/Content/Mode/ScrollView", modeLabels[i, 0], UI + "Page5ModePage/Content/" + modeLabels[i, 1]);
+        SetField(Over + "success", "panBG", Over + "success/hintInfo/boxAward");
+        SetField(Over + "success", "btnFinish", Over + "success/hintInfo/btnFinish");
+        SetField(Over + "failed", "btnAgain", Over + "failed/hintInfo/AgainGame");
+        SetField(Over + "failed", "lbHint", Over + "failed/hintInfo/lbInfoShow/Label");
+        SetField(Over + "failed", "lbCount", Over + "failed/hintBg/lbInfoShow/goldCount");
+        SetField(Over + "failed", "lbSum", Over + "failed/hintBg/lbInfoShow/goldSum");
+        SetField(Over + "failed", "lbAward", Over + "failed/hintBg/lbInfoShow/goldAward");
+        SetField(Over + "again/hintInfo/btnSaveMe", "btnSaveMe", Over + "again/hintInfo/btnSaveMe");
+        SetField(Over + "again/hintInfo/btnSaveMe", "btnSkip", Over + "again/btnSkip");
         // The login award days' ticks start empty (Page12LoginAwards fills them).
         foreach (string day in new[] { "OneDay", "TwoDay", "ThreeDay", "FourDay", "FiveDay", "SixDay", "SevenDay" })
-            S(Login + "Content1/LoginAwards/Center/" + day + "/OK", null, typeof(UISprite)).GetComponent<UISprite>().fillAmount = 0f;
+            SceneObject(Login + "Content1/LoginAwards/Center/" + day + "/OK", null, typeof(UISprite)).GetComponent<UISprite>().fillAmount = 0f;
 
-        S("GlobalInit", null).SetActive(true);
+        SceneObject("GlobalInit", null).SetActive(true);
     }
 
-    static GameObject S(string path, string tag, params Type[] components)
+    static GameObject SceneObject(string path, string tag, params Type[] components)
     {
         return Engine.SceneObject(path, tag, components);
     }
 
-    static void Off(params string[] paths)
+    static void StartHidden(params string[] paths)
     {
         foreach (string path in paths)
-            S(path, null).SetActive(false);
+            SceneObject(path, null).SetActive(false);
     }
 
-    static GameObject Part(GameObject prefab, string path, params Type[] components)
+    static GameObject PrefabPart(GameObject prefab, string path, params Type[] components)
     {
         GameObject g = prefab.transform.Find(path).gameObject;
         foreach (Type t in components) g.AddComponent(t);
@@ -247,13 +246,13 @@ public static class Program
         GameObject road = Engine.Prefab("Roads_V2/" + name, "road");
         for (int i = 0; i < segments.Length; i++)
         {
-            GameObject segment = Trigger(Part(road, segments[i], typeof(MoveRoad), typeof(BoxCollider)));
+            GameObject segment = Trigger(PrefabPart(road, segments[i], typeof(MoveRoad), typeof(BoxCollider)));
             segment.GetComponent<MoveRoad>().index = i + 1;
             segment.GetComponent<BoxCollider>().size = new Vector3(20f, 10f, 640f);
         }
     }
 
-    static Texture2D[] Art(string name, int count)
+    static Texture2D[] Textures(string name, int count)
     {
         Texture2D[] art = new Texture2D[count];
         for (int i = 0; i < count; i++)
@@ -264,14 +263,14 @@ public static class Program
     // Sets a field the scene's inspector held on the component of the object that declares it. A
     // string value is the path of a scene object; an object given for a component field gives its
     // component of that type.
-    static void Set(string path, string field, object value)
+    static void SetField(string path, string field, object value)
     {
-        Set(S(path, null), field, value);
+        SetField(SceneObject(path, null), field, value);
     }
 
-    static void Set(GameObject g, string field, object value)
+    static void SetField(GameObject g, string field, object value)
     {
-        if (value is string) value = S((string)value, null);
+        if (value is string) value = SceneObject((string)value, null);
         foreach (Component c in g.GetComponents<MonoBehaviour>())
         {
             System.Reflection.FieldInfo f = c.GetType().GetField(field);
