@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             Frame();
             string line;
-            while (!Application.quitting && (line = input.ReadLine()) != null)
+            while ((line = input.ReadLine()) != null)
                 if (!Execute(line)) break;
         }
 

@@ -132,10 +132,6 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.target == (object)m && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour m, string method)
-        {
-            return invokes.Any(i => i.target == (object)m && (method == null || i.method == method));
-        }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
@@ -411,17 +407,6 @@ namespace UnityEngine
         {
             GameObject g;
             return prefabs.TryGetValue(path, out g) ? g : null;
-        }
-
-        /// <summary>Empties the scene and the engine's state: a new start in the same process.</summary>
-        public static void Reset()
-        {
-            objects.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear(); prefabs.Clear();
-            frameCount = 0;
-            Time.Reset();
-            Input.Reset();
-            Physics.Reset();
-            GUI.BeginFrame();
         }
     }
 }

@@ -5,13 +5,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -43,9 +41,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if ((object)obj != null) Engine.ScheduleDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { if ((object)obj != null) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -95,9 +91,7 @@ namespace UnityEngine
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return _tag; } set { _tag = value; } }
-        public bool CompareTag(string t) { return _tag == t; }
         public bool activeSelf { get { return active; } }
-        public bool active_ { get { return active; } }
         public bool activeInHierarchy
         {
             get
@@ -123,7 +117,6 @@ namespace UnityEngine
                         m.StopAllCoroutines();
             }
         }
-        public void SetActiveRecursively(bool value) { foreach (GameObject g in Engine.Subtree(this)) g.SetActive(value); }
 
         public Component AddComponent(Type type)
         {
@@ -169,7 +162,6 @@ namespace UnityEngine
                 .SelectMany(g => g.components.Where(x => !x.destroyed).OfType<T>()).ToArray();
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void SendMessage(string method, object value, SendMessageOptions options)
@@ -181,13 +173,8 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver)
-        {
-            foreach (GameObject g in Engine.Subtree(this)) if (g.activeInHierarchy) g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             GameObject g = Engine.SceneObjects().FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
@@ -203,13 +190,6 @@ namespace UnityEngine
         {
             return Engine.SceneObjects().Where(o => o.activeInHierarchy && o.tag == tag).ToArray();
         }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject g = new GameObject(type.ToString());
-            g.AddComponent<MeshRenderer>();
-            g.AddComponent<BoxCollider>();
-            return g;
-        }
 
         // Unity 4 shortcuts to the common components.
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -218,10 +198,7 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
     }
 
     public class Component : Object
@@ -231,31 +208,17 @@ namespace UnityEngine
         public Transform transform { get { return go == null ? null : go.transform; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
         public Component GetComponent(string type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string method) { go.SendMessage(method); }
-        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-        public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver) { go.BroadcastMessage(method, value, options); }
 
         public Rigidbody rigidbody { get { return go.rigidbody; } }
-        public Collider collider { get { return go.collider; } }
         public Renderer renderer { get { return go.renderer; } }
         public Animation animation { get { return go.animation; } }
         public AudioSource audio { get { return go.audio; } }
         public Camera camera { get { return go.camera; } }
-        public GUITexture guiTexture { get { return go.guiTexture; } }
-        public GUIText guiText { get { return go.guiText; } }
-        public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-        public ParticleSystem particleSystem { get { return go.particleSystem; } }
     }
 
     public class Behaviour : Component
@@ -299,28 +262,13 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout = true;
-
-        public static void print(object message) { Debug.Log(message); }
 
         public void Invoke(string method, float time) { Engine.AddInvoke(this, method, time, -1f); }
         public void InvokeRepeating(string method, float time, float repeatRate) { Engine.AddInvoke(this, method, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string method) { Engine.CancelInvoke(this, method); }
-        public bool IsInvoking(string method) { return Engine.IsInvoking(this, method); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-        public Coroutine StartCoroutine(string method, object value)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), method);
-            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), method);
-        }
-        public void StopCoroutine(string method) { foreach (Coroutine c in coroutines.Where(c => c.methodName == method)) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine)) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
     }
 
@@ -334,6 +282,4 @@ namespace UnityEngine
     public sealed class RangeAttribute : System.Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : System.Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : System.Attribute { }
 }

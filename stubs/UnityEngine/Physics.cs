@@ -7,27 +7,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
-
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public bool useGravity = true, isKinematic, detectCollisions = true;
-        public float mass = 1f, drag, angularDrag;
-        public RigidbodyConstraints constraints;
-        public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            if (mode == ForceMode.Impulse) velocity += f / mass;
-            else if (mode == ForceMode.VelocityChange) velocity += f;
-            else if (mode == ForceMode.Acceleration) velocity += f * Time.fixedDeltaTime;
-            else velocity += f / mass * Time.fixedDeltaTime;
-        }
-        public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void Sleep() { }
-        public void WakeUp() { }
+        public Vector3 velocity;
+        public bool useGravity = true, isKinematic;
     }
 
     public class Collider : Component
@@ -63,9 +46,6 @@ namespace UnityEngine
         internal override Vector3 Center { get { return center; } }
         internal override Vector3 Size { get { return size; } }
     }
-    public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2f; public Vector3 center; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; }
 
     public struct Bounds
     {
@@ -78,27 +58,18 @@ namespace UnityEngine
         {
             return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
         }
-        public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
     }
-
-    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 
     public class Collision
     {
         public Collider collider;
-        public Rigidbody rigidbody;
-        public Vector3 relativeVelocity;
-        public ContactPoint[] contacts = new ContactPoint[0];
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
-
-        internal static void Reset() { touching.Clear(); }
 
         static bool Live(Collider c) { return c.enabled && !c.destroyed && c.gameObject.activeInHierarchy; }
 
@@ -133,8 +104,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(p.Key, "OnCollisionEnter", Hit(p.Value, p.Key));
-                    Send(p.Value, "OnCollisionEnter", Hit(p.Key, p.Value));
+                    Send(p.Key, "OnCollisionEnter", Hit(p.Value));
+                    Send(p.Value, "OnCollisionEnter", Hit(p.Key));
                 }
             }
             foreach (KeyValuePair<Collider, Collider> p in touching)
@@ -146,13 +117,7 @@ namespace UnityEngine
             touching = now;
         }
 
-        static Collision Hit(Collider other, Collider self)
-        {
-            Rigidbody a = other.attachedRigidbody, b = self.attachedRigidbody;
-            Vector3 rel = (a == null ? Vector3.zero : a.velocity) - (b == null ? Vector3.zero : b.velocity);
-            ContactPoint cp = new ContactPoint { point = other.transform.position, normal = (self.transform.position - other.transform.position).normalized, thisCollider = self, otherCollider = other };
-            return new Collision { collider = other, rigidbody = a, relativeVelocity = rel, contacts = new[] { cp } };
-        }
+        static Collision Hit(Collider other) { return new Collision { collider = other }; }
 
         // The message goes to the collider's object and, when the Rigidbody sits on a parent, to
         // that object too.
@@ -164,7 +129,5 @@ namespace UnityEngine
             if (r != null && r.gameObject != to.gameObject && r.gameObject.activeInHierarchy)
                 r.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's static services: Time (a simulated clock), Input (set by the
 // typed commands), Debug, Application, Screen, SystemInfo, Resources (the Resources/ folder
-// beside the program and the prefabs the start registers), AudioListener and Handheld.
+// beside the program and the prefabs the start registers) and AudioListener.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,11 +13,7 @@ namespace UnityEngine
         static float _timeScale = 1f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float fixedDeltaTime = Engine.FrameTime;
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static int frameCount { get { return Engine.frameCount; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = Math.Max(0f, value); } }
         internal static void Advance()
         {
@@ -25,29 +21,15 @@ namespace UnityEngine
             time += deltaTime;
             realtimeSinceStartup += Engine.FrameTime;
         }
-        internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; _timeScale = 1f; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public float deltaTime;
-        public int tapCount;
-        public TouchPhase phase;
-    }
 
     public static class Input
     {
         static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>(), once = new HashSet<string>();
         static Dictionary<string, float> axes = new Dictionary<string, float>();
-        static bool touchBegan;
         public static Vector3 acceleration = Vector3.zero;
-        public static Vector3 mousePosition = Vector3.zero;
-        public static bool multiTouchEnabled;
 
         /// <summary>A key pressed for one frame (typed command `key`).</summary>
         public static void Press(string name) { Hold(name); once.Add(Norm(name)); }
@@ -55,7 +37,7 @@ namespace UnityEngine
         public static void Hold(string name)
         {
             string k = Norm(name);
-            if (held.Add(k)) { down.Add(k); if (k == "touch") touchBegan = true; }
+            if (held.Add(k)) down.Add(k);
         }
         public static void Release(string name)
         {
@@ -67,55 +49,27 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); touchBegan = false;
+            down.Clear(); up.Clear();
             foreach (string k in once) if (held.Remove(k)) up.Add(k);
             once.Clear();
-        }
-        internal static void Reset()
-        {
-            held.Clear(); down.Clear(); up.Clear(); once.Clear(); axes.Clear();
-            acceleration = Vector3.zero; mousePosition = Vector3.zero;
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(Norm(key.ToString())); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(Norm(key.ToString())); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(Norm(key.ToString())); }
-        public static bool GetKey(string key) { return held.Contains(Norm(key)); }
-        public static bool GetKeyDown(string key) { return down.Contains(Norm(key)); }
-        public static bool GetKeyUp(string key) { return up.Contains(Norm(key)); }
-        public static bool GetMouseButton(int b) { return b == 0 && held.Contains("touch"); }
         public static bool GetMouseButtonDown(int b) { return b == 0 && down.Contains("touch"); }
-        public static bool GetMouseButtonUp(int b) { return b == 0 && up.Contains("touch"); }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
 
         public static int touchCount { get { return held.Contains("touch") || up.Contains("touch") ? 1 : 0; } }
-        public static Touch GetTouch(int i)
-        {
-            TouchPhase phase = touchBegan ? TouchPhase.Began : up.Contains("touch") ? TouchPhase.Ended : TouchPhase.Stationary;
-            return new Touch { fingerId = 0, position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = phase, tapCount = 1, deltaTime = Time.deltaTime };
-        }
-        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
     }
 
     public static class Debug
     {
         public static bool isDebugBuild { get { return false; } }
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { Engine.LogException(e); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -132,35 +86,20 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static NetworkReachability internetReachability
         {
             get { return Environment.GetEnvironmentVariable("OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static string loadedLevelName { get { return "Main"; } }
-        public static int targetFrameRate;
-        public static bool runInBackground;
-        internal static bool quitting;
-        public static void Quit() { Debug.Log("Application.Quit"); quitting = true; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
-        public static void LoadLevel(string name) { Debug.Log("Application.LoadLevel " + name); }
-        public static void LoadLevel(int index) { Debug.Log("Application.LoadLevel " + index); }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight, AutoRotation }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
         public static int sleepTimeout;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static float dpi { get { return 160f; } }
     }
 
     public static class SystemInfo
@@ -174,21 +113,13 @@ namespace UnityEngine
                 return id;
             }
         }
-        public static string deviceModel { get { return "Headless"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static bool supportsImageEffects { get { return false; } }
-        public static bool supportsRenderTextures { get { return false; } }
     }
 
     public static class AudioListener
     {
         public static bool pause;
         public static float volume = 1f;
-    }
-
-    public static class Handheld
-    {
-        public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
     }
 
     public static class Resources
@@ -214,7 +145,6 @@ namespace UnityEngine
             Object o = Load(path);
             return type.IsInstanceOfType(o) ? o : null;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         public static Object[] LoadAll(string path)
         {
@@ -222,7 +152,6 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return new Object[0];
             return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(FromFile).Where(o => o != null).ToArray();
         }
-        public static Object[] LoadAll(string path, Type type) { return LoadAll(path).Where(type.IsInstanceOfType).ToArray(); }
 
         static Object FromFile(string file)
         {
@@ -235,6 +164,5 @@ namespace UnityEngine
         }
 
         public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object o) { }
     }
 }
