@@ -17,7 +17,6 @@ public class UISprite : UIWidget
     public UISpriteData GetAtlasSprite()
     {
         UISpriteData data = new UISpriteData();
-        data.name = spriteName;
         data.width = width;
         data.height = height;
         return data;

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UISpriteData: one sprite's entry in an atlas.
 public class UISpriteData
 {
-    public string name;
     public int width;
     public int height;
 }

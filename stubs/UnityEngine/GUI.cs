@@ -5,13 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
     public static class GUI
     {
-        public static Matrix4x4 matrix;
-        public static Color color = Color.white;
-        public static int depth;
         internal static List<string> labels = new List<string>(), drawing = new List<string>();
         static Vector2? tapAt;
         static bool tapUsed;
@@ -27,17 +22,10 @@ namespace UnityEngine
 
         public static bool Button(Rect r, string text) { return Hit(r); }
         public static bool Button(Rect r, string text, GUIStyle style) { return Hit(r); }
-        public static bool Button(Rect r, Texture image) { return Hit(r); }
-        public static bool Button(Rect r, Texture image, GUIStyle style) { return Hit(r); }
         static bool Hit(Rect r) { return tap.HasValue && r.Contains(tap.Value); }
 
-        public static void Label(Rect r, string text) { drawing.Add(text); }
         public static void Label(Rect r, string text, GUIStyle style) { drawing.Add(text); }
-        public static void Label(Rect r, Texture image) { }
         public static void DrawTexture(Rect r, Texture image) { }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { }
-        public static void Box(Rect r, string text) { drawing.Add(text); }
     }
 
     public static class GUIUtility
@@ -47,7 +35,6 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(RenderTexture source, RenderTexture dest) { }
         public static void Blit(RenderTexture source, RenderTexture dest, Material m) { }
     }
 }

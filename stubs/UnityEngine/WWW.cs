@@ -14,20 +14,18 @@ namespace UnityEngine
     {
         internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-        public void AddField(string name, int value) { AddField(name, value.ToString()); }
         public byte[] data
         {
             get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); }
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly Task task;
         byte[] body = new byte[0];
         public string url { get; private set; }
-        public string error { get; private set; }
         public Dictionary<string, string> responseHeaders { get; private set; }
 
         public WWW(string url) : this(url, (WWWForm)null) { }
@@ -48,16 +46,11 @@ namespace UnityEngine
                 HttpResponseMessage r = await client.SendAsync(request).ConfigureAwait(false);
                 body = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 foreach (var h in r.Headers.Concat(r.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
             }
-            catch (Exception e) { error = e.Message; }
+            catch (Exception) { }
         }
 
         public bool isDone { get { return task.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string text { get { return Encoding.UTF8.GetString(body); } }
-        public byte[] bytes { get { return body; } }
-        public Texture2D texture { get { return new Texture2D(1, 1); } }
-        public void Dispose() { }
     }
 }
