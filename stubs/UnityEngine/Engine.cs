@@ -161,7 +161,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             object w = c.waiting;
-            if (w == null || w is WaitForEndOfFrame || w is WaitForFixedUpdate) return true;
+            if (w == null) return true;
             if (w is WaitForSeconds) return Time.time >= c.resumeAt;
             if (w is WWW) return ((WWW)w).isDone;
             if (w is Coroutine) return ((Coroutine)w).done;
