@@ -2,7 +2,8 @@
  * The menu after the title. Its buttons (children) lead on: ButtonPlay to Page10BuyMoto,
  * ButtonLoginAwards to Page12LoginAwards, ButtonStore to Page18StorePage and ButtonAchievement to
  * Page13Achievement (pages UISwitcher switches), the achievements' claimable count shown beside it
- * in its child Prompt (UILabel child Label), as the login-award tab shows its count; ButtonChampionship, ButtonRanking and ButtonTel open the windows GameChampionship,
+ * in its child Prompt (UILabel child Label), as the login-award tab shows its count;
+ * ButtonChampionship, ButtonRanking and ButtonTel open the windows GameChampionship,
  * PageRankingView and TelNumberPage, children that close themselves (and hide with this page when
  * a race starts). ShowTip puts a text in the child PageWindowsHint (its UILabel child Label), the
  * hint window that closes itself. isComptionAgain, set when a championship result asks to go
