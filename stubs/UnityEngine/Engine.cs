@@ -18,7 +18,6 @@ namespace UnityEngine
         static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-        public static int frameCount;
 
         class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
 
@@ -86,7 +85,7 @@ namespace UnityEngine
             try
             {
                 object r = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (r is IEnumerator && b is MonoBehaviour) StartCoroutine((MonoBehaviour)b, (IEnumerator)r, name);
+                if (r is IEnumerator && b is MonoBehaviour) StartCoroutine((MonoBehaviour)b, (IEnumerator)r);
             }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
             catch (ArgumentException e) { LogException(e); }
@@ -133,9 +132,9 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == (object)m && (method == null || i.method == method));
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { routine = routine, owner = owner, methodName = name };
+            Coroutine c = new Coroutine { routine = routine, owner = owner };
             owner.coroutines.Add(c);
             coroutines.Add(c);
             Step(c);
@@ -155,7 +154,7 @@ namespace UnityEngine
             object y = c.routine.Current;
             c.waiting = y;
             if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-            else if (y is IEnumerator) c.waiting = StartCoroutine(c.owner, (IEnumerator)y, null);
+            else if (y is IEnumerator) c.waiting = StartCoroutine(c.owner, (IEnumerator)y);
         }
 
         static bool Ready(Coroutine c)
@@ -325,7 +324,6 @@ namespace UnityEngine
         /// <summary>Runs one frame of the player loop on the simulated clock.</summary>
         public static void Frame()
         {
-            frameCount++;
             Time.Advance();
             foreach (MonoBehaviour m in Live())
                 if (!m.started && !m.destroyed && m.enabled && m.go.activeInHierarchy) { m.started = true; Call(m, "Start"); }
