@@ -1,7 +1,8 @@
 /*
- * The player's saved values, by key. They are kept in memory, read once from one file under
- * Application.persistentDataPath and written back on Flush,
- * the whole text encrypted with StringEncryption. Each value is kept as text with a type tag
+ * The player's saved values, by key. They are held in memory as the objects that Set stored, read
+ * once from one file under Application.persistentDataPath and written back on Flush, the whole
+ * text encrypted with StringEncryption. A loaded value is decoded at its first Get, as the type
+ * asked for, and held from then on. Each value is written as text with a type tag
  * (b bool, i int, f float, s string, d DateTime, p PlayerInfo, a array or list of tagged items),
  * so arrays come back with the same item types; the file holds one "key=value" line a key.
  */
@@ -16,9 +17,14 @@ using UnityEngine;
 public static class PlayerGameStatusSys
 {
     private const string fileName = "PlayerGameStatus.dat";
-    private static Dictionary<string, string> values;
+    private static Dictionary<string, object> values;
 
-    private static Dictionary<string, string> Values
+    private class Loaded
+    {
+        public string text;
+    }
+
+    private static Dictionary<string, object> Values
     {
         get
         {
@@ -30,7 +36,7 @@ public static class PlayerGameStatusSys
 
     private static void Load()
     {
-        values = new Dictionary<string, string>();
+        values = new Dictionary<string, object>();
         string path = Path.Combine(Application.persistentDataPath, fileName);
         if (!File.Exists(path))
             return;
@@ -41,15 +47,15 @@ public static class PlayerGameStatusSys
         {
             int i = line.IndexOf('=');
             if (i > 0)
-                values[Uri.UnescapeDataString(line.Substring(0, i))] = Uri.UnescapeDataString(line.Substring(i + 1));
+                values[Uri.UnescapeDataString(line.Substring(0, i))] = new Loaded { text = Uri.UnescapeDataString(line.Substring(i + 1)) };
         }
     }
 
     public static void Flush()
     {
         StringBuilder text = new StringBuilder();
-        foreach (KeyValuePair<string, string> pair in Values)
-            text.Append(Uri.EscapeDataString(pair.Key)).Append('=').Append(Uri.EscapeDataString(pair.Value)).Append('\n');
+        foreach (KeyValuePair<string, object> pair in Values)
+            text.Append(Uri.EscapeDataString(pair.Key)).Append('=').Append(Uri.EscapeDataString(Encode(pair.Value))).Append('\n');
         File.WriteAllText(Path.Combine(Application.persistentDataPath, fileName), StringEncryption.Encrypt(text.ToString()));
     }
 
@@ -65,15 +71,17 @@ public static class PlayerGameStatusSys
 
     public static T Get<T>(string key, T def = default(T))
     {
-        string text;
-        if (!Values.TryGetValue(key, out text))
+        object value;
+        if (!Values.TryGetValue(key, out value))
             return def;
-        return (T)Decode(text, typeof(T));
+        if (value is Loaded)
+            Values[key] = value = Decode(((Loaded)value).text, typeof(T));
+        return value is T ? (T)value : (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
     }
 
     public static void Set<T>(string key, T value)
     {
-        Values[key] = Encode(value);
+        Values[key] = value;
     }
 
     public static int GetInt(string key, int def = 0) { return Get(key, def); }
@@ -90,6 +98,7 @@ public static class PlayerGameStatusSys
     private static string Encode(object value)
     {
         CultureInfo c = CultureInfo.InvariantCulture;
+        if (value is Loaded) return ((Loaded)value).text;
         if (value is bool) return "b" + ((bool)value ? "1" : "0");
         if (value is int) return "i" + ((int)value).ToString(c);
         if (value is float) return "f" + ((float)value).ToString("R", c);

@@ -7,7 +7,9 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -427,6 +429,63 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
             Clock(s, made.AddHours(2));
             IList list = (IList)s.Call("RankingControl", "GetPeopleRaceRanking", s.EnumValue("GameComeType", "Gold"));
             Assert.True(((dynamic)list[0]).Score > 0f);
+        }
+    }
+
+    // A proxy whose every answer carries the given server time, which the network check takes.
+    static TcpListener ServerTime(DateTime now)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + now.ToUniversalTime().ToString("R")
+            + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        client.GetStream().Read(new byte[4096], 0, 4096);
+                        client.GetStream().Write(answer, 0, answer.Length);
+                    }
+            }
+            catch (SocketException) { }
+        }) { IsBackground = true }.Start();
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        return listener;
+    }
+
+    // Points ridden before the board's first refresh (the race's first two minutes) are what the
+    // waiting board, the next start's board and a restart show for the player.
+    [Fact]
+    public void AnOpenRaceRiddenInTheFirstMinutesOfTheHourKeepsItsPoints()
+    {
+        DateTime made = new DateTime(2026, 3, 1, 10, 0, 30);
+        string save, score;
+        using (ServerTime(made))
+        using (GameSession s = Select())
+        {
+            Enter(s, "Petition1", "WholePeople");
+            s.Do("click TimeWaitRank/BtnStart", "wait 5");
+            s.Call("GameControl", "Accident");
+            s.Do("wait 3");
+            score = "\"" + (int)(float)s.Get("Config", "currentPlayScore") + "\"";
+            s.Do("click CompSaveMe/btnSkip");
+            Assert.NotEqual("\"0\"", score);
+            Assert.Contains(score, s.Show("CompWait/LbInfoShow/LbJuli"));
+            Assert.Matches("LbName \"Racer_1\"\\s+LbScore " + score, s.Show("CompWait"));
+            s.Do("click GameOver/PanelLong/btnClose", "click Page3ShowPage/ButtonChampionship", "click Win6ScenesSelect/BtnCompetition");
+            Enter(s, "Petition1", "WholePeople");
+            Assert.Matches("LbName \"Racer_1\"\\s+LbScore " + score, s.Show("TimeWaitRank"));
+            save = s.SaveDir;
+        }
+        using (GameSession s = new GameSession(save))
+        {
+            Clock(s, made.AddMinutes(1));
+            s.Set("Config", "competitionType", 1);
+            s.Call("RankingControl", "GetPeopleRaceRanking", s.EnumValue("GameComeType", "Gold"));
+            Assert.Equal(score, "\"" + (int)((dynamic)s.Get("RankingControl", "Myself")).Score + "\"");
         }
     }
 
