@@ -172,10 +172,10 @@ public class RankingControl
         if (raceType == GameComeType.Emerald) key = GameDataKey.CompetitionJewelStartTime.ToString();
         DateTime startTime = PlayerGameStatusSys.Get<DateTime>(key, DateTime.MinValue);
         TimeSpan timeSpanStart = time - startTime;
-        if ((NetService.TimeNow - startTime).TotalMinutes >= 2)
+        TimeSpan timeSpanEnd = NetService.TimeNow - startTime;
+        if (timeSpanEnd.TotalMinutes >= 2)
         {
             int score = (int)(Math.Sin(Math.PI / 2 * (timeSpanStart.TotalHours / totalRaceHours)) * 200000);
-            TimeSpan timeSpanEnd = NetService.TimeNow - startTime;
             int newScore = (int)(Math.Sin(Math.PI / 2 * (timeSpanEnd.TotalHours / totalRaceHours)) * 200000);
             int currentSpanScore = (int)(Math.Sin(Math.PI / 2 * (timeSpanEnd.TotalHours / totalRaceHours)) * 200000 / 20);
             int addScore = newScore - score;
