@@ -462,7 +462,8 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
     public void AnOpenRaceRiddenInTheFirstMinutesOfTheHourKeepsItsPoints()
     {
         DateTime made = new DateTime(2026, 3, 1, 10, 0, 30);
-        string save, score;
+        string save;
+        int score;
         using (ServerTime(made))
         using (GameSession s = Select())
         {
@@ -470,14 +471,14 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
             s.Do("click TimeWaitRank/BtnStart", "wait 5");
             s.Call("GameControl", "Accident");
             s.Do("wait 3");
-            score = "\"" + (int)(float)s.Get("Config", "currentPlayScore") + "\"";
+            score = (int)(float)s.Get("Config", "currentPlayScore");
             s.Do("click CompSaveMe/btnSkip");
-            Assert.NotEqual("\"0\"", score);
-            Assert.Contains(score, s.Show("CompWait/LbInfoShow/LbJuli"));
-            Assert.Matches("LbName \"Racer_1\"\\s+LbScore " + score, s.Show("CompWait"));
+            Assert.NotEqual(0, score);
+            Assert.Contains("\"" + score + "\"", s.Show("CompWait/LbInfoShow/LbJuli"));
+            Assert.Matches("LbName \"Racer_1\"\\s+LbScore \"" + score + "\"", s.Show("CompWait"));
             s.Do("click GameOver/PanelLong/btnClose", "click Page3ShowPage/ButtonChampionship", "click Win6ScenesSelect/BtnCompetition");
             Enter(s, "Petition1", "WholePeople");
-            Assert.Matches("LbName \"Racer_1\"\\s+LbScore " + score, s.Show("TimeWaitRank"));
+            Assert.Matches("LbName \"Racer_1\"\\s+LbScore \"" + score + "\"", s.Show("TimeWaitRank"));
             save = s.SaveDir;
         }
         using (GameSession s = new GameSession(save))
@@ -485,7 +486,7 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
             Clock(s, made.AddMinutes(1));
             s.Set("Config", "competitionType", 1);
             s.Call("RankingControl", "GetPeopleRaceRanking", s.EnumValue("GameComeType", "Gold"));
-            Assert.Equal(score, "\"" + (int)((dynamic)s.Get("RankingControl", "Myself")).Score + "\"");
+            Assert.Equal(score, (int)((dynamic)s.Get("RankingControl", "Myself")).Score);
         }
     }
 
