@@ -184,7 +184,7 @@ public class CameraControl : MonoBehaviour
 			break;
 		case 3:
 		{
-			Vector3 vector = new Vector3(UnityEngine.Random.Range(0f, 1f) * 0.8f - (Time.time - changeStartTime), UnityEngine.Random.Range(0f, 1f) * 0.8f - (Time.time - changeStartTime), UnityEngine.Random.Range(0f, 1f) * 0.8f - (Time.time - changeStartTime));
+			Vector3 vector = new Vector3(UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num));
 			transform.position = crashPosition;
 			Transform transform2 = transform;
 			transform2.position += vector;

@@ -821,7 +821,7 @@ public class MotorAI : MonoBehaviour
     public void SetDefaultSpeed()
     {
         currentSpeed = oricurSpeed;
-        maxSpeed = GameConfig.Motos.Current.MaxSpeed / 3.578f;
+        maxSpeed = orimaxSpeed;
     }
 
     /// <summary>

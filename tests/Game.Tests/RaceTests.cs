@@ -234,11 +234,13 @@ public class RaceTests
             s.Do("wait 0.1", "click PropButton2", "wait 1");
             Assert.Equal(4, s.Saved("Missile"));
             Assert.Equal(1, s.Saved("UseMissileCar"));
+            float top = Num(s, "maxSpeed", "MotorAI");
             s.Do("click PropButton3");
             Assert.Equal(2, s.Saved("Nitrogen"));
             Assert.True(Flag(s, "isN2o", "InputController"));
             s.Do("wait 10.2");
             Assert.False(Flag(s, "isN2o", "InputController"));
+            Assert.Equal(top, Num(s, "maxSpeed", "MotorAI"));
             Assert.True(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
             s.Do("wait 2");
             Assert.False(Flag(s, "isInvincibleActive", "StaticObstacleGen"));
@@ -431,6 +433,24 @@ public class RaceTests
             s.Do("wait 3", "key Escape", "click GamePause/PauseSetting/selectHome", "wait 0.1");
             Assert.True(Shown(s, "Page6BeginGame"));
             Assert.DoesNotContain("TaskSystem", s.Show("GlobalInit/GameControl"));
+        }
+    }
+
+    [Fact]
+    public void ACrashPastTheTimeShakesTheCameraThenSettlesWhereItCrashed()
+    {
+        using (GameSession s = Race(5))
+        {
+            s.Do("wait 2.5");
+            s.Set("Config", "currentPlayTime", 1000f);
+            object camera = s.Call("UnityEngine.GameObject", "Find", "CameraControl");
+            object at = M(M(camera, "transform"), "position");
+            s.Call("GameControl", "Accident");
+            s.Do("wait 0.3");
+            Assert.NotEqual(at, M(M(camera, "transform"), "position"));
+            s.Do("wait 1.2");
+            Assert.Equal(-1, Int(s, "finishStatus"));
+            Assert.Equal(at, M(M(camera, "transform"), "position"));
         }
     }
 
