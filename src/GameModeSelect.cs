@@ -192,7 +192,7 @@ public class GameModeSelect : MonoBehaviour {
                     {
                         lbRecord.text = string.Format(Localization.Localize("MyRecord"), " Unavailable");
                     }
-                    else
+                    else if (!GameConfig.SceneMode[currentMode].IsUnlocked)
                     {
                         lbRecord.text = Localization.Localize("modeUnlockHint");
                     }

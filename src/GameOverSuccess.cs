@@ -186,7 +186,7 @@ public class GameOverSuccess : MonoBehaviour
         //分享得到的钻石，跟金币；
         shareDayTime = PlayerGameStatusSys.GetInt(GameDataKey.ShareDayTime.ToString(), 0);
         isFirst = PlayerGameStatusSys.GetBool(GameDataKey.ShareIsFirst.ToString(), true);
-        if (shareDayTime != System.DateTime.Now.Day)
+        if (shareDayTime != (System.DateTime.Now - System.DateTime.MinValue).Days)
         {
             PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), 0);
         }
@@ -222,7 +222,7 @@ public class GameOverSuccess : MonoBehaviour
         }
         shareCount++;
         PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), shareCount);
-        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), System.DateTime.Now.Day);
+        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), (System.DateTime.Now - System.DateTime.MinValue).Days);
         PlayerGameStatusSys.Flush();
         int shareType = UnityEngine.Random.Range(14, 16);
         itemRewardTable = AchievementRewardConfig.getInstance(true).rewardTable;

@@ -48,12 +48,17 @@ public static class GlobalCacheSys
 
     public static void ClearAllCache(GlobalCacheType cacheType)
     {
-        // TemporaryCache clears the whole pool, including entries of other cache types. Any other
-        // type clears nothing.
+        // TemporaryCache forgets the pool's entries of that type. Any other type clears nothing.
         switch (cacheType)
         {
             case GlobalCacheType.TemporaryCache:
-                gameObjectCache.Clear();
+                foreach (int id in new List<int>(gameObjectCache.Keys))
+                {
+                    if (gameObjectCache[id].cacheType == cacheType)
+                    {
+                        gameObjectCache.Remove(id);
+                    }
+                }
                 break;
             default:
                 break;

@@ -77,7 +77,7 @@ public class GoldTrigger : MonoBehaviour
         if (!Config.isCameraHorizontal)
         {
             // When the camera is not horizontal, the coin's z rotation is set to 130.
-            transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 130f));
+            transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 130f));
         }
     }
 

@@ -23,6 +23,10 @@ public class Lodestone : MonoBehaviour
             {
                 moveZ = -0.5f;
             }
+            else
+            {
+                moveZ = 0.5f;
+            }
 
             if (distanceX == 0)
             {

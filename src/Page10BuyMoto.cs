@@ -427,7 +427,7 @@ public class Page10BuyMoto: MonoBehaviour
         {
             obj.transform.localPosition = new Vector3(1786.534f, -19.87f, -4540.14f);
         }
-        obj.transform.localRotation = new Quaternion(-21.62692f, 4.679023f, -2.929321f, 180f);
+        obj.transform.localRotation = Quaternion.Euler(-21.62692f, 4.679023f, -2.929321f);
         obj.transform.localScale = new Vector3(170f, 170f, 170f);
         obj.transform.FindChild("guang").gameObject.SetActive(false);
     }

@@ -124,6 +124,10 @@ public class Page11RefitPage : MonoBehaviour
             {
                 this.motoPriceLabel.GetComponent<UILabel>().text = GameConfig.Motos[index].UpgradeCost[GameConfig.Motos[index].Level].ToString();
             }
+            else
+            {
+                this.motoPriceLabel.GetComponent<UILabel>().text = "level cap";
+            }
             this.motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[index].Level + "[ff9008] / " + 5 + "[-]";
             this.topSpeed.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[0]) * 0.01f;
             this.acceleration.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[1]) * 0.01f;
@@ -465,7 +469,7 @@ public class Page11RefitPage : MonoBehaviour
         {
             obj.transform.localPosition = new Vector3(1786.534f, -19.87f, -4540.14f);
         }
-        obj.transform.localRotation = new Quaternion(-21.62692f, 4.679023f, -2.929321f, 180f);
+        obj.transform.localRotation = Quaternion.Euler(-21.62692f, 4.679023f, -2.929321f);
         obj.transform.localScale = new Vector3(170f, 170f, 170f);
         obj.transform.Find("guang").gameObject.SetActive(false);
     }

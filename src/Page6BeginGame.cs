@@ -409,7 +409,7 @@ public class Page6BeginGame : MonoBehaviour
         {
             obj.transform.localPosition = new Vector3(1786.534f, -19.87f, -4540.14f);
         }
-        obj.transform.localRotation = new Quaternion(-21.62692f, 4.679023f, -2.929321f, 180); ;
+        obj.transform.localRotation = Quaternion.Euler(-21.62692f, 4.679023f, -2.929321f); ;
         obj.transform.localScale = new Vector3(170, 170, 170);
         obj.transform.FindChild("guang").gameObject.SetActive(false);
     }

@@ -124,6 +124,7 @@ public class Page7GameOver : UIPageBase
     void OnDisable()
     {
         this.unhookBackKey();
+        Girl.SetActive(false);
     }
     void OnEnable()
     {

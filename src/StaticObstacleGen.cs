@@ -206,7 +206,7 @@ public class StaticObstacleGen : MonoBehaviour
                if (currentPosition.x >= 1.6f)
                {
                    roadway = 3;
-                   RandomPattern();
+                   flag = RandomPattern();
                }
                break;
 
@@ -231,7 +231,7 @@ public class StaticObstacleGen : MonoBehaviour
                if (currentPosition.x <= -1.6f)
                {
                    roadway = 1;
-                   RandomPattern();
+                   flag = RandomPattern();
                }
                break;
 
