@@ -385,9 +385,7 @@ public class AchievementRewardPage : MonoBehaviour
         }
         else if (AchievementRewardConfig.ItemHeight * itemPosIndex >= AchievementRewardConfig.ItemHeight * AchievementRewardConfig.RewardLength - contentBg.transform.GetComponent<UISprite>().height)
         {
-            // height / ItemHeight is integer division, so a view height of 700 counts as 4 whole
-            // rows.
-            scrollView.transform.localPosition = new Vector3(0, AchievementRewardConfig.ItemHeight * (AchievementRewardConfig.RewardLength - contentBg.transform.GetComponent<UISprite>().height / AchievementRewardConfig.ItemHeight), 0);
+            scrollView.transform.localPosition = new Vector3(0, AchievementRewardConfig.ItemHeight * AchievementRewardConfig.RewardLength - contentBg.transform.GetComponent<UISprite>().height, 0);
         }
         // The clip offset is set to the negated position so the panel's clipping area stays over
         // the same screen region while its content moves.

@@ -148,7 +148,11 @@ public class ChampionGameWaitTime : MonoBehaviour
         if (Time.time - acceptTime >= 1)
         {
             TimeSpan residue = CompetitionStartTime.Subtract(NetService.TimeNow);
-            time.text = residue.ToString().Substring(0, 8);
+            if (residue < TimeSpan.Zero)
+            {
+                residue = TimeSpan.Zero;
+            }
+            time.text = string.Format("{0:00}:{1:mm\\:ss}", (int)residue.TotalHours, residue);
             acceptTime = Time.time;
         }
     }

@@ -171,7 +171,7 @@ public class GameExchangePage : MonoBehaviour
                         switch (TypeKeyList[i].ToString())
                         {
                             case GameExchangeConfig.GoodsGoldKey:
-                                msg.transform.FindChild("item" + i).GetComponent<UISprite>().spriteName = "icon_diamond_y";
+                                msg.transform.FindChild("item" + i).GetComponent<UISprite>().spriteName = "icon_money_y";
 
                                 break;
                             case GameExchangeConfig.GoodsEmeraldKey:

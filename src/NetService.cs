@@ -145,7 +145,7 @@ public class NetService :WebClient
             if (hasRequested)
             {
                 if (lastNetTime != DateTime.MinValue)
-                    return lastNetTime.AddMilliseconds(Environment.TickCount - lastTicksValue);
+                    return lastNetTime.AddMilliseconds(unchecked(Environment.TickCount - (int)lastTicksValue));
                 Debug.LogError("未获取到网络时间，请调用IsNetReachable");
             }
             else

@@ -46,6 +46,7 @@ public class OnlineRewardConfig
 		}
 		catch (System.Exception e)
 		{
+			instance = null;
 			Debug.Log ("Load online xml error: " + e.Message);
 		}
 	}
@@ -118,6 +119,7 @@ public class OnlineRewardConfig
 			}
 			catch(System.Exception e)
 			{
+				RewardLength = rewardTable.Count;
 				Debug.Log ("Load online xml error: " + e.Message);
 			}
 		}

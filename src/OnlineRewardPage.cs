@@ -155,6 +155,10 @@ public class OnlineRewardPage : MonoBehaviour
             {
                 this.itemIndex = i;
                 RewardAttribute ra = this.itemRewardTable[this.itemIndex] as RewardAttribute;
+                if (ra.RewardStatus != 1)
+                {
+                    break;
+                }
                 ra.RewardStatus = 2;
                 switch (ra.RewardType)
                 {

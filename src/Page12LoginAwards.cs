@@ -429,6 +429,7 @@ public class Page12LoginAwards : MonoBehaviour {
                     PlayerGameStatusSys.Flush();
                     msg.transform.FindChild("Label1").GetComponent<UILocalize>().key = "Rewarded";
                     msg.transform.FindChild("Label2").GetComponent<UILabel>().text = Config.GoldList[CombeLoginTimesCount].ToString();
+                    CombeLoginTimesCount++;
 
                     if(Finger.GetComponent<FingerConduct>().CheckConductIsShow(0))
                     {

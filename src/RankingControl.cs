@@ -55,8 +55,8 @@ public class RankingControl
         string key = GameDataKey.CompetitionGoldStartTime.ToString();
         if (raceType == GameComeType.Emerald) key = GameDataKey.CompetitionJewelStartTime.ToString();
         TimeSpan timeSpan = NetService.TimeNow - PlayerGameStatusSys.Get(key, DateTime.MinValue);
-        int totalPlus = plusTarget * timeSpan.Minutes / 60;
-        int currentPlus = plusTarget * timeSpan.Minutes / 60 / 10;
+        int totalPlus = (int)(plusTarget * timeSpan.TotalMinutes / 60);
+        int currentPlus = (int)(plusTarget * timeSpan.TotalMinutes / 60 / 10);
         int plusIndex = 1; // +分 从第几个开始
         if (timeSpan.TotalMinutes < 3)
         {

@@ -109,7 +109,7 @@ public class TalkingDataControl
             string channelName = Config.channelId.ToString();
             if (Config.channelId == ChannelID.M360)
             { channelName = "360"; }
-            TDGAVirtualCurrency.OnChargeRequest(guid, productName, float.Parse(productPrice), "CNY", productCount, channelName);
+            TDGAVirtualCurrency.OnChargeRequest(guid, productName, float.Parse(productPrice, System.Globalization.CultureInfo.InvariantCulture), "CNY", productCount, channelName);
         }
         public void Success()
         {

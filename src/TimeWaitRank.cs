@@ -150,7 +150,11 @@ public class TimeWaitRank : MonoBehaviour
 		if (Time.time - this.acceptTime >= 1f)
 		{
 			TimeSpan timeSpan = this.CompetitionStartTime - NetService.TimeNow;
-			this.time.text = timeSpan.ToString().Substring(0, 8);
+			if (timeSpan < TimeSpan.Zero)
+			{
+				timeSpan = TimeSpan.Zero;
+			}
+			this.time.text = string.Format("{0:00}:{1:mm\\:ss}", (int)timeSpan.TotalHours, timeSpan);
 			this.acceptTime = Time.time;
 		}
 	}

@@ -188,6 +188,16 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
             Assert.Equal(gold + 30000, s.Saved("Gold"));
             Assert.Equal(emerald + 20, s.Saved("Emerald"));
         }
+        using (GameSession s = Select())
+        {
+            ExpiredRace(s, "Gold", 3);
+            ExpiredRace(s, "Emerald", 1);
+            int gold = s.Saved("Gold"), emerald = s.Saved("Emerald");
+            s.Do("click Petition1");
+            Assert.Contains("Sprite1", s.Show("Win9SuccessHint"));
+            Assert.Equal(gold, s.Saved("Gold"));
+            Assert.Equal(emerald + 20, s.Saved("Emerald"));
+        }
     }
 
     [Fact]
@@ -557,6 +567,9 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
                 Assert.Equal(1, mine);
                 Assert.True(((dynamic)list[0]).Score > 0f);
             }
+            Clock(s, start.AddMinutes(90));
+            IList later = (IList)s.Call("RankingControl", "CreatePeopleRaceRanking", 20, gold);
+            Assert.True(((dynamic)later[0]).Score > 100000f);
         }
     }
 }

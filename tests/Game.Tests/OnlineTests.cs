@@ -133,7 +133,11 @@ public class OnlineTests : IClassFixture<GameServerFixture>
             Assert.Contains("\"1\"", s.Show("Page12LoginAwards/Tab2/Prompt"));
             Assert.Contains("is disabled", s.Do("click " + Rewards + "Item1/OnlineRewardSprite/Button"));
 
-            s.Do("click " + Rewards + "Item0/OnlineRewardSprite/Button", "wait 0.1");
+            object button = s.Call("UnityEngine.GameObject", "Find", Rewards + "Item0/OnlineRewardSprite/Button");
+            Delegate press = ((dynamic)button).GetComponent("UIEventListener").onClick;
+            press.DynamicInvoke(button);
+            press.DynamicInvoke(button);
+            s.Do("wait 0.1");
             Assert.Contains("\"500\"", s.Show("Content2/MsgPanel/Msg/Label2"));
             Assert.Equal(gold + 500, s.Saved("Gold"));
             Assert.DoesNotContain("Button", s.Show(Rewards + "Item0"));
