@@ -94,6 +94,7 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
     // Pays the entry of a race from the competition select and starts it on the first scene.
     static void Enter(GameSession s, string petition, string panel)
     {
+        s.Set("UnityEngine.Random", "seed", 1); // the same traffic in every run
         s.Do("click Win3CompetitionSelect/" + petition, "click " + panel + "/GoldCome/BtnGoldCome", "click Win6ScenesSelect/Scene0");
         if (panel == "WholePeople")
             Board(s);
@@ -392,6 +393,7 @@ public class ChampionshipTests : IClassFixture<GameServerFixture>
         using (GameSession s = Open())
         {
             int total = 0;
+            s.Set("UnityEngine.Random", "seed", 1);
             for (int run = 0; run < 2; run++)
             {
                 s.Do(run == 0 ? "click Win6ScenesSelect/Scene0" : "click Gameover/BtnAgain", "wait 5");
