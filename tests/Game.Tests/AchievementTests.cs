@@ -1,4 +1,4 @@
-// Achievements (issue 7): the list page, its conditions from the saved statistics, claiming, the
+// Achievements: the list page, its conditions from the saved statistics, claiming, the
 // pop-up after a race; then the condition rules by type, the status kept per reward id, the end time.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// The game's data, through the game's own code (issue: make the game build).
+// The game's data, through the game's own code.
 using System;
 using System.IO;
 using Xunit;

@@ -1,4 +1,4 @@
-// The championship (issue: the championship works): its window, rename, competition select, the
+// The championship: its window, rename, competition select, the
 // bikes it needs, the entry fee, the start of each race and the results; then the rules they rest
 // on. The network check goes to the game server stand-in (OnlineTests' fixture), through
 // WebRequest.DefaultWebProxy, set again for each test (the offline case points it at a closed port).

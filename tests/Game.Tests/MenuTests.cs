@@ -1,5 +1,5 @@
-// The menus from the title page on, on the start's scene through the typed commands (issue 4: one
-// test a job), then the rules they rest on.
+// The menus from the title page on, on the start's scene through the typed commands (one test a
+// job), then the rules they rest on.
 using System;
 using Xunit;
 
