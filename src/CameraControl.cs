@@ -143,7 +143,7 @@ public class CameraControl : MonoBehaviour
 
 	private void SwitchCameraStatus(int camera_status)
 	{
-		float num = (Time.time - changeStartTime) / 0.8f;
+		float progress = (Time.time - changeStartTime) / 0.8f;
 		switch (camera_status)
 		{
 		case 1:
@@ -157,8 +157,8 @@ public class CameraControl : MonoBehaviour
 			}
 			else
 			{
-				transform.position = new Vector3(transform.position.x, Mathf.Lerp(cameraHeight, cameraHeightIntoHole, num * 0.8f), transform.position.z);
-				transform.rotation = Quaternion.Lerp(outHoleRotation, inHoleRotation, num);
+				transform.position = new Vector3(transform.position.x, Mathf.Lerp(cameraHeight, cameraHeightIntoHole, progress * 0.8f), transform.position.z);
+				transform.rotation = Quaternion.Lerp(outHoleRotation, inHoleRotation, progress);
 				transform.position = new Vector3(transform.position.x, transform.position.y, target.position.z - cameraMotoDistance1);
 			}
 			break;
@@ -177,28 +177,25 @@ public class CameraControl : MonoBehaviour
 			}
 			else
 			{
-				transform.position = new Vector3(transform.position.x, Mathf.Lerp(cameraHeightIntoHole, cameraHeight, num), transform.position.z);
-				transform.rotation = Quaternion.Lerp(inHoleRotation, outHoleRotation, num);
+				transform.position = new Vector3(transform.position.x, Mathf.Lerp(cameraHeightIntoHole, cameraHeight, progress), transform.position.z);
+				transform.rotation = Quaternion.Lerp(inHoleRotation, outHoleRotation, progress);
 				transform.position = new Vector3(transform.position.x, transform.position.y, target.position.z - cameraMotoDistance1);
 			}
 			break;
 		case 3:
 		{
-			Vector3 vector = new Vector3(UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, num));
+			Vector3 shake = new Vector3(UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, progress), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, progress), UnityEngine.Random.Range(0f, 1f) * Mathf.Lerp(0.8f, 0f, progress));
 			transform.position = crashPosition;
-			Transform transform2 = transform;
-			transform2.position += vector;
+			transform.position += shake;
 			break;
 		}
 		case 4:
 			if (currentSpeed > 0f)
 			{
-				float num2 = crashSpeed * Time.deltaTime / 2f;
-				currentSpeed -= num2;
+				currentSpeed -= crashSpeed * Time.deltaTime / 2f;
 				if (crashSpeed > 0f)
 				{
-					Transform transform3 = transform;
-					transform3.position += Vector3.forward * currentSpeed * Time.deltaTime;
+					transform.position += Vector3.forward * currentSpeed * Time.deltaTime;
 				}
 			}
 			break;
