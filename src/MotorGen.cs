@@ -57,8 +57,7 @@ public class MotorGen : MonoBehaviour {
 
         GameObject shadow = motoObj.transform.FindChild("shadow").gameObject;
         shadow.SetActive(true);
-        Transform shadowTransform = shadow.transform;
-        shadowTransform.position += new Vector3(0, 0.1f, 0);
+        shadow.transform.position += new Vector3(0, 0.1f, 0);
     }
 
 

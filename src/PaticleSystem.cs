@@ -41,10 +41,10 @@ public class PaticleSystem : MonoBehaviour
 	//启动方法2：静态：与方法1类似
 	public static void StartPaticleSystem()
 	{
-		PaticleSystem[] component = GameObject.FindGameObjectWithTag(GameObjectTagName.Fire1.ToString()).GetComponentsInChildren<PaticleSystem>();
-		for (int i = 0; i < component.Length; i++)
+		PaticleSystem[] particleSystems = GameObject.FindGameObjectWithTag(GameObjectTagName.Fire1.ToString()).GetComponentsInChildren<PaticleSystem>();
+		for (int i = 0; i < particleSystems.Length; i++)
 		{
-			component[i].StartParticle();
+			particleSystems[i].StartParticle();
 		}
 	}
 	
@@ -58,10 +58,10 @@ public class PaticleSystem : MonoBehaviour
 	//关闭方法2：静态：与方法1类似
 	public static void StopPaticleSystem()
 	{
-		PaticleSystem[] component = GameObject.FindGameObjectWithTag(GameObjectTagName.Fire1.ToString()).GetComponentsInChildren<PaticleSystem>();
-		for (int i = 0; i < component.Length; i++)
+		PaticleSystem[] particleSystems = GameObject.FindGameObjectWithTag(GameObjectTagName.Fire1.ToString()).GetComponentsInChildren<PaticleSystem>();
+		for (int i = 0; i < particleSystems.Length; i++)
 		{
-			component[i].StopParticle();
+			particleSystems[i].StopParticle();
 		}
 	}
 	

@@ -112,7 +112,7 @@ public class RoadHandler : MonoBehaviour
         for (int i = 0; i < this.roads.Count; i++)
         {
             this.length = i * this.offset;
-            this.roads[i].position = new Vector3(0f, 0f, (float) this.length);
+            this.roads[i].position = new Vector3(0f, 0f, this.length);
         }
         this.length = 0;
     }
@@ -122,16 +122,16 @@ public class RoadHandler : MonoBehaviour
         if (index != this.lastRoadIndex)
         {
             this.length += this.offset;
-            int num = 0;
+            int roadToMove = 0;
             if (index == this.roads.Count)
             {
-                num = 0;
+                roadToMove = 0;
             }
             else
             {
-                num = index;
+                roadToMove = index;
             }
-            this.roads[num].position = new Vector3(0f, 0f, (float) this.length);
+            this.roads[roadToMove].position = new Vector3(0f, 0f, this.length);
             this.lastRoadIndex = index;
         }
     }

@@ -346,8 +346,7 @@ public class StaticObstacleGen : MonoBehaviour
    //产生路线的图案种类
    int RandomPattern()
    {
-       int index = Random.Range(1, 3);
-       return index;
+       return Random.Range(1, 3);
    }
 
    //设置金币间隔之外的道具
