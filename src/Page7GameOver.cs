@@ -27,7 +27,7 @@ public class Page7GameOver : UIPageBase
         lbAchievement = transform.FindChild("Achievement/Label").GetComponent<UILabel>();
         btnAchievement = transform.FindChild("Achievement/BtnGet").gameObject;
         UIEventListener.Get(btnAchievement).onClick = AchievementClick;
-        Achievement = transform.FindChild("Achievement").gameObject; ;
+        Achievement = transform.FindChild("Achievement").gameObject;
     }
 
     public static int CurrenModeData(ModeType mType)
@@ -61,7 +61,7 @@ public class Page7GameOver : UIPageBase
     public void GameOver()
     {
         int modeData = CurrenModeData(GameConfig.Modes.CurrentType);
-        bool flag = false;
+        bool isTimed = false;
 
 
         switch (Config.finishStatus + 1)
@@ -70,10 +70,10 @@ public class Page7GameOver : UIPageBase
                 this.panel = transform.FindChild("failed").gameObject;
                 if (GameConfig.Modes[this.modeIndex].TimeLimit > 0)
                 {
-                    flag = true;
+                    isTimed = true;
                     modeData = 0;
                 }
-                SaveRanking(modeData, 4, flag);
+                SaveRanking(modeData, 4, isTimed);
                 break;
             case 1:
                 this.panel = transform.FindChild("again").gameObject;
@@ -82,11 +82,11 @@ public class Page7GameOver : UIPageBase
                 this.panel = transform.FindChild("success").gameObject;
                 if (GameConfig.Modes[this.modeIndex].TimeLimit > 0)
                 {
-                    flag = true;
+                    isTimed = true;
                     modeData = (int)Config.currentPlayTime;
                 }
                 GameOverSuccess.ranking = Config.currentCupType;
-                SaveRanking(modeData, Config.currentCupType, flag);
+                SaveRanking(modeData, Config.currentCupType, isTimed);
                 break;
             default:
                 break;
@@ -136,13 +136,13 @@ public class Page7GameOver : UIPageBase
         GameOver();
         Facade.Instance.ShowInterstitial(AD_POS.GameOver);
     }
-    public static void SaveRanking(int modeData, int ranking, bool isThan)
+    public static void SaveRanking(int modeData, int ranking, bool isTimed)
     {
         NewRecord.SetActive(false);
         if (GameConfig.SceneMode.Current.Ranking >= ranking)
         {
             GameConfig.SceneMode.Current.Ranking = ranking;
-            if (isThan)
+            if (isTimed)
             {
                 if (modeData > 0 && GameConfig.SceneMode.Current.Score == 0)
                 {
