@@ -82,20 +82,20 @@ public class CarAI : MonoBehaviour {
 	private static AudioClip audioExplosion = null;
 	
 	
-	void Bomb(GameObject obj)
+	void Bomb(GameObject missile)
 	{
 		this.gameObject.collider.enabled = false;
 		this.gameObject.GetComponent<CarAI>().enabled = false;
 		this.explosion.GetComponent<Detonator>().missileExplosion = 
 			Resources.Load("Sound/missileExplosion") as AudioClip;
 		
-		Vector3 vv = new Vector3(this.transform.position.x,
+		Vector3 explosionPosition = new Vector3(this.transform.position.x,
 						this.transform.position.y, 
 						this.transform.position.z + 2);
 		GameObject go_exp = Instantiate(explosion, 
-					vv  , Quaternion.identity) as GameObject;
+					explosionPosition, Quaternion.identity) as GameObject;
 		
-		Destroy(obj);								
+		Destroy(missile);								
 		Destroy(go_exp, 5);
 		//apply CarFly
 		this.gameObject.AddComponent("CarFly");

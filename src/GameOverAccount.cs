@@ -26,8 +26,8 @@ public class GameOverAccount : MonoBehaviour
     {
         gold = Config.GoldByPlaying;
         GameConfig.Products.GoldCount += gold;
-        int totalS = PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString(), 0) + (int)Config.currentPlayScore;
-        PlayerGameStatusSys.SetInt(GameDataKey.TotalRankingScore.ToString(), totalS);
+        int totalScore = PlayerGameStatusSys.GetInt(GameDataKey.TotalRankingScore.ToString(), 0) + (int)Config.currentPlayScore;
+        PlayerGameStatusSys.SetInt(GameDataKey.TotalRankingScore.ToString(), totalScore);
         PlayerGameStatusSys.Flush();
 
         lbScore.text = ((int)Config.currentPlayScore).ToString();

@@ -123,8 +123,8 @@ public class GameOverFaild : MonoBehaviour
 
         int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()) + goldcount;
         PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
-        int gold1 = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldcount;
-        PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), gold1);
+        int goldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldcount;
+        PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), goldByGameOver);
         PlayerGameStatusSys.Flush();
 
         modeIndex = GameConfig.Modes.CurrentIndex;

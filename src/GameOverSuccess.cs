@@ -169,8 +169,8 @@ public class GameOverSuccess : MonoBehaviour
 
         int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()) + goldSum;
         PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
-        int gold1 = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldSum;
-        PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), gold1);
+        int goldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldSum;
+        PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), goldByGameOver);
         PlayerGameStatusSys.Flush();
 
 
@@ -413,8 +413,8 @@ public class GameOverSuccess : MonoBehaviour
             isGoldSumIncreasing = true;
             int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()) + goldBox[iWhich];
             PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
-            int gold1 = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldBox[iWhich];
-            PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), gold1);
+            int goldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldBox[iWhich];
+            PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), goldByGameOver);
             PlayerGameStatusSys.Flush();
             btn.GetComponent<Animator>().playbackTime = 0;
             btn.GetComponent<Animator>().StopPlayback();

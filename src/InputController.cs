@@ -15,9 +15,9 @@ public class InputController : MonoBehaviour {
 		if(!Config.isCrash){
 			float vertical = Input.GetAxis ("Vertical") ;
 			float rotation = Input.GetAxis ("Horizontal") ;
-			float aphla_x = Input.acceleration.x;
-			if(rotation == 0 && aphla_x != 0){
-				rotation = aphla_x;
+			float tiltX = Input.acceleration.x;
+			if(rotation == 0 && tiltX != 0){
+				rotation = tiltX;
 			}
 			SpeedControl (rotation);
 		}

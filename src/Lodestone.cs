@@ -10,16 +10,16 @@ public class Lodestone : MonoBehaviour
 
     private void Attraction()
     {
-        Vector3 resultMotoPosition = ComponentFactory.Get<MotorAI>().GetCurrentPosition();
-        float distance = Vector3.Distance(resultMotoPosition, transform.position);
+        Vector3 motoPosition = ComponentFactory.Get<MotorAI>().GetCurrentPosition();
+        float distance = Vector3.Distance(motoPosition, transform.position);
 
         if (distance < attractionDistance)
         {
             float moveX;
 
-            float distanceX = resultMotoPosition.x - transform.position.x;
-            float distanceZ = resultMotoPosition.z - transform.position.z;
-            if (resultMotoPosition.z > transform.position.z)
+            float distanceX = motoPosition.x - transform.position.x;
+            float distanceZ = motoPosition.z - transform.position.z;
+            if (motoPosition.z > transform.position.z)
             {
                 moveZ = -0.5f;
             }
@@ -31,14 +31,14 @@ public class Lodestone : MonoBehaviour
             if (distanceX == 0)
             {
                 moveX = 0;
-                transform.position = new Vector3(resultMotoPosition.x, transform.position.y, transform.position.z - moveZ);
+                transform.position = new Vector3(motoPosition.x, transform.position.y, transform.position.z - moveZ);
             }
             else
             {
                 moveX = moveZ * (distanceX / distanceZ);
                 if (Mathf.Abs(distanceX) > Mathf.Abs(distanceZ))
                 {
-                    transform.position = resultMotoPosition;
+                    transform.position = motoPosition;
                 }
                 else {
                     transform.position = new Vector3(transform.position.x - moveX, transform.position.y, transform.position.z - moveZ);
