@@ -19,7 +19,7 @@ public class Page17MainPage : UIPageBase
     private UISprite spChampionHead;
     private UISprite spriteCup;
     private GameObject switchOver;
-    private UnityEngine.Object obj;
+    private UnityEngine.Object missilePrefab;
 	private UILabel lbSaveMeTime;
     private static int[] propCount = new int[3];
     private static float[] propDurationSecond = new float[4];
@@ -74,15 +74,15 @@ public class Page17MainPage : UIPageBase
 		
         UIEventListener.Get(base.transform.FindChild("MainInfo/PauseButton").gameObject).onClick = new UIEventListener.VoidDelegate(this.onClickPauseButton);
         propPanel = base.transform.FindChild("MainInfo/PanelProp").gameObject;
-        GameObject obj2 = propPanel.transform.FindChild("PropButton1").gameObject;
-        UIEventListener.Get(obj2).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton1);
-        propTA[0] = obj2.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
-        obj2 = propPanel.transform.FindChild("PropButton2").gameObject;
-        UIEventListener.Get(obj2).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton2);
-        propTA[1] = obj2.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
-        obj2 = propPanel.transform.FindChild("PropButton3").gameObject;
-        UIEventListener.Get(obj2).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton3);
-        propTA[2] = obj2.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
+        GameObject propButton = propPanel.transform.FindChild("PropButton1").gameObject;
+        UIEventListener.Get(propButton).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton1);
+        propTA[0] = propButton.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
+        propButton = propPanel.transform.FindChild("PropButton2").gameObject;
+        UIEventListener.Get(propButton).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton2);
+        propTA[1] = propButton.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
+        propButton = propPanel.transform.FindChild("PropButton3").gameObject;
+        UIEventListener.Get(propButton).onClick = new UIEventListener.VoidDelegate(this.onClickPropButton3);
+        propTA[2] = propButton.transform.FindChild("PropIcon").GetComponent<TweenAlpha>();
         UIEventListener.Get(base.transform.FindChild("MainInfo/PlayHint/BgInfo/ImgBtnClose").gameObject).onClick = new UIEventListener.VoidDelegate(this.PlayHintClose);
         this.switchOver = base.transform.FindChild("MainInfo/Switchover").gameObject;
         UIEventListener.Get(this.switchOver).onClick = new UIEventListener.VoidDelegate(this.switchOverClick);
@@ -101,7 +101,7 @@ public class Page17MainPage : UIPageBase
                 propCount[i] = 0;
             }
         }
-        this.helpRect = new Rect(0f, 0f, (float) Screen.width, (float) Screen.height);
+        this.helpRect = new Rect(0f, 0f, Screen.width, Screen.height);
         base.StartCoroutine(this.InitDaoDan());
     }
 
@@ -189,7 +189,7 @@ public class Page17MainPage : UIPageBase
     private IEnumerator InitDaoDan()
     {
         yield return new WaitForSeconds(1f);
-        this.obj = Resources.Load("Props/PropsGIft/TianLei");
+        this.missilePrefab = Resources.Load("Props/PropsGIft/TianLei");
         GameObject exp = UnityEngine.Object.Instantiate(this.explosion, new Vector3(0f, 100f, 0f), Quaternion.identity) as GameObject;
         exp.GetComponent<Detonator>().missileExplosion = null;
         UnityEngine.Object.Destroy(exp, 2f);
@@ -300,9 +300,9 @@ public class Page17MainPage : UIPageBase
                 this.lbChampionDesc.text = "距离下一个玩家";
                 this.hasBeenFirst = false;
                 RankingControl.GetPeopleBeforeScore((int) RankingControl.Myself.Score, out this.prevPlayer);
-                UISprite sprite2 = UIPublic.HeadIcon[this.prevPlayer.ImageIndex];
-                this.spChampionHead.atlas = sprite2.atlas;
-                this.spChampionHead.spriteName = sprite2.spriteName;
+                UISprite sprite = UIPublic.HeadIcon[this.prevPlayer.ImageIndex];
+                this.spChampionHead.atlas = sprite.atlas;
+                this.spChampionHead.spriteName = sprite.spriteName;
             }
         }
         else if (Config.competitionType == RaceCategory.Endless)
@@ -371,8 +371,7 @@ public class Page17MainPage : UIPageBase
         string str = "ModeInfo" + GameConfig.Modes.CurrentType.ToString();
         this.labelInfoName.GetComponent<UILocalize>().key = str;
         this.labelInfoName.GetComponent<UILabel>().text = Localization.Localize(str);
-        GameObject obj2 = base.transform.FindChild("MainInfo/CommonMode/PanelTime").gameObject;
-        obj2.SetActive(GameConfig.Modes.Current.TimeLimit > 0);
+        base.transform.FindChild("MainInfo/CommonMode/PanelTime").gameObject.SetActive(GameConfig.Modes.Current.TimeLimit > 0);
 		
 		lbSaveMeTime.text = string.Empty;
 		waitingEndTime = 0.0f;
@@ -591,33 +590,33 @@ public class Page17MainPage : UIPageBase
                     if ((PlayerGameStatusSys.GetInt(PropType.Missile.ToString()) > 0) && !Config.isCrash)
                     {
                         ComponentFactory.Get<StaticObstacleGen>().RemoveItem(PropType.Missile);
-                        Vector3 vector = ComponentFactory.Get<MotorAI>().GetCurrentPosition();
-                        Vector3 position = new Vector3(vector.x + 1f, vector.y + 0.6f, vector.z);
-                        Vector3 vector3 = new Vector3(vector.x, vector.y + 0.6f, vector.z);
-                        Vector3 vector4 = new Vector3(vector.x - 1f, vector.y + 0.6f, vector.z);
-                        Vector3 vector5 = new Vector3(vector.x + 1f, vector.y + 0.6f, vector.z - 10f);
-                        Vector3 vector6 = new Vector3(vector.x, vector.y + 0.6f, vector.z - 10f);
-                        Vector3 vector7 = new Vector3(vector.x - 1f, vector.y + 0.6f, vector.z - 10f);
+                        Vector3 motoPosition = ComponentFactory.Get<MotorAI>().GetCurrentPosition();
+                        Vector3 right = new Vector3(motoPosition.x + 1f, motoPosition.y + 0.6f, motoPosition.z);
+                        Vector3 center = new Vector3(motoPosition.x, motoPosition.y + 0.6f, motoPosition.z);
+                        Vector3 left = new Vector3(motoPosition.x - 1f, motoPosition.y + 0.6f, motoPosition.z);
+                        Vector3 rightBehind = new Vector3(motoPosition.x + 1f, motoPosition.y + 0.6f, motoPosition.z - 10f);
+                        Vector3 centerBehind = new Vector3(motoPosition.x, motoPosition.y + 0.6f, motoPosition.z - 10f);
+                        Vector3 leftBehind = new Vector3(motoPosition.x - 1f, motoPosition.y + 0.6f, motoPosition.z - 10f);
                         if (GameConfig.Motos.Current.MissileNum != 4)
                         {
-                            UnityEngine.Object.Instantiate(this.obj, vector3, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, center, Quaternion.identity);
                         }
                         if ((GameConfig.Motos.Current.MissileNum == 2) || (GameConfig.Motos.Current.MissileNum == 6))
                         {
-                            UnityEngine.Object.Instantiate(this.obj, vector6, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, centerBehind, Quaternion.identity);
                         }
                         if (GameConfig.Motos.Current.MissileNum > 2)
                         {
-                            UnityEngine.Object.Instantiate(this.obj, position, Quaternion.identity);
-                            UnityEngine.Object.Instantiate(this.obj, vector4, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, right, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, left, Quaternion.identity);
                         }
                         if (GameConfig.Motos.Current.MissileNum > 3)
                         {
-                            UnityEngine.Object.Instantiate(this.obj, vector5, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, rightBehind, Quaternion.identity);
                         }
                         if (GameConfig.Motos.Current.MissileNum >= 4)
                         {
-                            UnityEngine.Object.Instantiate(this.obj, vector7, Quaternion.identity);
+                            UnityEngine.Object.Instantiate(this.missilePrefab, leftBehind, Quaternion.identity);
                         }
                         isStarted = true;
                         int useMissileCount = PlayerGameStatusSys.GetInt(GameDataKey.UseMissileCount.ToString(), 0) + 1;
@@ -742,12 +741,12 @@ public class Page17MainPage : UIPageBase
 
                 case PropType.Lodestone:
                 {
-                    GameObject[] objArray = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
-                    for (int i = 0; i < objArray.Length; i++)
+                    GameObject[] golds = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
+                    for (int i = 0; i < golds.Length; i++)
                     {
-                        if ((objArray[i] != null) && (objArray[i].GetComponent<Lodestone>() != null))
+                        if ((golds[i] != null) && (golds[i].GetComponent<Lodestone>() != null))
                         {
-                            objArray[i].GetComponent<Lodestone>().enabled = false;
+                            golds[i].GetComponent<Lodestone>().enabled = false;
                         }
                     }
                     Config.isUseItemAndPublicByLodestone = false;
