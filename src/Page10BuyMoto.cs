@@ -83,7 +83,7 @@ public class Page10BuyMoto: MonoBehaviour
     /// </summary>
     private GameObject Weight;
 
-    private bool flag = false;
+    private bool settingOpened = false;
 
     //新手引导
     private GameObject Finger;
@@ -619,11 +619,11 @@ public class Page10BuyMoto: MonoBehaviour
     {
         if (Setting.activeSelf)
         {
-            flag = true;
+            settingOpened = true;
             motoList.SetActive(false);
         }
         else
-            if (!Setting.activeSelf && flag)
+            if (!Setting.activeSelf && settingOpened)
             {
                 motoList.SetActive(true);
             }

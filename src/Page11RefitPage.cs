@@ -7,7 +7,7 @@ public class Page11RefitPage : MonoBehaviour
     private Animation animation;
     private GameObject centerButton;
     private GameObject Finger;
-    private bool flag;
+    private bool settingOpened;
     private bool isContinue;
     private int listIndex;
     private GameObject motoList;
@@ -488,10 +488,10 @@ public class Page11RefitPage : MonoBehaviour
         }
         if (this.Setting.activeSelf)
         {
-            this.flag = true;
+            this.settingOpened = true;
             this.motoList.SetActive(false);
         }
-        else if (this.flag && !this.Setting.activeSelf)
+        else if (this.settingOpened && !this.Setting.activeSelf)
         {
             this.motoList.SetActive(true);
         }

@@ -5,7 +5,7 @@ public class Page2NewbiePacks : MonoBehaviour {
 	private float acceptTime;
 	private GameObject anim;
 	private GameObject btnAccept;
-	private bool flag;
+	private bool accepted;
 	private GameObject lblObj;
 	private GameObject msg;
 	private float nowTimes;
@@ -42,14 +42,14 @@ public class Page2NewbiePacks : MonoBehaviour {
 		msg.transform.FindChild("Invincible/invincibleCount").GetComponent<UILabel>().text = Config.newbiePackage[2].ToString();
 		msg.transform.FindChild("Nitrogen/nitrogenCount").GetComponent<UILabel>().text = Config.newbiePackage[3].ToString();
 		PlayerGameStatusSys.Flush();
-		flag = true;
+		accepted = true;
 		acceptTime = Time.time;
 		msg.SetActive(true);
 	}
 
 	private void Update() {
-		if (flag && Time.time - acceptTime >= 2f) {
-			flag = false;
+		if (accepted && Time.time - acceptTime >= 2f) {
+			accepted = false;
 			nowTimes = 2f;
 			UISwitcher.SwitchPage(UIPageName.Page3ShowPage);
 		}

@@ -9,7 +9,7 @@ public class Page4SelectScenes : MonoBehaviour
     UICenterOnChild center;
     int currorSelectSceneIndex;
     private GameObject Finger;
-    bool flag;
+    bool isMsgShown;
     bool IsFlicker;
     GameObject Lock;
     GameObject SceneLock;
@@ -259,7 +259,7 @@ public class Page4SelectScenes : MonoBehaviour
         {
             acceptTime = Time.time;
             MsgInfo.gameObject.SetActive(true);
-            flag = true;
+            isMsgShown = true;
         }
     }
 
@@ -276,9 +276,9 @@ public class Page4SelectScenes : MonoBehaviour
                 IsFlicker = false;
         }
 
-        if (flag && ((Time.time - acceptTime) >= 2))
+        if (isMsgShown && ((Time.time - acceptTime) >= 2))
         {
-            flag = false;
+            isMsgShown = false;
             MsgInfo.gameObject.SetActive(false);
         }
 

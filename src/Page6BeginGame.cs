@@ -102,11 +102,11 @@ public class Page6BeginGame : MonoBehaviour
     {
         if (Setting.activeSelf && !pagePrivilegePacks.activeSelf)
         {
-            flag = true;
+            settingOpened = true;
             motoList.SetActive(false);
 
         }
-        else if (flag && !Setting.activeSelf && !pagePrivilegePacks.activeSelf)
+        else if (settingOpened && !Setting.activeSelf && !pagePrivilegePacks.activeSelf)
         {
             motoList.SetActive(true);
 
@@ -361,7 +361,7 @@ public class Page6BeginGame : MonoBehaviour
     #region LoadResourcesMoto
     private GameObject[] motoPrefab;
     private GameObject motoList;
-    private bool flag = false;
+    private bool settingOpened = false;
     private bool showSuit = false;
     /// <summary>
     /// 选择的摩托车
