@@ -4,8 +4,8 @@ public class PageAward : UIPageBase
 {
 
     private string[] awardList;
-    private bool flag = false;
-    private GameObject obj;
+    private bool skipShow = false;
+    private GameObject panel;
     private void Awake()
     {
         UIEventListener.Get(transform.FindChild("Award/BuyButton").gameObject).onClick = onClickBuyButton;
@@ -78,145 +78,145 @@ public class PageAward : UIPageBase
         {
             if (Config.CurrentAwardType != AwardType.None)
             {
-                obj.transform.FindChild("Info").gameObject.SetActive(false);
-                obj.transform.FindChild("SuitBG2").gameObject.SetActive(false);
-                obj.transform.FindChild("Prop").gameObject.SetActive(true);
-                obj.transform.FindChild("PropCount").gameObject.SetActive(true);
+                panel.transform.FindChild("Info").gameObject.SetActive(false);
+                panel.transform.FindChild("SuitBG2").gameObject.SetActive(false);
+                panel.transform.FindChild("Prop").gameObject.SetActive(true);
+                panel.transform.FindChild("PropCount").gameObject.SetActive(true);
 
             }
-            obj.transform.FindChild("priceList").gameObject.SetActive(false);
+            panel.transform.FindChild("priceList").gameObject.SetActive(false);
 
-            obj.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
+            panel.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
             awardList = PlayerGameStatusSys.GetString(GameDataKey.AwardValue.ToString()).Split('#');
             if (Config.CurrentAwardType == AwardType.None)
             {
                 //首次部分
-                obj.transform.FindChild("Product/Line1/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
-                obj.transform.FindChild("Product/Line1/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
+                panel.transform.FindChild("Product/Line1/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
+                panel.transform.FindChild("Product/Line1/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
 
-                obj.transform.FindChild("Product/Line2/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_better";
-                obj.transform.FindChild("Product/Line2/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_better";
+                panel.transform.FindChild("Product/Line2/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_better";
+                panel.transform.FindChild("Product/Line2/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_better";
 
-                obj.transform.FindChild("Product/Line3/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_good";
-                obj.transform.FindChild("Product/Line3/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_good";
+                panel.transform.FindChild("Product/Line3/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_good";
+                panel.transform.FindChild("Product/Line3/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_good";
 
-                obj.transform.FindChild("priceList/Pro1/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product7].PrePrice);
-                obj.transform.FindChild("priceList/Pro1/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product7].Price);
+                panel.transform.FindChild("priceList/Pro1/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product7].PrePrice);
+                panel.transform.FindChild("priceList/Pro1/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product7].Price);
 
-                obj.transform.FindChild("priceList/Pro2/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product6].PrePrice);
-                obj.transform.FindChild("priceList/Pro2/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product6].Price);
+                panel.transform.FindChild("priceList/Pro2/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product6].PrePrice);
+                panel.transform.FindChild("priceList/Pro2/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product6].Price);
 
-                obj.transform.FindChild("priceList/Pro3/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product5].PrePrice);
-                obj.transform.FindChild("priceList/Pro3/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product5].Price);
-                obj.transform.FindChild("Moto").gameObject.SetActive(true);
-                obj.transform.FindChild("priceList").gameObject.SetActive(true);
-                obj.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + Config.AwardList[0];
-                obj.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + Config.AwardList[1];
-                obj.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + Config.AwardList[2];
+                panel.transform.FindChild("priceList/Pro3/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.Product5].PrePrice);
+                panel.transform.FindChild("priceList/Pro3/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.Product5].Price);
+                panel.transform.FindChild("Moto").gameObject.SetActive(true);
+                panel.transform.FindChild("priceList").gameObject.SetActive(true);
+                panel.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + Config.AwardList[0];
+                panel.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + Config.AwardList[1];
+                panel.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + Config.AwardList[2];
             }
             else
             {
-                obj.transform.FindChild("Moto/Moto1").gameObject.SetActive(false);
-                obj.transform.FindChild("BuyButton").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto1").gameObject.SetActive(false);
+                panel.transform.FindChild("BuyButton").gameObject.SetActive(true);
 
             }
             if (Config.CurrentAwardType == AwardType.Good)
             {
-                obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("GoodAwardInfo");
-                obj.transform.FindChild("priceList").gameObject.SetActive(true);
-                obj.transform.FindChild("Moto/Moto2").gameObject.SetActive(true);
-                obj.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftBeginner].Name;
-                obj.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftBeginner].PrePrice);
-                obj.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftBeginner].Price);
-                obj.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].NitrogenCount;
-                obj.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].InvincibleCount;
-                obj.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].MissileCount;
+                panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("GoodAwardInfo");
+                panel.transform.FindChild("priceList").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto2").gameObject.SetActive(true);
+                panel.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftBeginner].Name;
+                panel.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftBeginner].PrePrice);
+                panel.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftBeginner].Price);
+                panel.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].NitrogenCount;
+                panel.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].InvincibleCount;
+                panel.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftBeginner].MissileCount;
             }
             else
             {
-                obj.transform.FindChild("Moto/Moto2").gameObject.SetActive(false);
+                panel.transform.FindChild("Moto/Moto2").gameObject.SetActive(false);
             }
             if (Config.CurrentAwardType == AwardType.Better)
             {
-                obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BetterAwardInfo");
-                obj.transform.FindChild("priceList").gameObject.SetActive(true);
-                obj.transform.FindChild("Moto/Moto3").gameObject.SetActive(true);
+                panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BetterAwardInfo");
+                panel.transform.FindChild("priceList").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto3").gameObject.SetActive(true);
 
-                obj.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftMiddle].Name;
-                obj.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftMiddle].PrePrice);
-                obj.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftMiddle].Price);
-                obj.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].NitrogenCount;
-                obj.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].InvincibleCount;
-                obj.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].MissileCount;
+                panel.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftMiddle].Name;
+                panel.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftMiddle].PrePrice);
+                panel.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftMiddle].Price);
+                panel.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].NitrogenCount;
+                panel.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].InvincibleCount;
+                panel.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftMiddle].MissileCount;
             }
             else
             {
-                obj.transform.FindChild("Moto/Moto3").gameObject.SetActive(false);
+                panel.transform.FindChild("Moto/Moto3").gameObject.SetActive(false);
             }
             if (Config.CurrentAwardType == AwardType.Best)
             {
-                obj.transform.FindChild("priceList").gameObject.SetActive(true);
-                obj.transform.FindChild("Moto/Moto4").gameObject.SetActive(true);
-                obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
-                obj.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSuper].Name;
-                obj.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftSuper].PrePrice);
-                obj.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftSuper].Price);
-                obj.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].NitrogenCount;
-                obj.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].InvincibleCount;
-                obj.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].MissileCount;
+                panel.transform.FindChild("priceList").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto4").gameObject.SetActive(true);
+                panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
+                panel.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSuper].Name;
+                panel.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftSuper].PrePrice);
+                panel.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftSuper].Price);
+                panel.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].NitrogenCount;
+                panel.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].InvincibleCount;
+                panel.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSuper].MissileCount;
                 if (Config.TestDriveTag == Config.TagStatus.TagByPurchase)
                 {
 
-                    obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("TestDriveDescByPurchase"); ;
+                    panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("TestDriveDescByPurchase"); ;
                 }
                 else
                 {
-                    obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
+                    panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
 
                 }
             }
             else
             {
-                obj.transform.FindChild("Moto/Moto4").gameObject.SetActive(false);
+                panel.transform.FindChild("Moto/Moto4").gameObject.SetActive(false);
 
 
             }
             if (Config.CurrentAwardType == AwardType.Super)
             {
-                obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("SuperAwardInfo");
-                obj.transform.FindChild("SuitBG2").gameObject.SetActive(true);
-                obj.transform.FindChild("Prop").gameObject.SetActive(false);
-                obj.transform.FindChild("PropCount").gameObject.SetActive(false);
-                obj.transform.FindChild("priceList").gameObject.SetActive(true);
-                obj.transform.FindChild("Moto/Moto3").gameObject.SetActive(true);
-                obj.transform.FindChild("Moto/Moto3/Send").gameObject.SetActive(true);
+                panel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("SuperAwardInfo");
+                panel.transform.FindChild("SuitBG2").gameObject.SetActive(true);
+                panel.transform.FindChild("Prop").gameObject.SetActive(false);
+                panel.transform.FindChild("PropCount").gameObject.SetActive(false);
+                panel.transform.FindChild("priceList").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto3").gameObject.SetActive(true);
+                panel.transform.FindChild("Moto/Moto3/Send").gameObject.SetActive(true);
 
-                obj.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSilver].Name;
-                obj.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftSilver].PrePrice);
-                obj.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftSilver].Price);
+                panel.transform.FindChild("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSilver].Name;
+                panel.transform.FindChild("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.GiftSilver].PrePrice);
+                panel.transform.FindChild("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.GiftSilver].Price);
 
-                obj.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].NitrogenCount;
-                obj.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].InvincibleCount;
-                obj.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].MissileCount;
+                panel.transform.FindChild("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].NitrogenCount;
+                panel.transform.FindChild("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].InvincibleCount;
+                panel.transform.FindChild("PropCount/MissileCount").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.GiftSilver].MissileCount;
             }
-            else { obj.transform.FindChild("Moto/Moto3/Send").gameObject.SetActive(false); }
+            else { panel.transform.FindChild("Moto/Moto3/Send").gameObject.SetActive(false); }
         }
 
         else
         {
-            obj.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
-            obj.transform.FindChild("Moto/Moto" + (Config.successBuyMotoIndex - 1)).gameObject.SetActive(true);
-            obj.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Localize("AcceptedMsg"), Localization.Localize("MotoName" + Config.successBuyMotoIndex).Replace(" ", string.Empty));
+            panel.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
+            panel.transform.FindChild("Moto/Moto" + (Config.successBuyMotoIndex - 1)).gameObject.SetActive(true);
+            panel.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Localize("AcceptedMsg"), Localization.Localize("MotoName" + Config.successBuyMotoIndex).Replace(" ", string.Empty));
             if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level >= 5)
             {
                 Config.successBuyMoto = false;
                 Config.successBuyMotoIndex = -1;
-                flag = true;
+                skipShow = true;
                 return;
             }
 
         }
-        obj.SetActive(true);
+        panel.SetActive(true);
 
     }
     protected override bool OnBack()
@@ -407,7 +407,7 @@ public class PageAward : UIPageBase
     public void ShowAward()
     {
 
-        flag = false;
+        skipShow = false;
         if (Config.CurrentAwardType == AwardType.Good && GameConfig.Motos[2].Unlocked)
         { }
         else if (Config.CurrentAwardType == AwardType.Better && GameConfig.Motos[3].Unlocked)
@@ -419,18 +419,18 @@ public class PageAward : UIPageBase
         {
             if (Config.CurrentAwardType == AwardType.AcceptedSuccess && Config.successBuyMotoIndex != -1)
             {
-                obj = transform.FindChild("TipMessage").gameObject;
+                panel = transform.FindChild("TipMessage").gameObject;
             }
             else
             {
-                obj = transform.FindChild("Award").gameObject;
+                panel = transform.FindChild("Award").gameObject;
             }
             if (Config.CurrentAwardType == AwardType.None)
             {
-                obj = transform.FindChild("FirstAward").gameObject;
+                panel = transform.FindChild("FirstAward").gameObject;
             }
             LoadAward();
-            if (!flag)
+            if (!skipShow)
             { gameObject.SetActive(true); }
         }
 
