@@ -120,7 +120,7 @@ public class Page11RefitPage : MonoBehaviour
                     this.motonamesprite.GetComponent<UISprite>().spriteName = "icon_motoname_e";
                     break;
             }
-            if (GameConfig.Motos[index].Level != 5)
+            if (GameConfig.Motos[index].Level != MotoCollection.MaxLevel)
             {
                 this.motoPriceLabel.GetComponent<UILabel>().text = GameConfig.Motos[index].UpgradeCost[GameConfig.Motos[index].Level].ToString();
             }
@@ -128,21 +128,21 @@ public class Page11RefitPage : MonoBehaviour
             {
                 this.motoPriceLabel.GetComponent<UILabel>().text = "level cap";
             }
-            this.motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[index].Level + "[ff9008] / " + 5 + "[-]";
-            this.topSpeed.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[0]) * 0.01f;
-            this.acceleration.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[1]) * 0.01f;
-            this.weight.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[2]) * 0.01f;
-            if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level < 5)
+            this.motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[index].Level + "[ff9008] / " + MotoCollection.MaxLevel + "[-]";
+            this.topSpeed.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[0] * 0.01f;
+            this.acceleration.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[1] * 0.01f;
+            this.weight.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[2] * 0.01f;
+            if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level < MotoCollection.MaxLevel)
             {
-                this.nextLvTopSpeed.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][0]) * 0.01f;
-                this.nextLvAcceleration.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][1]) * 0.01f;
-                this.nextLvWeight.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][2]) * 0.01f;
+                this.nextLvTopSpeed.GetComponent<UISlider>().value = GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][0] * 0.01f;
+                this.nextLvAcceleration.GetComponent<UISlider>().value = GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][1] * 0.01f;
+                this.nextLvWeight.GetComponent<UISlider>().value = GameConfig.Motos[index].Performance[GameConfig.Motos[index].Level][2] * 0.01f;
             }
             else
             {
-                this.nextLvTopSpeed.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[0]) * 0.01f;
-                this.nextLvAcceleration.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[1]) * 0.01f;
-                this.nextLvWeight.GetComponent<UISlider>().value = ((float)GameConfig.Motos[index].CurrPerformance[2]) * 0.01f;
+                this.nextLvTopSpeed.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[0] * 0.01f;
+                this.nextLvAcceleration.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[1] * 0.01f;
+                this.nextLvWeight.GetComponent<UISlider>().value = GameConfig.Motos[index].CurrPerformance[2] * 0.01f;
             }
         }
     }
@@ -180,7 +180,7 @@ public class Page11RefitPage : MonoBehaviour
             this.motoSkill1.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillDanQi") + "+" + (GameConfig.Motos.Current.NitrogenTime - 10) + "s";
             
             
-             if (GameConfig.Motos.Current.Level == 5 ){
+             if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel ){
                 this.motoSkill1.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap";
             }
             else
@@ -196,7 +196,7 @@ public class Page11RefitPage : MonoBehaviour
                 this.motoSkill1.SetActive(true);
                 this.motoSkill1.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillJinBi") + "+" + GameConfig.Motos.Current.GoldNum + "%";
 
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel)
                 {
                     this.motoSkill1.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap";
                 }
@@ -211,7 +211,7 @@ public class Page11RefitPage : MonoBehaviour
                 this.motoSkill2.SetActive(true);
                 this.motoSkill2.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillJinBi") + "+" + GameConfig.Motos.Current.GoldNum + "%";
 
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel)
                 {
                     this.motoSkill2.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap"; 
                 }
@@ -227,7 +227,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 this.motoSkill1.SetActive(true);
                 this.motoSkill1.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1) + " ";
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel)
                 {
                     this.motoSkill1.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap";
                 }
@@ -240,7 +240,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 this.motoSkill2.SetActive(true);
                 this.motoSkill2.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1) + " ";
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel)
                 {
                     this.motoSkill2.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap";
                 }
@@ -252,7 +252,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 this.motoSkill3.SetActive(true);
                 this.motoSkill3.transform.Find("Label").GetComponent<UILabel>().text = Localization.Localize("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1) + " ";
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == MotoCollection.MaxLevel)
                 {
                     this.motoSkill3.transform.Find("LabelUp").GetComponent<UILabel>().text = "level cap";
                 }
@@ -300,7 +300,7 @@ public class Page11RefitPage : MonoBehaviour
     private void onClickLeftRefitButton(GameObject button)
     {
         Debug.Log("钻石改装");
-        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == 5)
+        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == MotoCollection.MaxLevel)
         {
             this.msg.transform.Find("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             this.msg.SetActive(true);
@@ -313,7 +313,7 @@ public class Page11RefitPage : MonoBehaviour
                 GameConfig.Products.GoldCount -= GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].TopLevelCost;
                 GameConfig.Motos.CurrentIndex = this.unLockedMotoIndexList[this.listIndex];
                 this.isContinue = true;
-                GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level = 5;
+                GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level = MotoCollection.MaxLevel;
                 if(PlayerGameStatusSys.GetBool(GameDataKey.IsFirstRefit.ToString(), true)){ 
                        PlayerGameStatusSys.SetBool(GameDataKey.IsFirstRefit.ToString(), false);
                    }
@@ -370,7 +370,7 @@ public class Page11RefitPage : MonoBehaviour
 
     private void onClickRightRefitButton(GameObject button)
     {
-        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == 5)
+        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == MotoCollection.MaxLevel)
         {
             this.msg.transform.Find("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             this.msg.SetActive(true);

@@ -207,7 +207,7 @@ public class PageAward : UIPageBase
             panel.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
             panel.transform.FindChild("Moto/Moto" + (Config.successBuyMotoIndex - 1)).gameObject.SetActive(true);
             panel.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Localize("AcceptedMsg"), Localization.Localize("MotoName" + Config.successBuyMotoIndex).Replace(" ", string.Empty));
-            if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level >= 5)
+            if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level >= MotoCollection.MaxLevel)
             {
                 Config.successBuyMoto = false;
                 Config.successBuyMotoIndex = -1;
