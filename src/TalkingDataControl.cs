@@ -35,7 +35,7 @@ public class TalkingDataControl
 	{
 		if (type == PropType.Emerald)
 		{
-			priceInVirtualCurrency *= 500;
+			priceInVirtualCurrency *= Config.EmeraldToGold;
 		}
 		TDGAItem.OnPurchase(item,itemNumber,priceInVirtualCurrency);
 	}
@@ -69,19 +69,19 @@ public class TalkingDataControl
 	{
 		switch (type) {
 		case PropType.Invincible:
-				amount *= 600;
+				amount *= Config.InvincibleToGold;
 			break;
 
 		case PropType.Missile:
-				amount *= 200;
+				amount *= Config.MissileToGold;
 			break;
 
 		case PropType.Nitrogen:
-				amount *= 1000;
+				amount *= Config.NitrogenToGold;
 			break;
 
 		case PropType.Emerald:
-				amount *= 500;
+				amount *= Config.EmeraldToGold;
 			break;
 		}
 	}
