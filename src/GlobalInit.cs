@@ -22,9 +22,9 @@ public class GlobalInit : MonoBehaviour
         Localization.language = "English";
         TalkingDataControl.TDStart();
 
-        GameObject t_eventListen = new GameObject();
-        t_eventListen.AddComponent<EventListener>();
-        t_eventListen.name = "EventListener";
+        GameObject eventListener = new GameObject();
+        eventListener.AddComponent<EventListener>();
+        eventListener.name = "EventListener";
         GameConfig.ReadStaticConfig();
         GameConfig.ReadDynamicConfig();
         Initial();

@@ -42,13 +42,11 @@ public class MessageSys : MonoBehaviour
     }
     private void ClearAllMessages()
     {
-        bool tempFlag = false;
-
-        isPlayTurn = tempFlag;
-        isPlayTap = tempFlag;
-        isPlayReady = tempFlag;
-        isPlayGo = tempFlag;
-        isPlayBecareful = tempFlag;
+        isPlayTurn = false;
+        isPlayTap = false;
+        isPlayReady = false;
+        isPlayGo = false;
+        isPlayBecareful = false;
 
         becarefulInfo.gui.animation.Stop();
         becarefulInfo.gui.gameObject.SetActive(false);

@@ -282,8 +282,7 @@ public class Page10BuyMoto: MonoBehaviour
                 motoSkill3.transform.FindChild("Label").GetComponent<UILabel>().text = MissileNumStr;
             }
         }
-        int value = SelectIndex + 1;
-        motoDesc.spriteName = "bbuymoto_moto" + value;
+        motoDesc.spriteName = "bbuymoto_moto" + (SelectIndex + 1);
 
     }
 
@@ -293,8 +292,7 @@ public class Page10BuyMoto: MonoBehaviour
     /// <param name="index">The index of the bike.</param>
     private void CheckAward(int index)
     {
-        char[] charArray = { '#' };
-        string[] awardValueArray = awardValue.Split(charArray);
+        string[] awardValueArray = awardValue.Split('#');
         switch (index)
         {
             case 2:

@@ -30,11 +30,10 @@ public class Page5ModePage : MonoBehaviour {
 
         if (Config.GoldPlayStartTime.Length < GameConfig.Scenes.Count)
         {
-            DateTime[] gpst = new DateTime[Config.GoldPlayStartTime.Length];
-            gpst = Config.GoldPlayStartTime;
+            DateTime[] oldStartTimes = Config.GoldPlayStartTime;
 
             Config.GoldPlayStartTime = new DateTime[GameConfig.Scenes.Count];
-            gpst.CopyTo(Config.GoldPlayStartTime, 0);
+            oldStartTimes.CopyTo(Config.GoldPlayStartTime, 0);
 
             PlayerGameStatusSys.Set(GameDataKey.GoldPlayStartTime.ToString(), Config.GoldPlayStartTime);
         }

@@ -5,8 +5,7 @@ public class Resource
 {
     public static GameObject GetGameObject(string path, OrignalObjectName objectType)
     {
-        GameObject gameObject = null;
-        gameObject = GlobalCacheSys.GetOrignalObject(objectType);
+        GameObject gameObject = GlobalCacheSys.GetOrignalObject(objectType);
         if (gameObject == null)
         {
             gameObject = Resources.Load(path) as GameObject;

@@ -41,8 +41,7 @@ public class TalkingDataGA
     public static string GetDeviceId()
     {
 
-        string strDeviceId = null;
-        return strDeviceId;
+        return null;
     }
 
     /**
