@@ -207,7 +207,7 @@ public class GameConfig : MonoBehaviour {
                 Modes[i].NewResult = int.Parse(rowMode.Attribute("NewResult").Value);
                 Modes[i].NextSenceRatio = int.Parse(rowMode.Attribute("NextSenceRatio").Value);
                 Modes[i].GoldBoxRatio = int.Parse(rowMode.Attribute("GoldBoxRatio").Value);
-                Modes[i].ModeType = (ModeType)(int)System.Enum.Parse(typeof(ModeType), rowMode.Attribute("Type").Value);
+                Modes[i].ModeType = (ModeType)System.Enum.Parse(typeof(ModeType), rowMode.Attribute("Type").Value);
                 Modes[i].InitFinishCondation = int.Parse(rowMode.Attribute("FinishCondation").Value);
 
                 // TimeLimit is optional; without it the value Create gave is kept.
