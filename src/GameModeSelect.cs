@@ -163,9 +163,9 @@ public class GameModeSelect : MonoBehaviour {
             OnEnable();
         }
     }
-	private void spriteAlpha(int num,bool isAlpha)
+	private void spriteAlpha(int modeIndex,bool isAlpha)
 	{
-        sprite = transform.FindChild("Grid/Sprite" + num + "/Sprite").GetComponent<UISprite>();
+        sprite = transform.FindChild("Grid/Sprite" + modeIndex + "/Sprite").GetComponent<UISprite>();
 		if (isAlpha)
 		{
 			sprite.alpha = 0.3f;

@@ -36,10 +36,10 @@ public static class GlobalCacheSys
     /// <summary>
     /// 添加游戏缓存原始对象
     /// </summary>
-    public static void AddCacheGameOrignalObject(OrignalObjectName tyep, GameObject obj)
+    public static void AddCacheGameOrignalObject(OrignalObjectName name, GameObject obj)
     {
         // Throws if the name already has an original object.
-        gameObjectOrignal.Add(tyep, obj);
+        gameObjectOrignal.Add(name, obj);
     }
 
     ///<summary>

@@ -51,13 +51,13 @@ public class LoadResourcesMoto : MonoBehaviour
     /// <summary>
     ///设置摩托可见
     /// </summary>
-    public static void SetShow(bool flag)
+    public static void SetShow(bool show)
     {
         for (int i = 0; i < motoArray.Length; i++)
         {
-            if (motoArray[i].activeSelf != flag)
+            if (motoArray[i].activeSelf != show)
             {
-                motoArray[i].SetActive(flag);
+                motoArray[i].SetActive(show);
             }
         }
     }

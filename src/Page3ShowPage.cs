@@ -40,9 +40,9 @@ public class Page3ShowPage : MonoBehaviour
     {
         if (isComptionAgain)
             championship.SetActive(true);
-        int num = RewardNumPrompt.getAchievementRewardNum();
-        transform.FindChild("ButtonAchievement/Prompt").gameObject.SetActive(num != 0);
-        transform.FindChild("ButtonAchievement/Prompt/Label").GetComponent<UILabel>().text = num.ToString();
+        int rewardCount = RewardNumPrompt.getAchievementRewardNum();
+        transform.FindChild("ButtonAchievement/Prompt").gameObject.SetActive(rewardCount != 0);
+        transform.FindChild("ButtonAchievement/Prompt/Label").GetComponent<UILabel>().text = rewardCount.ToString();
     }
 
     public static void ShowTip(string tip)

@@ -278,8 +278,8 @@ public class Page6BeginGame : MonoBehaviour
                 if (Config.competitionType == RaceCategory.Normal)
                 {
                     TalkingDataControl.TDMissionBengin((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
-                    int ModeType = GameConfig.Scenes.CurrentIndex * GameConfig.Modes.Count + (GameConfig.Modes.CurrentIndex + 1);
-                    TalkingDataControl.TDAccount(ModeType);
+                    int level = GameConfig.Scenes.CurrentIndex * GameConfig.Modes.Count + (GameConfig.Modes.CurrentIndex + 1);
+                    TalkingDataControl.TDAccount(level);
 
                 }
                 break;
