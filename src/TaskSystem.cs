@@ -47,7 +47,7 @@ public class TaskSystem: MonoBehaviour
 
 	private void BasicTask()
 	{
-		if (this.generationCount > 0 && ((UnityEngine.Object)this.lastPosition == (UnityEngine.Object)null || this.lastPosition.transform.position.z - ComponentFactory.Get<MotorAI>().GetCurrentPosition().z <= (float)(this.generationDistance * 2)))
+		if (this.generationCount > 0 && (this.lastPosition == null || this.lastPosition.transform.position.z - ComponentFactory.Get<MotorAI>().GetCurrentPosition().z <= (float)(this.generationDistance * 2)))
 		{
 			ResourceName carCategory = this.GetCarCategory();
 			int roadway = this.GetRoadway();
@@ -70,14 +70,14 @@ public class TaskSystem: MonoBehaviour
 		}
 		else if ((float)UnityEngine.Random.Range(4, 8) < Time.time - this.curveTime)
 		{
-			int num = UnityEngine.Random.Range(1, 4);
+			int baseCount = UnityEngine.Random.Range(1, 4);
 			if (Config.competitionType == RaceCategory.Normal)
 			{
-				this.generationCount = num + GameConfig.Scenes.CurrentIndex + GameConfig.Modes.CurrentIndex / 2;
+				this.generationCount = baseCount + GameConfig.Scenes.CurrentIndex + GameConfig.Modes.CurrentIndex / 2;
 			}
 			else
 			{
-				this.generationCount = num + GameConfig.Scenes.CurrentIndex + (int)Config.currentPlayTime / 30;
+				this.generationCount = baseCount + GameConfig.Scenes.CurrentIndex + (int)Config.currentPlayTime / 30;
 				if (this.generationCount > 20)
 				{
 					this.generationCount = 20;
@@ -91,36 +91,36 @@ public class TaskSystem: MonoBehaviour
 	{
 		if (GameConfig.Modes.Current.TimeLimit <= 0)
 		{
-			int num = 0;
+			int progress = 0;
 			switch (GameConfig.Modes.CurrentType)
 			{
 			case ModeType.Distance:
-				num = (int)Config.currentPlayDistance;
+				progress = (int)Config.currentPlayDistance;
 				break;
 			case ModeType.OverCar:
-				num = Config.currentPlayOverCar;
+				progress = Config.currentPlayOverCar;
 				break;
 			default:
 				switch (GameConfig.Modes.CurrentType)
 				{
 				case ModeType.Score:
-					num = (int)Config.currentPlayScore;
+					progress = (int)Config.currentPlayScore;
 					break;
 				case ModeType.PerfectOverCar:
-					num = Config.currentProfectOverCar;
+					progress = Config.currentProfectOverCar;
 					break;
 				case ModeType.Gold:
-					num = Config.GoldByPlaying;
+					progress = Config.GoldByPlaying;
 					break;
 				case ModeType.Boss:
-					num = (int)Config.currentBossDamage;
+					progress = (int)Config.currentBossDamage;
 					break;
 				}
 				break;
 			}
 			for (int i = 0; i < GameConfig.Modes.Current.Rank.Length; i++)
 			{
-				if (num >= GameConfig.Modes.Current.Rank[i])
+				if (progress >= GameConfig.Modes.Current.Rank[i])
 				{
 					Config.currentCupType = i;
 					if (i == 0)
@@ -195,72 +195,72 @@ public class TaskSystem: MonoBehaviour
 
 	private void GenerateProps()
 	{
-		int num = 0;
+		int lane = 0;
 		int index = 0;
 		if (Time.time - this.propsTime >= Config.intervalProps)
 		{
 			this.propsTime = Time.time;
-			int num2 = 0;
+			int propIndex = 0;
 			float y = 0f;
-			int num3 = UnityEngine.Random.Range(0, 100);
-			if (num3 < 30)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < 30)
 			{
-				if (num3 <= 12)
+				if (roll <= 12)
 				{
-					num2 = 2;
+					propIndex = 2;
 				}
-				else if (num3 <= 21)
+				else if (roll <= 21)
 				{
-					num2 = 1;
+					propIndex = 1;
 				}
 				else
 				{
-					num2 = 0;
+					propIndex = 0;
 				}
 			}
-			if (num3 < 50 && num3 >= 30)
+			if (roll < 50 && roll >= 30)
 			{
-				num2 = 5;
+				propIndex = 5;
 			}
-			if (num3 >= 50)
+			if (roll >= 50)
 			{
-				num2 = 6;
+				propIndex = 6;
 			}
-			num = UnityEngine.Random.Range(0, 3);
-			switch (num2)
+			lane = UnityEngine.Random.Range(0, 3);
+			switch (propIndex)
 			{
 			case 0:
-				if ((UnityEngine.Object)this.propsInstance[num2] == (UnityEngine.Object)null)
+				if (this.propsInstance[propIndex] == null)
 				{
-					this.propsInstance[num2] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/danqi", OrignalObjectName.NitrogenGift)) as GameObject);
+					this.propsInstance[propIndex] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/danqi", OrignalObjectName.NitrogenGift)) as GameObject);
 				}
 				break;
 			case 1:
-				if ((UnityEngine.Object)this.propsInstance[num2] == (UnityEngine.Object)null)
+				if (this.propsInstance[propIndex] == null)
 				{
-					this.propsInstance[num2] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/xitieshi", OrignalObjectName.MagnetGift)) as GameObject);
+					this.propsInstance[propIndex] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/xitieshi", OrignalObjectName.MagnetGift)) as GameObject);
 				}
 				break;
 			case 2:
-				if ((UnityEngine.Object)this.propsInstance[num2] == (UnityEngine.Object)null)
+				if (this.propsInstance[propIndex] == null)
 				{
-					this.propsInstance[num2] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/dunpai", OrignalObjectName.InvincibleGift)) as GameObject);
+					this.propsInstance[propIndex] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/dunpai", OrignalObjectName.InvincibleGift)) as GameObject);
 				}
 				break;
 			case 5:
-				if ((UnityEngine.Object)this.propsInstance[num2] == (UnityEngine.Object)null)
+				if (this.propsInstance[propIndex] == null)
 				{
-					this.propsInstance[num2] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/jiasudai", OrignalObjectName.Jiasudai)) as GameObject);
+					this.propsInstance[propIndex] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/jiasudai", OrignalObjectName.Jiasudai)) as GameObject);
 				}
 				break;
 			case 6:
-				if ((UnityEngine.Object)this.propsInstance[num2] == (UnityEngine.Object)null)
+				if (this.propsInstance[propIndex] == null)
 				{
-					this.propsInstance[num2] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/baoxiang", OrignalObjectName.Baoxiang)) as GameObject);
+					this.propsInstance[propIndex] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/baoxiang", OrignalObjectName.Baoxiang)) as GameObject);
 				}
 				break;
 			}
-			if (num2 == 5)
+			if (propIndex == 5)
 			{
 				y = 0.01f;
 			}
@@ -268,15 +268,15 @@ public class TaskSystem: MonoBehaviour
 			{
 				y = 1f;
 			}
-			this.propsInstance[num2].SetActive(true);
-			this.propsInstance[num2].transform.position = new Vector3(this.carStandardPostionX[num], y, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 60f);
+			this.propsInstance[propIndex].SetActive(true);
+			this.propsInstance[propIndex].transform.position = new Vector3(this.carStandardPostionX[lane], y, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 60f);
 		}
 		if (Config.GamePlayTotalTime + (Time.time - Config.playStartTime) - this.emeraldTime >= Config.intervalEmerald)
 		{
 			index = UnityEngine.Random.Range(0, 3);
 			this.emeraldTime = Config.GamePlayTotalTime + (Time.time - Config.playStartTime);
 			PlayerGameStatusSys.SetFloat(GameDataKey.GiveEmeraldTime.ToString(), this.emeraldTime);
-			if ((UnityEngine.Object)this.propsInstance[4] == (UnityEngine.Object)null)
+			if (this.propsInstance[4] == null)
 			{
 				this.propsInstance[4] = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/baoshi", OrignalObjectName.Emerald)) as GameObject);
 			}
@@ -287,45 +287,43 @@ public class TaskSystem: MonoBehaviour
 
 	private bool GetCarBehavior()
 	{
-		int num = 10 + GameConfig.Scenes.CurrentIndex * 2 + GameConfig.Modes.CurrentIndex * 2;
-		int num2 = UnityEngine.Random.Range(1, 100);
-		return num >= num2;
+		int turnChance = 10 + GameConfig.Scenes.CurrentIndex * 2 + GameConfig.Modes.CurrentIndex * 2;
+		int roll = UnityEngine.Random.Range(1, 100);
+		return turnChance >= roll;
 	}
 
 	private ResourceName GetCarCategory()
 	{
-		int num2;
+		int roll;
 		if (GameConfig.Modes.CurrentIndex < 3)
 		{
-			int num = 11;
-			num2 = UnityEngine.Random.Range(1, num);
+			roll = UnityEngine.Random.Range(1, 11);
 		}
 		else
 		{
-			int num3 = 14;
-			num2 = UnityEngine.Random.Range(1, num3);
+			roll = UnityEngine.Random.Range(1, 14);
 		}
-		if (num2 <= 6)
+		if (roll <= 6)
 		{
 			return ResourceName.ClosedCar;
 		}
-		if (num2 >= 7 && num2 <= 9)
+		if (roll >= 7 && roll <= 9)
 		{
 			return ResourceName.PickupCar;
 		}
-		if (num2 >= 10 && num2 < 11)
+		if (roll >= 10 && roll < 11)
 		{
 			return ResourceName.FreightCar;
 		}
-		if (num2 >= 11 && num2 < 12)
+		if (roll >= 11 && roll < 12)
 		{
 			return ResourceName.FireTruckCar;
 		}
-		if (num2 >= 12 && num2 < 13)
+		if (roll >= 12 && roll < 13)
 		{
 			return ResourceName.PikaCar;
 		}
-		if (num2 >= 13)
+		if (roll >= 13)
 		{
 			return ResourceName.SchoolBus;
 		}
@@ -334,16 +332,16 @@ public class TaskSystem: MonoBehaviour
 
 	private Vector3 GetCarPosition(ResourceName carType, int roadway)
 	{
-		float num = this.distance[(int)carType - 1] + this.carLength[(int)carType - 1];
-		if ((UnityEngine.Object)this.lastPosition == (UnityEngine.Object)null)
+		float spacing = this.distance[(int)carType - 1] + this.carLength[(int)carType - 1];
+		if (this.lastPosition == null)
 		{
-			return new Vector3(this.carStandardPostionX[roadway - 1], 0f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + (float)this.carDistanceForMoto + num);
+			return new Vector3(this.carStandardPostionX[roadway - 1], 0f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + (float)this.carDistanceForMoto + spacing);
 		}
 		if ((float)this.generationDistance - 5f > this.lastPosition.transform.position.z - ComponentFactory.Get<MotorAI>().GetCurrentPosition().z)
 		{
-			return new Vector3(this.carStandardPostionX[roadway - 1], 0f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + num + (float)this.generationDistance);
+			return new Vector3(this.carStandardPostionX[roadway - 1], 0f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + spacing + (float)this.generationDistance);
 		}
-		return new Vector3(this.carStandardPostionX[roadway - 1], 0f, this.lastPosition.transform.position.z + num);
+		return new Vector3(this.carStandardPostionX[roadway - 1], 0f, this.lastPosition.transform.position.z + spacing);
 	}
 
 	private Quaternion GetCarRotation(ResourceName carType)
@@ -435,21 +433,21 @@ public class TaskSystem: MonoBehaviour
 		this.goldTime = Time.time;
 		this.biggoldTime = Time.time;
 		this.emeraldTime = PlayerGameStatusSys.GetFloat(GameDataKey.GiveEmeraldTime.ToString(), 0f);
-		List<int> list = new List<int>();
+		List<int> lostKeys = new List<int>();
 		foreach (KeyValuePair<int, GameObjectConfig> current in GlobalCacheSys.gameObjectCache)
 		{
 			if (current.Value.obj == null)
 			{
-				list.Add(current.Key);
+				lostKeys.Add(current.Key);
 			}
 			else if (current.Value.cacheType == GlobalCacheType.TemporaryCache)
 			{
 				current.Value.obj.SetActive(true);
 			}
 		}
-		foreach (int current2 in list)
+		foreach (int key in lostKeys)
 		{
-			GlobalCacheSys.gameObjectCache.Remove(current2);
+			GlobalCacheSys.gameObjectCache.Remove(key);
 		}
 	}
 
@@ -466,11 +464,10 @@ public class TaskSystem: MonoBehaviour
 		ComponentFactory.Get<RoadHandler>().InitRoads(GameConfig.Scenes.CurrentIndex);
 		Config.isSaveMe = false;
 		Config.CurrentMode = GameMode.MainPlayMode;
-		bool flag = false;
-		MessageSys.isPlayTurn = flag;
-		MessageSys.isPlayTap = flag;
-		MessageSys.isPlayGo = flag;
-		MessageSys.isPlayBecareful = flag;
+		MessageSys.isPlayTurn = false;
+		MessageSys.isPlayTap = false;
+		MessageSys.isPlayGo = false;
+		MessageSys.isPlayBecareful = false;
 		MessageSys.isPlayReady = true;
 		MessageSys.isReset = false;
 		Config.isEnterGoldRoad = false;
@@ -482,18 +479,17 @@ public class TaskSystem: MonoBehaviour
 			Config.startPosForGoldRoad = ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 50f;
 		}
 		this.goldTime = Time.time;
-		GameObject[] array = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] golds = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
+		for (int i = 0; i < golds.Length; i++)
 		{
-			UnityEngine.Object.Destroy(array[i]);
+			UnityEngine.Object.Destroy(golds[i]);
 		}
-		GameObject[] array2 = this.propsInstance;
-		for (int j = 0; j < array2.Length; j++)
+		for (int j = 0; j < this.propsInstance.Length; j++)
 		{
-			GameObject gameObject = array2[j];
-			if ((UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeSelf)
+			GameObject prop = this.propsInstance[j];
+			if (prop != null && prop.activeSelf)
 			{
-				gameObject.SetActive(false);
+				prop.SetActive(false);
 			}
 		}
 	}
@@ -512,12 +508,12 @@ public class TaskSystem: MonoBehaviour
 		Config.CurrentMode = GameMode.MainPlayMode;
 		this.goldTime = Time.time;
 		this.biggoldTime = Time.time;
-		GameObject[] array = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] golds = GameObject.FindGameObjectsWithTag(GameObjectTagName.gold.ToString());
+		for (int i = 0; i < golds.Length; i++)
 		{
-			if (array[i] != null && array[i].GetComponent<Lodestone>() != null)
+			if (golds[i] != null && golds[i].GetComponent<Lodestone>() != null)
 			{
-				array[i].GetComponent<Lodestone>().enabled = false;
+				golds[i].GetComponent<Lodestone>().enabled = false;
 			}
 		}
 	}
@@ -549,13 +545,13 @@ public class TaskSystem: MonoBehaviour
 		}
 		if (Time.time - this.biggoldTime >= 15f)
 		{
-			if ((UnityEngine.Object)this.bigGold == (UnityEngine.Object)null)
+			if (this.bigGold == null)
 			{
 				this.bigGold = (UnityEngine.Object.Instantiate(Resource.GetGameObject("Props/PropsGIft/biggold", OrignalObjectName.BigGold)) as GameObject);
 			}
 			this.biggoldTime = Time.time;
-			int num = UnityEngine.Random.Range(0, 3);
-			this.bigGold.transform.position = new Vector3(this.carStandardPostionX[num], 1f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 60f);
+			int lane = UnityEngine.Random.Range(0, 3);
+			this.bigGold.transform.position = new Vector3(this.carStandardPostionX[lane], 1f, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 60f);
 		}
 	}
 
