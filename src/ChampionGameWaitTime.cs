@@ -70,8 +70,7 @@ public class ChampionGameWaitTime : MonoBehaviour
             item.transform.localPosition = new Vector3(0, (float)(ItemStartPos - 132 * i), 0);
             item.transform.localRotation = new Quaternion(0, 0, 0, 0);
             item.transform.localScale = new Vector3(1, 1, 1);
-            int num = i;
-            switch (num)
+            switch (i)
             {
                 case 0: item.transform.FindChild("RankIco/Ico1").gameObject.SetActive(true); break;
                 case 1: item.transform.FindChild("RankIco/Ico2").gameObject.SetActive(true); break;
@@ -124,7 +123,7 @@ public class ChampionGameWaitTime : MonoBehaviour
         if (Config.comeType == GameComeType.Emerald)
             CompetitionStartTime = PlayerGameStatusSys.Get(GameDataKey.CompetitionJewelStartTime.ToString(), DateTime.MinValue);
         //巡回赛12个小时
-        CompetitionStartTime = CompetitionStartTime.AddHours(12);
+        CompetitionStartTime = CompetitionStartTime.AddHours(RankingControl.totalRaceHours);
         InfoList = RankingControl.GetPeopleRaceRanking(Config.comeType);
         items = new GameObject[InfoList.Count];
         acceptTime = Time.time;

@@ -125,9 +125,9 @@ public class ChampionshipGameOver : UIPageBase
         if (Config.competitionType == RaceCategory.WholePeople)
         {
             RankingControl.UpdatePeopleRaceRanking(Config.comeType);
-            PlayerInfo nextempuls;
-            if (RankingControl.GetPeopleBeforeScore((int)RankingControl.Myself.Score, out nextempuls))
-                dis = (int)(nextempuls.Score - RankingControl.Myself.Score);
+            PlayerInfo nextPlayer;
+            if (RankingControl.GetPeopleBeforeScore((int)RankingControl.Myself.Score, out nextPlayer))
+                dis = (int)(nextPlayer.Score - RankingControl.Myself.Score);
             if (dis > 0)
                 lbSaveMeHint.text = "您距离下一个玩家还有" + dis + "分，是否赶超?";
             else

@@ -88,7 +88,7 @@ public class CompetitionSelect : MonoBehaviour
             isAward = true;
             GoldPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Gold);
             JewelPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Emerald);
-            if (NetService.GameResidueGoldTime.TotalHours > 12 && GoldPlayInfo != null)
+            if (NetService.GameResidueGoldTime.TotalHours > RankingControl.totalRaceHours && GoldPlayInfo != null)
             {
                 for (int i = 0; i < 3; i++)
                 {
@@ -106,7 +106,7 @@ public class CompetitionSelect : MonoBehaviour
                     break;
                 }
             }
-            if (isAward && NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
+            if (isAward && NetService.GameResidueJewelTime.TotalHours > RankingControl.totalRaceHours && JewelPlayInfo != null)
             {
                 for (int j = 0; j < 3; j++)
                 {
@@ -141,7 +141,7 @@ public class CompetitionSelect : MonoBehaviour
         GoldPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Gold);
         JewelPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Emerald);
 
-        if (NetService.GameResidueGoldTime.TotalHours > 12 && GoldPlayInfo != null)
+        if (NetService.GameResidueGoldTime.TotalHours > RankingControl.totalRaceHours && GoldPlayInfo != null)
         {
             for (int i = 0; i < 3; i++)
             {
@@ -158,7 +158,7 @@ public class CompetitionSelect : MonoBehaviour
                 break;
             }
         }
-        if (isAward && NetService.GameResidueJewelTime.TotalHours > 12 && JewelPlayInfo != null)
+        if (isAward && NetService.GameResidueJewelTime.TotalHours > RankingControl.totalRaceHours && JewelPlayInfo != null)
         {
             for (int j = 0; j < 3; j++)
             {

@@ -67,7 +67,7 @@ public class TimeWaitRank : MonoBehaviour
 				this.item.transform.parent = this.grid.transform;
 				this.item.name = "ItemRank" + i;
 			}
-			this.item.transform.localPosition = new Vector3(0f, (float)(0 - 132 * i), 0f);
+			this.item.transform.localPosition = new Vector3(0f, (float)(ItemStartPos - 132 * i), 0f);
 			this.item.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
 			this.item.transform.localScale = new Vector3(1f, 1f, 1f);
 			switch (i)
@@ -99,9 +99,9 @@ public class TimeWaitRank : MonoBehaviour
 			}
 			this.item.transform.FindChild("LbName").GetComponent<UILabel>().text = this.players.Name;
 			this.item.transform.FindChild("LbScore").GetComponent<UILabel>().text = ((int)this.players.Score).ToString();
-			UISprite uISprite = UIPublic.HeadIcon[this.players.ImageIndex];
-			this.item.transform.FindChild("pic").GetComponent<UISprite>().atlas = uISprite.atlas;
-			this.item.transform.FindChild("pic").GetComponent<UISprite>().spriteName = uISprite.spriteName;
+			UISprite head = UIPublic.HeadIcon[this.players.ImageIndex];
+			this.item.transform.FindChild("pic").GetComponent<UISprite>().atlas = head.atlas;
+			this.item.transform.FindChild("pic").GetComponent<UISprite>().spriteName = head.spriteName;
 			if (this.players.IsMyself)
 			{
 				this.item.transform.FindChild("ItemLight").GetComponent<UISprite>().color = new Color(0f, 1f, 0.6015625f, 1f);
@@ -134,7 +134,7 @@ public class TimeWaitRank : MonoBehaviour
 		{
 			this.CompetitionStartTime = PlayerGameStatusSys.Get<DateTime>(GameDataKey.CompetitionJewelStartTime.ToString(), DateTime.MinValue);
 		}
-		this.CompetitionStartTime = this.CompetitionStartTime.AddHours(12.0);
+		this.CompetitionStartTime = this.CompetitionStartTime.AddHours(RankingControl.totalRaceHours);
 		this.InfoList = RankingControl.GetPeopleRaceRanking(Config.comeType);
 		this.items = new GameObject[this.InfoList.Count];
 		this.acceptTime = Time.time;
