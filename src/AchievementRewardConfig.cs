@@ -34,10 +34,10 @@ public class AchievementRewardConfig
                 TextAsset config = Resources.Load("Config/Achievement") as TextAsset;
                 string configText = config.text;
                 doc.LoadXml(configText);
-                XmlElement xe = doc.DocumentElement;
-                XmlElement xe2 = (XmlElement)xe.FirstChild;
-                RewardLength = int.Parse(xe2.GetAttribute("count"));
-                xmlNodeList = xe.SelectSingleNode("offlines").ChildNodes;
+                XmlElement root = doc.DocumentElement;
+                XmlElement countElement = (XmlElement)root.FirstChild;
+                RewardLength = int.Parse(countElement.GetAttribute("count"));
+                xmlNodeList = root.SelectSingleNode("offlines").ChildNodes;
                 for (int i = 0; i < RewardLength; i++)
                 {
                     XmlElement element = (XmlElement)xmlNodeList[i];

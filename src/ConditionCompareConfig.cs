@@ -27,9 +27,9 @@ public class ConditionCompareConfig
                         att.RewardStatus = 1;
                     break;
                 case (int)AchievingConditionType.LockScene:
-                    string[] modeManager = att.ConditionCompare.Split('-');
-                    bool sceneUnlock = GameConfig.Scenes[int.Parse(modeManager[0]) - 1].Unlocked;
-                    bool modeUnlock = GameConfig.SceneMode[int.Parse(modeManager[0]) - 1, int.Parse(modeManager[1]) - 1].IsUnlocked;
+                    string[] sceneAndMode = att.ConditionCompare.Split('-');
+                    bool sceneUnlock = GameConfig.Scenes[int.Parse(sceneAndMode[0]) - 1].Unlocked;
+                    bool modeUnlock = GameConfig.SceneMode[int.Parse(sceneAndMode[0]) - 1, int.Parse(sceneAndMode[1]) - 1].IsUnlocked;
                     if (sceneUnlock
                         && modeUnlock
                         && att.RewardStatus == 0)
@@ -54,13 +54,13 @@ public class ConditionCompareConfig
                         att.RewardStatus = 1;
                     break;
                 case (int)AchievingConditionType.UnlockMotoCount:
-                    int j1 = 0;
+                    int unlockedCount = 0;
                     for (int ii = 0; ii < GameConfig.Motos.Count; ii++)
                     {
                         if (GameConfig.Motos[ii].Unlocked)
-                            j1++;
+                            unlockedCount++;
                     }
-                    att.ConditionContent = j1.ToString();
+                    att.ConditionContent = unlockedCount.ToString();
                     if (int.Parse(att.ConditionContent) >= int.Parse(att.ConditionCompare)
                         && att.RewardStatus == 0)
                         att.RewardStatus = 1;
@@ -122,13 +122,13 @@ public class ConditionCompareConfig
                         att.RewardStatus = 1;
                     break;
                 case (int)AchievingConditionType.BigMotoCount:
-                    int maxl = 0;
+                    int maxLevelCount = 0;
                     for (int jj = 0; jj < GameConfig.Motos.Count; jj++)
                     {
-                        if (GameConfig.Motos[jj].Level == 5)
-                            maxl++;
+                        if (GameConfig.Motos[jj].Level == MotoCollection.MaxLevel)
+                            maxLevelCount++;
                     }
-                    att.ConditionContent = maxl.ToString();
+                    att.ConditionContent = maxLevelCount.ToString();
                     if (int.Parse(att.ConditionContent) >= int.Parse(att.ConditionCompare)
                         && att.RewardStatus == 0)
                         att.RewardStatus = 1;

@@ -88,28 +88,28 @@ public class OnlineRewardConfig
 		// Parsing runs only while the table is empty, so repeated calls add nothing.
 		if (rewardTable.Count == 0)
 		{
-            XmlNodeList onlinereward_n = null;
+            XmlNodeList rewardNodes = null;
 			try
 			{
                 XmlElement root = xmldoc.DocumentElement;
                 // The reward count comes from the first child element's count attribute, not from
                 // how many nodes sit under onlines.
                 RewardLength = int.Parse(((XmlElement)root.FirstChild).GetAttribute("count"));
-                onlinereward_n = root.SelectSingleNode("onlines").ChildNodes;
+                rewardNodes = root.SelectSingleNode("onlines").ChildNodes;
                 for (int i = 0; i < RewardLength; i++)
                 {
-                    XmlElement itemn = (XmlElement)onlinereward_n[i];
+                    XmlElement element = (XmlElement)rewardNodes[i];
                     RewardAttribute reward = new RewardAttribute
                     {
                         Id = i,
-                        RewardId = itemn.GetAttribute("id"),
-                        RewardTitle = itemn.GetAttribute("title"),
-                        RewardDesc = itemn.GetAttribute("desc"),
-                        ConditionType = int.Parse(itemn.GetAttribute("conditionType")),
-                        ConditionCompare = itemn.GetAttribute("conditionCompare"),
-                        RewardType = int.Parse(itemn.GetAttribute("rewardType")),
-                        RewardAmount = itemn.GetAttribute("rewardAmount"),
-                        EndTime = itemn.GetAttribute("endtime")
+                        RewardId = element.GetAttribute("id"),
+                        RewardTitle = element.GetAttribute("title"),
+                        RewardDesc = element.GetAttribute("desc"),
+                        ConditionType = int.Parse(element.GetAttribute("conditionType")),
+                        ConditionCompare = element.GetAttribute("conditionCompare"),
+                        RewardType = int.Parse(element.GetAttribute("rewardType")),
+                        RewardAmount = element.GetAttribute("rewardAmount"),
+                        EndTime = element.GetAttribute("endtime")
                     };
                     ConditionCompareConfig.ConditionCompare(reward);
                     rewardTable.Add(i, reward);

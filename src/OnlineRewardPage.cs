@@ -103,7 +103,7 @@ public class OnlineRewardPage : MonoBehaviour
                     this.item.transform.parent = this.grid.transform;
                 }
                 this.item.name = "Item" + i;
-                this.item.transform.localPosition = new Vector3(0f, (float)(320 - (0xb8 * i)), 0f);
+                this.item.transform.localPosition = new Vector3(0f, (float)(OnlineRewardConfig.ItemStartPos - (OnlineRewardConfig.ItemHeight * i)), 0f);
                 this.item.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
                 this.item.transform.localScale = new Vector3(1f, 1f, 1f);
             }

@@ -114,16 +114,16 @@ public class RewardAttribute : Attribute
     {
         get
         {
-            string[] strArray = PlayerGameStatusSys.Get<string[]>(GameDataKey.OnlineRewardStatus.ToString());
-            if (strArray != null)
+            string[] status = PlayerGameStatusSys.Get<string[]>(GameDataKey.OnlineRewardStatus.ToString());
+            if (status != null)
             {
-                for (int i = 0; i < strArray.Length; i++)
+                for (int i = 0; i < status.Length; i++)
                 {
                     char[] separator = new char[] { ':' };
-                    string[] strArray2 = strArray[i].Split(separator);
-                    if (strArray2[0].Equals(this.RewardId))
+                    string[] slot = status[i].Split(separator);
+                    if (slot[0].Equals(this.RewardId))
                     {
-                        return int.Parse(strArray2[1]);
+                        return int.Parse(slot[1]);
                     }
                 }
             }
@@ -131,37 +131,37 @@ public class RewardAttribute : Attribute
         }
         set
         {
-            string[] array = PlayerGameStatusSys.Get<string[]>(GameDataKey.OnlineRewardStatus.ToString());
-            if (array == null)
+            string[] status = PlayerGameStatusSys.Get<string[]>(GameDataKey.OnlineRewardStatus.ToString());
+            if (status == null)
             {
-                array = new string[OnlineRewardConfig.RewardLength];
-                for (int i = 0; i < array.Length; i++)
+                status = new string[OnlineRewardConfig.RewardLength];
+                for (int i = 0; i < status.Length; i++)
                 {
-                    array[i] = "-1:" + 0.ToString();
+                    status[i] = "-1:" + 0.ToString();
                 }
             }
-            else if (array.Length < OnlineRewardConfig.RewardLength)
+            else if (status.Length < OnlineRewardConfig.RewardLength)
             {
-                string[] strArray2 = array;
-                array = new string[OnlineRewardConfig.RewardLength];
-                for (int j = 0; j < array.Length; j++)
+                string[] saved = status;
+                status = new string[OnlineRewardConfig.RewardLength];
+                for (int j = 0; j < status.Length; j++)
                 {
-                    if (j < strArray2.Length)
+                    if (j < saved.Length)
                     {
-                        array[j] = strArray2[j];
+                        status[j] = saved[j];
                     }
                     else
                     {
-                        array[j] = "-1:" + 0.ToString();
+                        status[j] = "-1:" + 0.ToString();
                     }
                 }
             }
             char[] separator = new char[] { ':' };
-            string[] strArray3 = array[this.Id].Split(separator);
-            strArray3[0] = this.RewardId;
-            strArray3[1] = value.ToString();
-            array[this.Id] = strArray3[0] + ":" + strArray3[1];
-            PlayerGameStatusSys.Set(GameDataKey.OnlineRewardStatus.ToString(), array);
+            string[] slot = status[this.Id].Split(separator);
+            slot[0] = this.RewardId;
+            slot[1] = value.ToString();
+            status[this.Id] = slot[0] + ":" + slot[1];
+            PlayerGameStatusSys.Set(GameDataKey.OnlineRewardStatus.ToString(), status);
             PlayerGameStatusSys.Flush();
         }
     }
