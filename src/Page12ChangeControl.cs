@@ -36,8 +36,8 @@ public class Page12ChangeControl : MonoBehaviour
 
     private void OnTabChange(GameObject obj)
     {
-        string name;
-        if (((name = obj.name) != null) ? name == "Tab1" || name == "Tab2" || name == "Tab3" : false)
+        string name = obj.name;
+        if (name == "Tab1" || name == "Tab2" || name == "Tab3")
         {
             switch (name)
             {

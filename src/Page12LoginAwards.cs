@@ -76,12 +76,12 @@ public class Page12LoginAwards : MonoBehaviour {
         }
     }
 
-    void AwardsShow(int Day,bool flag)
+    void AwardsShow(int Day,bool isReceiving)
     {
         switch (Day)
         {
             case 0:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day1, 1);
                 }
@@ -91,7 +91,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 1:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day2, 2);
                 }
@@ -101,7 +101,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 2:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day3, 3);
                 }
@@ -111,7 +111,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 3:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day4, 4);
                 }
@@ -121,7 +121,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 4:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day5, 5);
                 }
@@ -131,7 +131,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 5:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day6, 6);
                 }
@@ -141,7 +141,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 }
                 break;
             case 6:
-                if (!flag)
+                if (!isReceiving)
                 {
                     ShowNext(day7, 7);
                 }
@@ -155,7 +155,7 @@ public class Page12LoginAwards : MonoBehaviour {
 
     void ShowSprint(GameObject obj,int day)
     {
-        nowOk = obj.transform.FindChild("OK").gameObject.GetComponent<UISprite>() as UISprite;
+        nowOk = obj.transform.FindChild("OK").gameObject.GetComponent<UISprite>();
         isOK = true;
     }
 
@@ -165,25 +165,25 @@ public class Page12LoginAwards : MonoBehaviour {
         switch (Config.GoldType[CombeLoginTimesCount])
         {
             case "Gold":
-                GameConfig.Products.GoldCount += (int)Config.GoldList[CombeLoginTimesCount];
-				TalkingDataControl.TDReward((int)Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Gold);
-                PlayerGameStatusSys.SetInt(GameDataKey.GoldByPresent.ToString(), (int)Config.GoldList[CombeLoginTimesCount] + PlayerGameStatusSys.GetInt(GameDataKey.GoldByPresent.ToString()));
+                GameConfig.Products.GoldCount += Config.GoldList[CombeLoginTimesCount];
+				TalkingDataControl.TDReward(Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Gold);
+                PlayerGameStatusSys.SetInt(GameDataKey.GoldByPresent.ToString(), Config.GoldList[CombeLoginTimesCount] + PlayerGameStatusSys.GetInt(GameDataKey.GoldByPresent.ToString()));
                 break;
             case "Missile":
-                PlayerGameStatusSys.SetInt(GameDataKey.Missile.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Missile.ToString()) + (int)Config.GoldList[CombeLoginTimesCount]);
-				TalkingDataControl.TDReward((int)Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Missile);
+                PlayerGameStatusSys.SetInt(GameDataKey.Missile.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Missile.ToString()) + Config.GoldList[CombeLoginTimesCount]);
+				TalkingDataControl.TDReward(Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Missile);
                 break;
             case "Invincible":
-                PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString()) + (int)Config.GoldList[CombeLoginTimesCount]);
-				TalkingDataControl.TDReward((int)Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Invincible);
+                PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString()) + Config.GoldList[CombeLoginTimesCount]);
+				TalkingDataControl.TDReward(Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Invincible);
                 break;
             case "Nitrogen":
-                PlayerGameStatusSys.SetInt(GameDataKey.Nitrogen.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Nitrogen.ToString()) + (int)Config.GoldList[CombeLoginTimesCount]);
-				TalkingDataControl.TDReward((int)Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Nitrogen);
+                PlayerGameStatusSys.SetInt(GameDataKey.Nitrogen.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.Nitrogen.ToString()) + Config.GoldList[CombeLoginTimesCount]);
+				TalkingDataControl.TDReward(Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Nitrogen);
                 break;
             case "Emerald":
-                GameConfig.Products.EmeraldCount += (int)Config.GoldList[CombeLoginTimesCount];
-				TalkingDataControl.TDReward((int)Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Emerald);
+                GameConfig.Products.EmeraldCount += Config.GoldList[CombeLoginTimesCount];
+				TalkingDataControl.TDReward(Config.GoldList[CombeLoginTimesCount],RewardType.DailyLoginReward,PropType.Emerald);
                 break;
         }
     }
@@ -271,30 +271,30 @@ public class Page12LoginAwards : MonoBehaviour {
             switch (i)
             {
                 case 0:
-                    sprite = day1.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day1.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 1:
-                    sprite = day2.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day2.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 2:
-                    sprite = day3.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day3.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 3:
-                    sprite = day4.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day4.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 4:
-                    sprite = day5.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day5.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 5:
-                    sprite = day6.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day6.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
                 case 6:
-                    sprite = day7.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite;
+                    sprite = day7.transform.FindChild("Gold").GetComponent<UISprite>();
                     break;
             }
             ShowIco(sprite, Config.GoldType[i]);
         }
-        ShowIco(msg.transform.FindChild("Gold").GetComponent<UISprite>() as UISprite, Config.GoldType[CombeLoginTimesCount]);
+        ShowIco(msg.transform.FindChild("Gold").GetComponent<UISprite>(), Config.GoldType[CombeLoginTimesCount]);
     }
 
     void ShowIco(UISprite sprite, string icoType)
@@ -327,15 +327,15 @@ public class Page12LoginAwards : MonoBehaviour {
 
         oldAwardsDate = PlayerGameStatusSys.GetString(GameDataKey.IsTodayAward.ToString());
 
-        TimeSpan col;
+        TimeSpan sinceLastAward;
         if(oldAwardsDate == null)
         {
             //如果是第一次进入，为了实现判断，添加10天时间
-            col = DateTime.Today.Date.AddDays(10) - DateTime.Today.Date;
+            sinceLastAward = DateTime.Today.Date.AddDays(10) - DateTime.Today.Date;
         }
         else
         {
-            col = DateTime.Today.Date - DateTime.Parse(oldAwardsDate).Date;
+            sinceLastAward = DateTime.Today.Date - DateTime.Parse(oldAwardsDate).Date;
         }
        
         this.GetComponent<Page12ChangeControl>().ChangeTab(1);
@@ -366,7 +366,7 @@ public class Page12LoginAwards : MonoBehaviour {
                 return false;
             }
         }
-        if (!String.IsNullOrEmpty(oldAwardsDate) && col.TotalDays == 1)
+        if (!String.IsNullOrEmpty(oldAwardsDate) && sinceLastAward.TotalDays == 1)
         {
             this.GetComponent<Page12ChangeControl>().ChangeTab(1);
             LoadDay(CombeLoginTimesCount);
@@ -452,11 +452,11 @@ public class Page12LoginAwards : MonoBehaviour {
 
     void LoadShowPrompt()
     {
-        int num = RewardNumPrompt.getLoginRewardNum();
-        if (num != 0)
+        int rewardCount = RewardNumPrompt.getLoginRewardNum();
+        if (rewardCount != 0)
         {
             this.transform.FindChild("Tab1/Prompt").gameObject.SetActive(true);
-            this.transform.FindChild("Tab1/Prompt/Label").GetComponent<UILabel>().text = num.ToString();
+            this.transform.FindChild("Tab1/Prompt/Label").GetComponent<UILabel>().text = rewardCount.ToString();
         }
         else {
             this.transform.FindChild("Tab1/Prompt").gameObject.SetActive(false);

@@ -9,7 +9,7 @@ public class RewardNumPrompt
 
     public static int getLoginRewardNum()
     {
-        int num = 0;
+        int count = 0;
         TimeSpan span;
         string str = PlayerGameStatusSys.GetString(GameDataKey.IsTodayAward.ToString());
         if (str != null)
@@ -24,9 +24,9 @@ public class RewardNumPrompt
         {
             PlayerGameStatusSys.SetBool(GameDataKey.IsShowPrompt.ToString(), false);
             PlayerGameStatusSys.Flush();
-            num++;
+            count++;
         }
-        return num;
+        return count;
     }
 
     public static int getOnlneRewardNum()
