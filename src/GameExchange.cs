@@ -23,15 +23,15 @@ public class GameExchange
         try
         {
             Uri serviceUri = new Uri(url);
-            IPAddress[] add = Dns.GetHostAddresses(serviceUri.Host); //需要坚持的url
-            if (add.Length == 0)
+            IPAddress[] addresses = Dns.GetHostAddresses(serviceUri.Host); //需要坚持的url
+            if (addresses.Length == 0)
             {
                 Debug.Log("CreateGetHttpResponse cannot find: " + serviceUri.Host);
                 return httpResult;
             }
             else
             {
-                Debug.Log("CreateGetHttpResponse try to reach: " + add[0].ToString());
+                Debug.Log("CreateGetHttpResponse try to reach: " + addresses[0].ToString());
                 Debug.Log("CreateGetHttpResponse found: " + serviceUri.Host);
             }
         }
@@ -41,7 +41,7 @@ public class GameExchange
             return httpResult;
         }
 
-        double timeOut = DateTime.Now.TimeOfDay.TotalMilliseconds;
+        double startTime = DateTime.Now.TimeOfDay.TotalMilliseconds;
         //封装请求数据  
         try
         {
@@ -64,9 +64,9 @@ public class GameExchange
 
             while (!www.isDone)    //超时检测  
             {
-                if (DateTime.Now.TimeOfDay.TotalMilliseconds - timeOut > timeout)
+                if (DateTime.Now.TimeOfDay.TotalMilliseconds - startTime > timeout)
                 {
-                    Debug.Log("CreateGetHttpResponse time out: " + (DateTime.Now.TimeOfDay.TotalMilliseconds - timeOut));
+                    Debug.Log("CreateGetHttpResponse time out: " + (DateTime.Now.TimeOfDay.TotalMilliseconds - startTime));
                     return httpResult;
                 }
                 System.Threading.Thread.Sleep(500);
@@ -97,15 +97,15 @@ public class GameExchange
         try
         {
             Uri serviceUri = new Uri(url);
-            IPAddress[] add = Dns.GetHostAddresses(serviceUri.Host); //需要坚持的url
-            if (add.Length == 0)
+            IPAddress[] addresses = Dns.GetHostAddresses(serviceUri.Host); //需要坚持的url
+            if (addresses.Length == 0)
             {
                 Debug.Log("CreatePostHttpResponse cannot find: " + serviceUri.Host);
                 return httpResult;
             }
             else
             {
-                Debug.Log("CreatePostHttpResponse try to reach: " + add[0].ToString());
+                Debug.Log("CreatePostHttpResponse try to reach: " + addresses[0].ToString());
                 Debug.Log("CreatePostHttpResponse found: " + serviceUri.Host);
             }
         }
@@ -122,7 +122,7 @@ public class GameExchange
             form.AddField(paraName, parameters[paraName].ToString());
         }
 
-        double timeOut = DateTime.Now.TimeOfDay.TotalMilliseconds;
+        double startTime = DateTime.Now.TimeOfDay.TotalMilliseconds;
 
         try
         {
@@ -132,9 +132,9 @@ public class GameExchange
 
             while (!www.isDone)    //超时检测  
             {
-                if (DateTime.Now.TimeOfDay.TotalMilliseconds - timeOut > timeout)
+                if (DateTime.Now.TimeOfDay.TotalMilliseconds - startTime > timeout)
                 {
-                    Debug.Log("CreatePostHttpResponse time out: " + (DateTime.Now.TimeOfDay.TotalMilliseconds - timeOut));
+                    Debug.Log("CreatePostHttpResponse time out: " + (DateTime.Now.TimeOfDay.TotalMilliseconds - startTime));
                     return httpResult;
                 }
                 System.Threading.Thread.Sleep(500);
@@ -198,7 +198,7 @@ public class GameExchange
 
         int firstIndex = jsonStr.LastIndexOf("[");
         int lastIndex = jsonStr.LastIndexOf("]");
-        if(firstIndex == -1 && lastIndex == -1 && jsonStr.Contains("ERROR"))
+        if(firstIndex == -1 && lastIndex == -1 && jsonStr.Contains(GameExchangeConfig.ResponseError))
         {
             return null;
         }
