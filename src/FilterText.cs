@@ -7,17 +7,17 @@ public class FilterText
 
     public static string FilterData(string checkTxt)
     {
-        char[] array = checkTxt.ToCharArray();
-        int num = array.Length;
-        for (int i = 0; i < num; i++)
+        char[] chars = checkTxt.ToCharArray();
+        int length = chars.Length;
+        for (int i = 0; i < length; i++)
         {
             foreach (string current in FilterText.filterTxtList)
             {
-                if (array[i].ToString().Equals(current.Substring(0, 1).ToString()) && num - current.Length >= i && checkTxt.Substring(i, current.Length).Equals(current))
+                if (chars[i].ToString().Equals(current.Substring(0, 1)) && length - current.Length >= i && checkTxt.Substring(i, current.Length).Equals(current))
                 {
                     checkTxt = checkTxt.Replace(checkTxt.Substring(i, current.Length), "*");
-                    array = checkTxt.ToCharArray();
-                    num = array.Length;
+                    chars = checkTxt.ToCharArray();
+                    length = chars.Length;
                 }
             }
         }
@@ -27,20 +27,19 @@ public class FilterText
     public static void InitFilter()
     {
         TextAsset textAsset = Resources.Load("FilterTxt", typeof(TextAsset)) as TextAsset;
-        string[] array = textAsset.text.Split(new char[]
+        string[] lines = textAsset.text.Split(new char[]
         {
             '\n'
         });
         if (FilterText.filterTxtList == null)
         {
             FilterText.filterTxtList = new List<string>();
-            string[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                string str = array2[i].Trim();
-                if (!string.IsNullOrEmpty(str))
+                string word = lines[i].Trim();
+                if (!string.IsNullOrEmpty(word))
                 {
-                    FilterText.filterTxtList.Add(str);
+                    FilterText.filterTxtList.Add(word);
                 }
             }
         }

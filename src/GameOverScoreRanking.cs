@@ -37,12 +37,12 @@ public class GameOverScoreRanking : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            int isUse = Random.Range(0, 100);
-            if (isUse < 70)
+            int roll = Random.Range(0, 100);
+            if (roll < 70)
             {
                 Config.isScoreRanking = true;
 
-                scoreRanking = PlayerGameStatusSys.GetInt(GameDataKey.BestScore.ToString(), 0);;
+                scoreRanking = PlayerGameStatusSys.GetInt(GameDataKey.BestScore.ToString(), 0);
                 if (scoreRanking == 0)
                 {
                     scoreRanking = Random.Range(2450, 2650);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class PKPlayerInfo : PlayerInfo
 {
     private double lastSecond;
-    private int liftSeconds;
+    private int lifeSeconds;
     public bool isPlaying = true;
     private float pkSpeed = 150f;
     private System.Random random = new System.Random((int) DateTime.Now.Ticks);
@@ -12,9 +12,9 @@ public class PKPlayerInfo : PlayerInfo
     private float startTime;
     private double tickValue;
 
-    public PKPlayerInfo(int liftTime)
+    public PKPlayerInfo(int lifeSeconds)
     {
-        this.liftSeconds = liftTime;
+        this.lifeSeconds = lifeSeconds;
         this.startTime = Time.time;
         this.pkSpeed = this.random.Next(130, 170) * GameConfig.Motos.Current.MinSpeed / GameConfig.Motos[0].MinSpeed;
         this.pkSpeed += (this.pkSpeed * 0.05f) * GameConfig.Scenes.CurrentIndex;
@@ -28,7 +28,7 @@ public class PKPlayerInfo : PlayerInfo
             {
                 try
                 {
-                    if (Time.time > (this.startTime + this.liftSeconds))
+                    if (Time.time > (this.startTime + this.lifeSeconds))
                     {
                         this.isPlaying = false;
                     }

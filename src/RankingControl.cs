@@ -15,11 +15,11 @@ public class RankingControl
     public static int PKRaceCount = 0;
     public static DateTime PKStartTime = DateTime.MinValue;
     private static System.Random random = new System.Random((int)DateTime.Now.Ticks);
-    private static int rank_detail = 0;
+    private static int worldRankingOffset = 0;
     private static int worldRankingNumOffset
     {
-        get { return rank_detail; }
-        set { rank_detail = value; }
+        get { return worldRankingOffset; }
+        set { worldRankingOffset = value; }
     }
 
     static RankingControl()
@@ -350,13 +350,12 @@ public class RankingControl
     /// <summary>
     /// 动态更新排名信息。
     /// </summary>
-    /// <param name="list"></param>
+    /// <param name="playerList"></param>
     /// <param name="timeSpan"></param>
     /// <param name="playerScore"></param>
     /// <returns></returns>
-    private static List<PlayerInfo> updateMyWorldRanking(List<PlayerInfo> list, TimeSpan timeSpan, int playerScore)
+    private static List<PlayerInfo> updateMyWorldRanking(List<PlayerInfo> playerList, TimeSpan timeSpan, int playerScore)
     {
-        List<PlayerInfo> playerList = list;
         int count = playerList.Count;
         int updateNum = 0;
         if (timeSpan.TotalMinutes < 10)
@@ -416,12 +415,11 @@ public class RankingControl
     /// <summary>
     /// 根据传进来的分数，生成一个世界排行。
     /// </summary>
-    /// <param name="list"></param>
+    /// <param name="playerList"></param>
     /// <param name="playerScore"></param>
     /// <returns></returns>
-    private static List<PlayerInfo> GetMyWorldRankingScore(List<PlayerInfo> list, int playerScore)
+    private static List<PlayerInfo> GetMyWorldRankingScore(List<PlayerInfo> playerList, int playerScore)
     {
-        List<PlayerInfo> playerList = list;
         int index = (int)(playerList.Count * 0.5f);
         if (myWorldRanking == null)
         {

@@ -8,14 +8,14 @@ public class Rename : MonoBehaviour
     private GameObject ico;
     private int icoIndex;
     private UIInput inputName;
-    private GameObject obj;
+    private GameObject button;
 
     private void Awake()
     {
-        this.obj = base.transform.FindChild("BtnOk").gameObject;
-        UIEventListener.Get(this.obj).onClick = new UIEventListener.VoidDelegate(this.BtnOK);
-        this.obj = base.transform.FindChild("BtnRefresh").gameObject;
-        UIEventListener.Get(this.obj).onClick = new UIEventListener.VoidDelegate(this.RefreshName);
+        this.button = base.transform.FindChild("BtnOk").gameObject;
+        UIEventListener.Get(this.button).onClick = new UIEventListener.VoidDelegate(this.BtnOK);
+        this.button = base.transform.FindChild("BtnRefresh").gameObject;
+        UIEventListener.Get(this.button).onClick = new UIEventListener.VoidDelegate(this.RefreshName);
         this.inputName = base.transform.FindChild("InputName").GetComponent<UIInput>();
         this.ico = base.transform.FindChild("Ico").gameObject;
         UIEventListener.Get(this.ico).onClick = new UIEventListener.VoidDelegate(this.ChangeIco);
