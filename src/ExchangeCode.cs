@@ -1,5 +1,6 @@
 /*
- * The state of a gift code exchange: nothing typed, a code typed, waiting on the server.
+ * What a gift code exchange came to before its result is shown: no error (the server's answer
+ * decides), a malformed code typed, or no network.
  */
 public enum ExchangeCode
 {
