@@ -300,7 +300,7 @@ public class Page11RefitPage : MonoBehaviour
     private void onClickLeftRefitButton(GameObject button)
     {
         Debug.Log("钻石改装");
-        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == MotoCollection.MaxLevel)
+        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == 5)
         {
             this.msg.transform.Find("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             this.msg.SetActive(true);
@@ -313,7 +313,7 @@ public class Page11RefitPage : MonoBehaviour
                 GameConfig.Products.GoldCount -= GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].TopLevelCost;
                 GameConfig.Motos.CurrentIndex = this.unLockedMotoIndexList[this.listIndex];
                 this.isContinue = true;
-                GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level = MotoCollection.MaxLevel;
+                GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level = 5;
                 if(PlayerGameStatusSys.GetBool(GameDataKey.IsFirstRefit.ToString(), true)){ 
                        PlayerGameStatusSys.SetBool(GameDataKey.IsFirstRefit.ToString(), false);
                    }
@@ -370,7 +370,7 @@ public class Page11RefitPage : MonoBehaviour
 
     private void onClickRightRefitButton(GameObject button)
     {
-        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == MotoCollection.MaxLevel)
+        if (GameConfig.Motos[this.unLockedMotoIndexList[this.listIndex]].Level == 5)
         {
             this.msg.transform.Find("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             this.msg.SetActive(true);
